@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Serialization;
+using System.IO;
+using System.Reflection;
+using NHibernate.Criterion;
+using System.Collections;
+
+namespace PARISMessage
+{
+    public class Utility
+    {
+
+        public static object DeserializeObjectFromBinary(byte[] toDeserialize)
+        {
+            try
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+
+
+                //convert the byte array back to a memory stream which can then be deserialized…
+                MemoryStream ms = new MemoryStream(toDeserialize);
+                return bf1.Deserialize(ms);
+            }
+            catch { return null; }
+        }
+
+
+        public static T DeserializeObjectFromBinary<T>( byte[] toDeserialize)
+        {
+            try
+            {
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+
+
+                //convert the byte array back to a memory stream which can then be deserialized…
+                MemoryStream ms = new MemoryStream(toDeserialize);
+                return (T)bf1.Deserialize(ms);
+            }
+            catch { return default(T) ; }
+        }
+
+        public static byte[] SerializeObjectBinary(Object toSerialize)
+        {
+            try
+            {
+
+                MemoryStream ms = new MemoryStream();
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bf1.Serialize(ms, toSerialize);
+                return ms.ToArray();
+            }
+            catch { return null; }
+        }
+
+        public static T DeserializeObject<T>(string toDeserialize)
+        {
+            try
+            {
+                var serializer = new XmlSerializer(typeof(T));
+                var reader = new StringReader(toDeserialize);
+
+
+                return (T)serializer.Deserialize(reader);
+            }
+            catch
+            {
+                return default(T);
+            }
+        }
+
+        public static string SerializeObject<T>(T toSerialize)
+        {
+            try
+            {
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+                StringWriter textWriter = new StringWriter();
+
+                xmlSerializer.Serialize(textWriter, toSerialize);
+
+                return textWriter.ToString();
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        public static string SerializeCriteria(DetachedCriteria criterion)
+        {
+            try
+            {
+                var a = new MemoryStream(SerializeQueryToBinary(criterion));
+                using (TextWriter tw = new StringWriter())
+                {
+                    var serializer = new XmlSerializer(typeof(byte[]));
+                    serializer.Serialize(tw, a.ToArray());
+
+                    return tw.ToString();
+                }
+            }
+            catch { return null; }
+        }
+
+        public static DetachedCriteria DeserializeCriteria(string serializedCriterion)
+        {
+            try
+            {
+                var serializer = new XmlSerializer(typeof(byte[]));
+
+                using (StringReader stw = new StringReader(serializedCriterion))
+                {
+                    return DeserializeQueryFromBinary((byte[])serializer.Deserialize(stw));
+                }
+            }
+            catch { return null; }
+        }
+
+
+        public static byte[] SerializeQueryToBinary(DetachedCriteria  criterion)
+        {
+            try
+            {
+                return SerializeObjectBinary(criterion);
+            }
+            catch { return null; }
+        }
+
+        public static DetachedCriteria DeserializeQueryFromBinary(byte[] queryBytes)
+        {
+
+            try
+            {
+                return DeserializeObjectFromBinary<DetachedCriteria>(queryBytes);
+            }
+            catch { return null; }
+        }
+
+        public static string GetStringFromArray(IList list)
+        {
+            string[] result = new string[list.Count];
+
+            if (list.Count == 1 && !(list[0] is IList))
+            {
+                return list[0].ToString();
+            }
+            else
+                for (int i = 0; i < list.Count; i++)
+                {
+                    IList row = (IList)list[i];
+                    string row_result = "";
+
+                    foreach (var el in row)
+                    {
+                        row_result += ( el == null ? "" : el.ToString())+"|";
+                    }
+
+                    result[i] = row_result;
+                }
+
+            return String.Join(Environment.NewLine, result);
+
+        }
+
+        /// <summary>
+        /// This function takes an entity and calculates this entity signature based on Version 
+        /// values of all internal objects that implement IEntityBase interface.
+        /// </summary>
+        /// <typeparam name="T">Type that must be an implementor of IEntityBase</typeparam>
+        public static void GetObjectSignature<T>(T a, ref ulong signature) where T : Model.IEntityBase
+        {
+            signature += a.Version;
+            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase))
+                              select x;
+
+            foreach (var i in assignables) { GetObjectSignature( (T) i.GetValue(a, null), ref signature); }
+        }
+
+        public static void GetObjectStringSignature<T>(T a, ref string signature) where T : Model.IEntityBase
+        {
+            signature += BitConverter.ToString(a.RowVersion).Replace("-","");
+            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase))
+                              select x;
+
+            foreach (var i in assignables) { GetObjectStringSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
+        }
+
+
+        public static byte[] SerializeObjectBinary2(Object toSerialize)
+        {
+            try
+            {
+               
+                MemoryStream ms = new MemoryStream();
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                bf1.Serialize(ms, toSerialize);
+                return ms.ToArray();
+            }
+            catch { return null; }
+        }
+
+        
+    }
+}
