@@ -15,8 +15,8 @@ namespace CDMaker
             /* add a file */
             var zip = new ZipFile(zipFileName);
             zip.ZipError += zf_ZipError;
-            zip.AddFile(pathToFile);
             zip.Password = passWord;
+            zip.AddFile(pathToFile);
             zip.Save();
             zip.ZipError -= zf_ZipError;
             return noerror;
@@ -45,6 +45,7 @@ namespace CDMaker
         {
             // Any error raised while saving makes both methods return false.
             noerror = false;
+            e.CurrentEntry.ZipErrorAction = ZipErrorAction.Skip;
         }
     }
 }
