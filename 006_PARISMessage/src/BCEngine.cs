@@ -27,7 +27,7 @@ namespace PARISMessage
         }
 
 
-        private static byte[] BouncyCastleCrypto(bool forEncrypt, byte[] input, string key)
+        internal static byte[] BouncyCastleCrypto(bool forEncrypt, byte[] input, string key)
         {
             try
             {

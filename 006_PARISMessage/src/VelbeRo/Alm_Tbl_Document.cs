@@ -3,7 +3,7 @@ namespace PARISMessage.VelbeRo
 	#region AUTOMATICALLY GENERATED CODE! DO NOT EDIT BELOW BY HAND!
 
 	using System;
-	using PARISMessage.Model.Abstract;
+	using global::PARISMessage.Model.Abstract;
 
 	[Serializable]
 	public class Alm_Tbl_Document

@@ -15,10 +15,10 @@ namespace PARISMessage.VelbeRo
             base.LazyLoad();
             // The database assigns this key on insert, so a new change has no ID until the session
             // flushes it.
-            this.Id<int>(x => x.DocumentChangesID).Column("DocumentChangesID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
-            this.Map<int>(x => x.FKDocumentID).Column("FK_DocumentID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<DateTime>(x => x.ChangeDate).Column("ChangeDate").CustomType("DateTime").Access.Property().Generated.Never().CustomSqlType("datetime");
-            this.Map<int>(x => x.FKChangedByUserID).Column("FK_ChangedByUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Id(x => x.DocumentChangesID).Column("DocumentChangesID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
+            this.Map(x => x.FKDocumentID).Column("FK_DocumentID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.ChangeDate).Column("ChangeDate").CustomType("DateTime").Access.Property().Generated.Never().CustomSqlType("datetime");
+            this.Map(x => x.FKChangedByUserID).Column("FK_ChangedByUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
         }
     }
 }

@@ -36,8 +36,8 @@ namespace PARISMessage.VelbeRo
         {
             this.Table("alm_tbl_document_type");
             base.LazyLoad();
-            this.Id<int>(x => x.DocumentTypeID).Column("DocumentTypeID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
-            this.Map<string>(x => x.DocumentTypeName).Column("DocumentTypeName").CustomType("String").Access.Property().Generated.Never().Length(100);
+            this.Id(x => x.DocumentTypeID).Column("DocumentTypeID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
+            this.Map(x => x.DocumentTypeName).Column("DocumentTypeName").CustomType("String").Access.Property().Generated.Never().Length(100);
         }
     }
 

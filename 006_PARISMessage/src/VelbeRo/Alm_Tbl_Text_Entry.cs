@@ -117,21 +117,21 @@ namespace PARISMessage.VelbeRo
             base.LazyLoad();
             // Key is assigned, not generated: callers must set a unique TextEntryID before saving,
             // or the insert collides or is treated as an update.
-            this.Id<int>(x => x.TextEntryID).Column("TextEntryID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Assigned();
+            this.Id(x => x.TextEntryID).Column("TextEntryID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Assigned();
             // InnerText and FilePath are limited to 100 characters here, so longer text belongs in
             // InnerBytes.
-            this.Map<string>(x => x.InnerText).Column("InnerText").CustomType("String").Access.Property().Generated.Never().Length(100);
-            this.Map<int?>(x => x.FKEnteredByUserID).Column("FK_EnteredByUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<int?>(x => x.FKResponsibleUserID).Column("FK_ResponsibleUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<int?>(x => x.FKDocumentID).Column("FK_DocumentID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<int?>(x => x.FKTextEntryTypeID).Column("FK_TextEntryTypeID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<string>(x => x.FilePath).Column("FilePath").CustomType("String").Access.Property().Generated.Never().Length(100);
-            this.Map<int?>(x => x.FKParentTextEntryID).Column("FK_ParentTextEntryID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<DateTime?>(x => x.LastUpdated).Column("LastUpdated").CustomType("DateTime").Access.Property().Generated.Never().CustomSqlType("datetime");
-            this.Map<int?>(x => x.FK_PM_DocumentFolderID).Column("FK_PM_DocumentFolderID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<int?>(x => x.FK_CustomerID).Column("FK_CustomerID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
-            this.Map<int?>(x => x.FK_ToDo_ListID).Column("FK_ToDo_ListID");
-            this.Map<string>(x => x.Extension).Column("Extension");
+            this.Map(x => x.InnerText).Column("InnerText").CustomType("String").Access.Property().Generated.Never().Length(100);
+            this.Map(x => x.FKEnteredByUserID).Column("FK_EnteredByUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FKResponsibleUserID).Column("FK_ResponsibleUserID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FKDocumentID).Column("FK_DocumentID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FKTextEntryTypeID).Column("FK_TextEntryTypeID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FilePath).Column("FilePath").CustomType("String").Access.Property().Generated.Never().Length(100);
+            this.Map(x => x.FKParentTextEntryID).Column("FK_ParentTextEntryID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.LastUpdated).Column("LastUpdated").CustomType("DateTime").Access.Property().Generated.Never().CustomSqlType("datetime");
+            this.Map(x => x.FK_PM_DocumentFolderID).Column("FK_PM_DocumentFolderID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FK_CustomerID).Column("FK_CustomerID").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(11);
+            this.Map(x => x.FK_ToDo_ListID).Column("FK_ToDo_ListID");
+            this.Map(x => x.Extension).Column("Extension");
             // BinaryBlob with maximum length keeps NHibernate from truncating large files to a
             // default binary size.
             Map(x => x.InnerBytes).Column("InnerBytes").CustomType("BinaryBlob").Length(int.MaxValue).Nullable();

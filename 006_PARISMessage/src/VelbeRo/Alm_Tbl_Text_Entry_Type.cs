@@ -31,9 +31,9 @@ namespace PARISMessage.VelbeRo
             this.Table("alm_tbl_text_entry_type");
             base.LazyLoad();
             // Identity key, filled in by the database on insert.
-            this.Id<int>(x => x.TextEntryTypeID).Column("TextEntryTypeID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
+            this.Id(x => x.TextEntryTypeID).Column("TextEntryTypeID").CustomType("Int32").Access.Property().CustomSqlType("int").Not.Nullable().Precision(11).GeneratedBy.Identity();
             // Type names are limited to 100 characters.
-            this.Map<string>(x => x.TextEntryTypeName).Column("TextEntryTypeName").CustomType("String").Access.Property().Generated.Never().Length(100);
+            this.Map(x => x.TextEntryTypeName).Column("TextEntryTypeName").CustomType("String").Access.Property().Generated.Never().Length(100);
         }
     }
 }
