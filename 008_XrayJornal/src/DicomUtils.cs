@@ -95,7 +95,7 @@ namespace XrayJornal
             {
                 yield return new XrayJournalModel
                 {
-                    InstanceUID = item.GetSingleValueOrDefault(DicomTag.SOPInstanceStatus, "X"),
+                    InstanceUID = item.GetSingleValueOrDefault(DicomTag.SOPInstanceUID, "X"),
                     PatientName = item.GetSingleValueOrDefault(DicomTag.PatientName, "X").Replace('^', ' '),
                     PatientID = item.GetSingleValueOrDefault(DicomTag.PatientID, "X"),
                     PatientSex = item.GetSingleValueOrDefault(DicomTag.PatientSex, "O"),
