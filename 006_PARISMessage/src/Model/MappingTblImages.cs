@@ -394,7 +394,7 @@ namespace PARISMessage.Model
 			References(x => x.Series)
 				.Column("FKeySeriesID")
                 .Not.LazyLoad()
-                .Nullable();
+                .Nullable().Not.Insert().Not.Update();
 		}
 	}
 }

@@ -83,7 +83,7 @@ namespace PARISMessage.Model
             Map(x => x.SOPInstanceUID).Column("SOPInstanceUID");
             // Eager, non-updating reference: loading a document also loads its study, while
             // updates write only FKeyStudyID.
-            References(x => x.Study).Column("FKeyStudyID").Not.LazyLoad().Not.Update().Nullable();
+            References(x => x.Study).Column("FKeyStudyID").Not.LazyLoad().Not.Update().Not.Insert().Nullable();
         }
     }
 

@@ -23,9 +23,9 @@ namespace PARISMessage.Model
 			// FKeyModalityID is mapped twice, once as a scalar and once through the Modality
 			// reference. Keep both mappings consistent.
 			Map(x => x.FKeyModalityID).Column("FKeyModalityID");
-			References(x => x.Modality).Column("FKeyModalityID").Not.LazyLoad().Nullable();
+			References(x => x.Modality).Column("FKeyModalityID").Not.LazyLoad().Nullable().Not.Insert().Not.Update();
 			// Study shares FKeyStudyID with the non-nullable scalar mapping.
-			References(x => x.Study).Column("FKeyStudyID").Not.LazyLoad().Nullable();
+			References(x => x.Study).Column("FKeyStudyID").Not.LazyLoad().Nullable().Not.Insert().Not.Update();
 		}		
 	}
 }

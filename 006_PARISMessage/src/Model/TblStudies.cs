@@ -253,18 +253,18 @@ namespace PARISMessage.Model
 			// The "timestamp" column Ver is read back as RowVersion after every write. With
 			// OptimisticLock.None it is not used to detect conflicting updates.
 			OptimisticLock.None().Version(x => x.RowVersion).Generated.Always().Column("Ver").CustomType("BinaryBlob").CustomSqlType("timestamp");
-			// These references share their columns with scalar properties. Not.Update lets only
-			// the scalar write the column, which avoids a duplicate column on update.
-			References(x => x.Patient).Column("FKeyPATID").Not.LazyLoad().Not.Update().Nullable();
+			// These references share their columns with scalar properties. Not.Insert and Not.Update let only
+			// the scalar write the column, which avoids a duplicate column on insert and update.
+			References(x => x.Patient).Column("FKeyPATID").Not.LazyLoad().Not.Update().Not.Insert().Nullable();
 			// NotFound.Ignore loads a dangling foreign key as a null reference rather than
 			// throwing.
-			References(x => x.Modality).Column("FKeyModID").Not.LazyLoad().Not.Update().Nullable().NotFound.Ignore();
-			References(x => x.Referrer).Column("FKeyUeberweiserID").Not.LazyLoad().Nullable().Not.Update().NotFound.Ignore();
+			References(x => x.Modality).Column("FKeyModID").Not.LazyLoad().Not.Update().Not.Insert().Nullable().NotFound.Ignore();
+			References(x => x.Referrer).Column("FKeyUeberweiserID").Not.LazyLoad().Nullable().Not.Update().Not.Insert().NotFound.Ignore();
 			// SendAET is joined on the AET property of TblDicomAETs, not on its id.
-			References(x => x.SendAETName).Column("SendAET").PropertyRef("AET").Not.LazyLoad().Not.Update().Nullable().NotFound.Ignore();
-			References(x => x.ArchivePath).Column("FKeyArchiveID1").Not.LazyLoad().Not.Update().Nullable().NotFound.Ignore();
-			References(x => x.Accession).Column("FKeyAccessionID").Not.LazyLoad().Not.Update().Nullable().NotFound.Ignore();
-			References(x => x.BodyPart).Column("FKeyBodypartID").Not.LazyLoad().Not.Update().Nullable().NotFound.Ignore();
+			References(x => x.SendAETName).Column("SendAET").PropertyRef("AET").Not.LazyLoad().Not.Update().Not.Insert().Nullable().NotFound.Ignore();
+			References(x => x.ArchivePath).Column("FKeyArchiveID1").Not.LazyLoad().Not.Update().Not.Insert().Nullable().NotFound.Ignore();
+			References(x => x.Accession).Column("FKeyAccessionID").Not.LazyLoad().Not.Update().Not.Insert().Nullable().NotFound.Ignore();
+			References(x => x.BodyPart).Column("FKeyBodypartID").Not.LazyLoad().Not.Update().Not.Insert().Nullable().NotFound.Ignore();
 			// Worklist is joined on StudyUID through StudyInstanceUID rather than StudyID. Inverse
 			// with Cascade.None means this side never writes or saves worklist rows. The later
 			// Not.LazyLoad overrides the earlier LazyLoad, so the set is loaded eagerly.

@@ -27,7 +27,7 @@ namespace PARISMessage.VelbeRo
             Map(x => x.CustomerName).Column("CustomerName");
             // The ID column is mapped a second time as a plain property; both mappings read the
             // same column.
-            Map(x => x.CallWorklistID).Column("CallWorklistID").Not.Nullable();
+            Map(x => x.CallWorklistID).Column("CallWorklistID").Not.Nullable().Not.Insert().Not.Update();
             Map(x => x.IsDone).Column("IsDone");
             Map(x => x.FK_UserID).Column("FK_UserID");
             Map(x => x.FK_Status1ID).Column("FK_Status1ID");
