@@ -136,14 +136,14 @@ namespace Dicom.IO
                     int start = pos;
                     while (BitConverter.ToUInt32(d, pos) != 0xE0DDFFFE) pos += 8 + (int)BitConverter.ToUInt32(d, pos + 4);
                     var bytes = new byte[pos - start];
-                    Buffer.BlockCopy(d, start, bytes, 0, bytes.Length);
+                    System.Buffer.BlockCopy(d, start, bytes, 0, bytes.Length);
                     pos += 8;
                     dataset.AddRaw(new DicomElement(tag, vr, null, bytes) { Fragments = true });
                     continue;
                 }
                 if (pos + length > d.Length) throw new DicomDataException("Element " + tag + " runs past the end of the data");
                 var value = new byte[length];
-                Buffer.BlockCopy(d, pos, value, 0, (int)length);
+                System.Buffer.BlockCopy(d, pos, value, 0, (int)length);
                 pos += (int)length;
                 if (!vr.IsString)
                 {
