@@ -441,7 +441,7 @@ namespace ImageProcessor
             int col_min, int col_max)
         {
             var output = new double[row_max - row_min];
-            var col_span = col_max - col_min + 1;
+            var col_span = col_max - col_min;
             Parallel.For(row_min, row_max, row =>
             {
                 for (var col = col_min; col < col_max; col++)
@@ -600,15 +600,15 @@ namespace ImageProcessor
         {
             var output = new double[row_max - row_min+1, col_max - col_min+1];
             var col_span = col_max - col_min + 1;
-            Parallel.For(row_min, row_max, row =>
+            Parallel.For(row_min, row_max + 1, row =>
             {
                 var avg = 0.0d;
-                for (var col = col_min; col < col_max; col++)
+                for (var col = col_min; col <= col_max; col++)
                 {
                     avg += arr[row, col];
                 }
                 avg = avg / col_span;
-                for (var col = col_min; col < col_max; col++)
+                for (var col = col_min; col <= col_max; col++)
                 {
                     output[row - row_min,col-col_min ] = avg;
                 }

@@ -12,7 +12,7 @@ namespace ImageProcessor
     {
         static Processing ()
         {
-            Control.UseNativeMKL();
+            Control.TryUseNativeMKL();
         }
 
         // Static methods
@@ -269,9 +269,7 @@ namespace ImageProcessor
             double diff = max - min;
             Parallel.For(0, pixels.Length, i =>
                 {
-                    // The output spans 0..grayScaleLength, so the maximum maps to 16384 rather
-                    // than 16383.
-                    output[i] = (pixels[i] - min) / diff * grayScaleLength;
+                    output[i] = (pixels[i] - min) / diff * (grayScaleLength - 1);
                 });
             return output;
         }
@@ -512,8 +510,7 @@ namespace ImageProcessor
             double[,] result = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
 
-            // The step is still derived from the row span although the offset advances per column.
-            double stepsize = (double)(endValue - startVal) / (yEnd - yStart);
+            double stepsize = (double)(endValue - startVal) / (xEnd - xStart);
             double addition = startVal;
 
 
@@ -757,7 +754,7 @@ namespace ImageProcessor
             // The inverse transform of the padded product is a full linear convolution of size
             // (H+kH-1) by (W+kW-1); starting the crop at half the kernel size returns an H by W
             // result aligned with the input, e.g. a 5x5 kernel skips 2 rows and 2 columns.
-            var result = ComplexMatrix2Real(FFT(product, true).SubMatrix(kernelMatrix.RowCount / 2, pixelsMatrix.RowCount, kernelMatrix.RowCount / 2, pixelsMatrix.ColumnCount));
+            var result = ComplexMatrix2Real(FFT(product, true).SubMatrix(kernelMatrix.RowCount / 2, pixelsMatrix.RowCount, kernelMatrix.ColumnCount / 2, pixelsMatrix.ColumnCount));
             GC.Collect();
             return result;
         }
@@ -768,14 +765,28 @@ namespace ImageProcessor
         /// </summary>
         public static MathNet.Numerics.LinearAlgebra.Matrix<Complex32> FFT(MathNet.Numerics.LinearAlgebra.Matrix<Complex32> pixels, bool isReverse = false)
         {
+            Action<Complex32[]> transform;
             if (!isReverse)
             { 
                 // AsymmetricScaling leaves the forward transform unscaled and divides the inverse
                 // by the element count, so a forward and inverse pair returns the original values.
-                Fourier.Forward2D(pixels, FourierOptions.AsymmetricScaling);
+                transform = line => Fourier.Forward(line, FourierOptions.AsymmetricScaling);
             } else
             {
-                Fourier.Inverse2D(pixels, FourierOptions.AsymmetricScaling);            
+                transform = line => Fourier.Inverse(line, FourierOptions.AsymmetricScaling);
+            }
+            // The managed provider has no 2-D transform: the 1-D one runs over the rows, then the columns.
+            for (int row = 0; row < pixels.RowCount; row++)
+            {
+                var line = pixels.Row(row).ToArray();
+                transform(line);
+                pixels.SetRow(row, line);
+            }
+            for (int col = 0; col < pixels.ColumnCount; col++)
+            {
+                var line = pixels.Column(col).ToArray();
+                transform(line);
+                pixels.SetColumn(col, line);
             }
             return pixels;
         }
@@ -848,9 +859,7 @@ namespace ImageProcessor
 
             if (row_max + S_margin > height - 1)
             {
-                // Clipping sets the margin to height-1 rather than to the remaining rows, so the
-                // loop can run past the last row.
-                S_margin = height - 1;
+                S_margin = height - row_max;
             }
 
             double N_step = 1.0 / N_margin;
@@ -889,7 +898,7 @@ namespace ImageProcessor
 
             if (col_max + E_margin > width - 1)
             {
-                E_margin = width - 1;
+                E_margin = width - col_max;
             }
 
             double W_step = 1.0 / W_margin;
@@ -1327,11 +1336,11 @@ namespace ImageProcessor
             int refSkip = 1250;
             // The reference is the mean of the row just above the region, skipping 1250 columns at
             // each end; row_min must be at least 1.
-            double reference = pixels.GetRow(row_min - 1).SubArray(refSkip, col_max - refSkip).Average();
+            double reference = pixels.GetRow(row_min - 1).SubArray(refSkip, col_max - 2 * refSkip).Average();
 
             for (int i = row_min; i < row_max; i++)
             {
-                double correction = pixels.GetRow(i).SubArray(col_min + refSkip, col_max - refSkip).Average(); 
+                double correction = pixels.GetRow(i).SubArray(col_min + refSkip, col_max - col_min - 2 * refSkip).Average(); 
                 // Each row is multiplied so its trimmed mean equals the reference.
                 var scale = reference / correction;
                double average = 0;

@@ -41,7 +41,7 @@ namespace ImageProcessor
                 acc_pdf += _pdf[i];
                 _cdf[i] = acc_pdf;
                 // The median is the first bin at which the cumulative probability reaches 0.5.
-                if (acc_pdf >= 0.5 && _median == 0)
+                if (acc_pdf >= 0.5 && (i == 0 || _cdf[i - 1] < 0.5))
                 {
                     _median = i;
                 }
