@@ -13,7 +13,7 @@ namespace Dicom
         private static readonly Dictionary<string, DicomVR> all = new Dictionary<string, DicomVR>();
 
         public static readonly DicomVR AE = S("AE"), AS = S("AS"), CS = S("CS"), DA = S("DA"), DS = S("DS"), DT = S("DT"),
-            IS = S("IS"), LO = S("LO"), LT = S("LT", true), PN = S("PN"), SH = S("SH"), ST = S("ST"), TM = S("TM"),
+            IS = S("IS"), LO = S("LO"), LT = S("LT"), PN = S("PN"), SH = S("SH"), ST = S("ST"), TM = S("TM"),
             UC = S("UC", true), UI = S("UI"), UR = S("UR", true), UT = S("UT", true),
             AT = B("AT", 4, false), FD = B("FD", 8, false), FL = B("FL", 4, false), SL = B("SL", 4, false), SS = B("SS", 2, false),
             UL = B("UL", 4, false), US = B("US", 2, false), SV = B("SV", 8, true), UV = B("UV", 8, true),
