@@ -389,6 +389,7 @@ namespace LocalDatabase {
         }
 
         public void UpdateImageCount() {
+            UpdateImageCount(GetData<Series>(x => true).ToArray());
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using FluentNHibernate.Cfg;
 using FluentNHibernate.Cfg.Db;
 using LocalDatabase.ModelPOCO;
 using NHibernate;
+using NHibernate.Driver.MonoSqlite;
 using NHibernate.Tool.hbm2ddl;
 using System;
 using System.Data.SqlClient;
@@ -35,7 +36,7 @@ namespace LocalDatabase {
 
             if (AppSettings.DBEngine == AppSettings.DBEngineType.LocalSQLite) {
                 // SQLite always uses viewer.db in the application folder and ignores dbFileName.
-                cfg = Fluently.Configure().Database(SQLiteConfiguration.Standard.UsingFile(Path.Combine(Utils.GetApplicationPath(), "viewer.db")));
+                cfg = Fluently.Configure().Database(SQLiteConfiguration.Standard.UsingFile(Path.Combine(Utils.GetApplicationPath(), "viewer.db")).Driver<MonoSqliteDriver>());
             } else if (AppSettings.DBEngine == AppSettings.DBEngineType.LocalSQLServer) {
                 var provider = new SqlLocalDbProvider();
                 // The LocalDB instance must be running before any connection to it is opened.

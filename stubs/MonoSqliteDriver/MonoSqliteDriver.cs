@@ -1,6 +1,7 @@
 // Stands in for System.Data.SQLite, which NHibernate's SQLite20Driver loads and which has no native part
 // for Linux Arm: an NHibernate driver over Mono's Mono.Data.Sqlite (libsqlite3), with SQLite20Driver's
-// parameter and reader settings.
+// parameter and reader settings (not its PRAGMA foreign_keys on open: Mono.Data.Sqlite aborts a command run
+// from the StateChange handler).
 using Mono.Data.Sqlite;
 using NHibernate.Driver;
 using System.Data.Common;
