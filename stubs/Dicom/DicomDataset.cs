@@ -103,7 +103,7 @@ namespace Dicom
         internal override DicomItem WithTag(DicomTag tag) { return new DicomSequence(tag, Items.Select(i => i.Clone()).ToArray()); }
     }
 
-    /// <summary>A date range query value, written "min-max" with an open end left blank.</summary>
+    /// <summary>A date range query value, written "min-max" with an open end left blank (both open: empty, matching any).</summary>
     public class DicomDateRange
     {
         public DicomDateRange() : this(DateTime.MinValue, DateTime.MaxValue) { }
@@ -118,6 +118,7 @@ namespace Dicom
 
         internal string Format(string format)
         {
+            if (Minimum == DateTime.MinValue && Maximum == DateTime.MaxValue) return "";
             return (Minimum == DateTime.MinValue ? "" : Minimum.ToString(format, CultureInfo.InvariantCulture)) + "-" +
                    (Maximum == DateTime.MaxValue ? "" : Maximum.ToString(format, CultureInfo.InvariantCulture));
         }
