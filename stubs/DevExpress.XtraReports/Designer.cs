@@ -22,7 +22,7 @@ namespace DevExpress.XtraReports.UserDesigner
     public class XRDesignPanel : Panel
     {
         readonly List<ICommandHandler> handlers = new List<ICommandHandler>();
-        readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, Name = "grid" };
+        readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, Name = "grid", AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
         bool loading;
 
         public XtraReport Report { get; private set; }
@@ -33,7 +33,7 @@ namespace DevExpress.XtraReports.UserDesigner
             foreach (var n in new[] { "Field", "Header", "Width", "Format" })
                 grid.Columns.Add(n, n);
             grid.CellValueChanged += (s, e) => Edited();
-            grid.RowsRemoved += (s, e) => Edited();
+            grid.UserDeletedRow += (s, e) => Edited();
             Controls.Add(grid);
         }
 
