@@ -38,7 +38,7 @@ namespace DicomNetwork.Tests
         }
 
         [Fact]
-        public void CStore_OldClient_UnreachableOrSilentPeer_NoSuccessAndNoHang()
+        public void UnreachableOrSilentPeer_NoSuccessAndNoHang()
         {
             var file = MakeImage("archive/a.dcm", "DOE^JOHN", "20240105", "1.2.826.0.1.3680043.2.1125.1.1");
             var watch = Stopwatch.StartNew();
@@ -53,6 +53,12 @@ namespace DicomNetwork.Tests
                 watch.Restart();
                 Assert.Null(Send(((IPEndPoint)silent.LocalEndpoint).Port, file, out error, abortAfterMs: 1000));
                 Assert.NotNull(error);
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
+
+                watch.Restart();                                           // the new client's own request timeout
+                var client = new Dicom.Network.Client.DicomClient("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port, false, "XrayJournal", "ARCHIVE", 1000, 1000);
+                client.AddRequestAsync(new DicomCFindRequest(DicomQueryRetrieveLevel.Image)).Wait();
+                Assert.Throws<AggregateException>(() => client.SendAsync().Wait(30000));
                 Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
             }
             finally { silent.Stop(); }
@@ -112,6 +118,10 @@ namespace DicomNetwork.Tests
                 Assert.Equal(0, Run("findscu", $"-S -aec ARCHIVE -k QueryRetrieveLevel=IMAGE -k PatientName=smith* -k StudyDate=20240101- -X -od \"{responses}\" 127.0.0.1 {archive.Port}"));
                 var answer = DicomFile.Open(Directory.GetFiles(responses).Single()).Dataset;
                 Assert.Equal("1.2.826.0.1.3680043.2.1125.4.2", answer.GetSingleValueOrDefault(DicomTag.SOPInstanceUID, ""));
+                var implicitOnly = Directory.CreateDirectory(Path.Combine(dir, "implicit")).FullName;     // implicit VR little endian only
+                Assert.Equal(0, Run("findscu", $"-S -xi -aec ARCHIVE -k QueryRetrieveLevel=IMAGE -k PatientName=DOE?JOHN -X -od \"{implicitOnly}\" 127.0.0.1 {archive.Port}"));
+                answer = DicomFile.Open(Directory.GetFiles(implicitOnly).Single()).Dataset;
+                Assert.Equal("1.2.826.0.1.3680043.2.1125.4.1", answer.GetSingleValueOrDefault(DicomTag.SOPInstanceUID, ""));
                 Assert.NotEqual(0, Run("echoscu", $"-aec OTHER 127.0.0.1 {archive.Port}"));   // another AE title is rejected
             }
             finally { archive.Stop(); }
