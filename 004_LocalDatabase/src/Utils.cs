@@ -180,9 +180,8 @@ namespace LocalDatabase
             int destHeight = (int)(sourceHeight * nPercent);
             Bitmap bmPhoto = new Bitmap(Width, Height, PixelFormat.Format32bppArgb);
             // Copies the source DPI so DrawImage does not rescale because of a resolution
-            // difference (under Mono a bitmap made in memory has none, and 0 is refused).
-            if (imgPhoto.HorizontalResolution > 0)
-                bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+            // difference.
+            bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
             using (Graphics grPhoto = Graphics.FromImage(bmPhoto))
             {
                 grPhoto.Clear(System.Drawing.Color.Black);

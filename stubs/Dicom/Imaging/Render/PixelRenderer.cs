@@ -85,6 +85,8 @@ namespace Dicom.Imaging.Render
                 for (int y = 0; y < height; y++)
                     Marshal.Copy(argb, y * width, locked.Scan0 + y * locked.Stride, width);
                 bitmap.UnlockBits(locked);
+                // a bitmap made in memory has 96 dpi on Windows; Mono leaves it at 0
+                bitmap.SetResolution(96, 96);
                 return bitmap;
             }
         }
