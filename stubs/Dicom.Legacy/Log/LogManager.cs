@@ -1,20 +1,12 @@
 // Stand-in for fo-dicom's logging front Dicom.Log (not served by any registry): LogManager.Default
 // hands out named loggers; NLogManager hands each message on to NLog under the same name.
-using System;
 
 namespace Dicom.Log
 {
-    public enum LogLevel { Debug, Info, Warning, Error, Fatal }
-
+    /// <summary>What the client logs: the association's progress, at level Info.</summary>
     public abstract class Logger
     {
-        public abstract void Log(LogLevel level, string msg, params object[] args);
-
-        public void Debug(string msg, params object[] args) => Log(LogLevel.Debug, msg, args);
-        public void Info(string msg, params object[] args) => Log(LogLevel.Info, msg, args);
-        public void Warn(string msg, params object[] args) => Log(LogLevel.Warning, msg, args);
-        public void Error(string msg, params object[] args) => Log(LogLevel.Error, msg, args);
-        public void Fatal(string msg, params object[] args) => Log(LogLevel.Fatal, msg, args);
+        public abstract void Info(string msg, params object[] args);
     }
 
     public class LogManager
@@ -26,7 +18,7 @@ namespace Dicom.Log
 
         private sealed class NullLogger : Logger
         {
-            public override void Log(LogLevel level, string msg, params object[] args) { }
+            public override void Info(string msg, params object[] args) { }
         }
     }
 
@@ -40,15 +32,8 @@ namespace Dicom.Log
 
             public NLogLogger(NLog.Logger logger) => this.logger = logger;
 
-            public override void Log(LogLevel level, string msg, params object[] args)
-            {
-                var nlogLevel = level == LogLevel.Debug ? NLog.LogLevel.Debug
-                    : level == LogLevel.Info ? NLog.LogLevel.Info
-                    : level == LogLevel.Warning ? NLog.LogLevel.Warn
-                    : level == LogLevel.Error ? NLog.LogLevel.Error
-                    : NLog.LogLevel.Fatal;
-                logger.Log(nlogLevel, args == null || args.Length == 0 ? msg : string.Format(msg, args));
-            }
+            public override void Info(string msg, params object[] args) =>
+                logger.Info(args == null || args.Length == 0 ? msg : string.Format(msg, args));
         }
     }
 }

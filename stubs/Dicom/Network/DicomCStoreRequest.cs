@@ -10,11 +10,8 @@ namespace Dicom.Network
 
         public DicomCStoreRequest(DicomFile file)
         {
-            File = file;
             Dataset = file.Dataset;
         }
-
-        public DicomFile File { get; }
 
         internal override string SopClassUid => Dataset.GetSingleValueOrDefault(DicomTag.SOPClassUID, "");
 

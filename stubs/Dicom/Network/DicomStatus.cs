@@ -23,7 +23,6 @@ namespace Dicom.Network
         public ushort Code { get; }
         public DicomState State { get; }
         public string Description { get; }
-        public string ErrorComment { get; internal set; }
 
         /// <summary>The status a response carries, by its code (PS3.7 C.1 to C.4).</summary>
         public static DicomStatus Lookup(ushort code)

@@ -13,10 +13,10 @@ namespace Dicom.Network
     {
         public const ushort AffectedSOPClassUID = 0x0002, CommandField = 0x0100, MessageID = 0x0110,
             MessageIDBeingRespondedTo = 0x0120, Priority = 0x0700, CommandDataSetType = 0x0800,
-            Status = 0x0900, ErrorComment = 0x0902, AffectedSOPInstanceUID = 0x1000;
+            Status = 0x0900, AffectedSOPInstanceUID = 0x1000;
 
-        public const ushort CStoreRQ = 0x0001, CStoreRSP = 0x8001, CFindRQ = 0x0020, CFindRSP = 0x8020,
-            CEchoRQ = 0x0030, CEchoRSP = 0x8030, CCancelRQ = 0x0FFF;
+        /// <summary>Command fields of the requests; a response's is the request's with bit 15 set.</summary>
+        public const ushort CStoreRQ = 0x0001, CFindRQ = 0x0020, CEchoRQ = 0x0030;
 
         // Elements of VR US; the group length is UL; every other element here is a string.
         private static readonly HashSet<ushort> UsElements = new HashSet<ushort>
