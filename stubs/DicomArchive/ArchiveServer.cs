@@ -45,8 +45,7 @@ namespace DicomArchive
                         new Thread(() => Serve(client)) { IsBackground = true }.Start();
                     }
                 }
-                catch (SocketException) { }          // Stop()
-                catch (ObjectDisposedException) { }
+                catch (Exception) { }                    // Stop()
             }) { IsBackground = true }.Start();
         }
 
