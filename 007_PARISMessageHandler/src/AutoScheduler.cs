@@ -262,7 +262,7 @@ namespace PARISMessageHandler
             var nextDTSlot = DateTime.Now;
             using (var session = NHibernateSession.OpenSession())
             {
-                var galdedexMethodsExecutor = new GALDEDEXModelMethodsExecutor(session);
+                var galdedexMethodsExecutor = NHibernateSession.CreateExecutor(session);
                 nextDTSlot = galdedexMethodsExecutor.GetFreeSlot(aetId, DateTime.Today, TimeSlotWidth);
             }
             // For example, with 10-minute slots a free time of 09:43:20 becomes 09:50:00.

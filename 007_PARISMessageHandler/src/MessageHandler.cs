@@ -139,7 +139,7 @@ namespace PARISMessageHandler
                     {
                         Type tp = ResolveType(message.RequestValueType);
                         Type ctp = ResolveType(message.RequestSingleElementType);
-                        MethodInfo serialize = typeof(MessageHandler).GetMethod("SerializeObject");
+                        MethodInfo serialize = typeof(Utility).GetMethod("SerializeObject");
                         MethodInfo serializeGeneric = serialize.MakeGenericMethod(tp);
                         MethodInfo m = typeof(MessageHandler).GetMethod("GetData");
                         MethodInfo generic = m.MakeGenericMethod(ctp);
@@ -205,6 +205,15 @@ namespace PARISMessageHandler
                     result.ReturnValueBinary = Utility.SerializeObjectBinary(res);
                     result.ReturnValue = "0";
                     
+                    break;
+                case "SAVE_ME3":
+                    result.ReturnValueBinary = Utility.SerializeObjectBinary(SaveData2(Utility.DeserializeObjectFromBinary(message.ParameterBinary)));
+                    result.ReturnValue = "0";
+                    break;
+                case "UPDATEPATID":
+                    var patIds = message.ParameterString.Split('|');
+                    using (var session = NHibernateSession.OpenSession())
+                        result.ReturnValue = session.CreateQuery("update TblPatienten set PATID1 = :patId1 where PATID = :patId").SetString("patId1", patIds[1]).SetInt32("patId", Convert.ToInt32(patIds[0])).ExecuteUpdate() == 1 ? "OK" : "ERROR";
                     break;
                 case "SAVE_ME":
                     result.ReturnValue = SaveData(Utility.DeserializeObjectFromBinary(message.ParameterBinary)).ToString();
@@ -274,13 +283,13 @@ namespace PARISMessageHandler
                     break;
                 case "CHECK_OBJECT_STATE2":
                     var dict2 = Utility.DeserializeObjectFromBinary(message.ParameterBinary) as Dictionary<object, string>;
-                    var crit = Utility.DeserializeObjectFromBinary(message.SerialzedNHQuery) as QueryOver;
+                    var crit = new ExpressionSerializer(new BinarySerializer()).DeserializeBinary(message.SerialzedNHQuery);
                     if (dict2 == null || crit == null)
                         result.ReturnValue = "ERROR. Parameter must be of Dictionary<int,string> type. Or there is no query specified";
                     else
                     {
                         Type classType = ResolveType(message.RequestValueType);
-                        var newSelection = GetData<IEntityBase>(crit);
+                        var newSelection = (System.Collections.IList)typeof(MessageHandler).GetMethod("FilterBy").MakeGenericMethod(classType).Invoke(this, new object[] { crit });
                         if (newSelection.Count != dict2.Count)  // Count didn't match - return all records
                             result.ReturnValueBinary = Utility.SerializeObjectBinary(newSelection);
                         else
@@ -373,7 +382,7 @@ namespace PARISMessageHandler
                     {
                         var tblName = GetTableName(objectToSave, session);
                         var idName = GetTableIdentifierName(objectToSave, session);
-                        GALDEDEXModelMethodsExecutor methExecutor = new GALDEDEXModelMethodsExecutor(session);
+                        ISSTBWModelMethodsExecutor methExecutor = NHibernateSession.CreateExecutor(session);
                         var newId = methExecutor.GetNewID(tblName);
                         SetIdentifier(objectToSave, session, newId);
                     }
@@ -407,7 +416,7 @@ namespace PARISMessageHandler
                     {
                         var tblName = GetTableName(objectToSave, session);
                         var idName = GetTableIdentifierName(objectToSave, session);
-                        GALDEDEXModelMethodsExecutor methExecutor = new GALDEDEXModelMethodsExecutor(session);
+                        ISSTBWModelMethodsExecutor methExecutor = NHibernateSession.CreateExecutor(session);
                         var newId = methExecutor.GetNewID(tblName);
                         SetIdentifier(objectToSave, session, newId);
                     }
@@ -461,7 +470,7 @@ namespace PARISMessageHandler
 
         private void SetIdentifier(object entity, ISession session, object value)
         {
-            (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).SetIdentifier(entity, value, EntityMode.Poco);
+            (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).SetIdentifier(entity, value);
         }
 
         private string GetTableName(object entity, ISession session)
@@ -484,7 +493,7 @@ namespace PARISMessageHandler
 
         private object GetIdentifierValue(object entity, ISession session)
         {
-            var ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).GetIdentifier(entity, EntityMode.Poco);
+            var ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).GetIdentifier(entity);
             return ret;
         }
 
@@ -543,6 +552,9 @@ namespace PARISMessageHandler
 
         public static string ConnectionString = "Server=dbhost.example\\SQLEXPRESS;initial catalog=SSTDB2_ORYGINAL;user=sa;password=<password>;";
 
+        // true: ConnectionString names a MySQL/MariaDB server
+        public static bool UseMySql = false;
+
         static ISessionFactory SessionFactory
         {
             get
@@ -557,7 +569,7 @@ namespace PARISMessageHandler
         private static void InitializeSessionFactory()
         {
             _sessionFactory = FluentNHibernate.Cfg.Fluently.Configure()
-                .Database(FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql2005.ConnectionString(ConnectionString))
+                .Database(UseMySql ? (FluentNHibernate.Cfg.Db.IPersistenceConfigurer)FluentNHibernate.Cfg.Db.MySQLConfiguration.Standard.Driver<NHibernate.Driver.MySqlConnector.MySqlConnectorDriver>().ConnectionString(ConnectionString) : FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql2005.ConnectionString(ConnectionString))
                 .Mappings(m => m.FluentMappings.AddFromAssemblyOf<TblAccessions>())
                 .BuildConfiguration().BuildSessionFactory();
         }
@@ -565,6 +577,11 @@ namespace PARISMessageHandler
         public static ISession OpenSession()
         {
             return SessionFactory.OpenSession();
+        }
+
+        public static ISSTBWModelMethodsExecutor CreateExecutor(ISession session)
+        {
+            return UseMySql ? (ISSTBWModelMethodsExecutor)new GALDEDEXModelMethodsExecutorMySQL(session) : new GALDEDEXModelMethodsExecutor(session);
         }
     }
 }

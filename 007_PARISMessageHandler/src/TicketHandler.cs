@@ -423,7 +423,7 @@ namespace PARISMessageHandler
 
         static object GetNewID(object entity, NHibernate.ISession session)
         {
-            var methodExecutor = new GALDEDEXModelMethodsExecutor(session);
+            var methodExecutor = NHibernateSession.CreateExecutor(session);
             var retVal = methodExecutor.GetNewID(GetTableName(entity, session));
             return retVal;
         }
