@@ -569,8 +569,9 @@ namespace PARISMessageHandler
         private static void InitializeSessionFactory()
         {
             _sessionFactory = FluentNHibernate.Cfg.Fluently.Configure()
-                .Database(UseMySql ? (FluentNHibernate.Cfg.Db.IPersistenceConfigurer)FluentNHibernate.Cfg.Db.MySQLConfiguration.Standard.Driver<NHibernate.Driver.MySqlConnector.MySqlConnectorDriver>().ConnectionString(ConnectionString) : FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql2005.ConnectionString(ConnectionString))
+                .Database(UseMySql ? (FluentNHibernate.Cfg.Db.IPersistenceConfigurer)FluentNHibernate.Cfg.Db.MySQLConfiguration.Standard.Dialect<NHibernate.Dialect.MySQL57Dialect>().Driver<NHibernate.Driver.MySqlConnector.MySqlConnectorDriver>().ConnectionString(ConnectionString) : FluentNHibernate.Cfg.Db.MsSqlConfiguration.MsSql2005.ConnectionString(ConnectionString))
                 .Mappings(m => m.FluentMappings.AddFromAssemblyOf<TblAccessions>())
+                .ExposeConfiguration(c => c.SetProperty(NHibernate.Cfg.Environment.Hbm2ddlKeyWords, "auto-quote"))
                 .BuildConfiguration().BuildSessionFactory();
         }
 
