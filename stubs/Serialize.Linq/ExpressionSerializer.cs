@@ -186,6 +186,9 @@ namespace Serialize.Linq.Serializers
                     return Expression.Condition(Read(r, scope), Read(r, scope), Read(r, scope), type);
                 case ExpressionType.Not:
                 case ExpressionType.Negate:
+                case ExpressionType.NegateChecked:
+                case ExpressionType.UnaryPlus:
+                case ExpressionType.OnesComplement:
                 case ExpressionType.Convert:
                 case ExpressionType.ConvertChecked:
                 case ExpressionType.Quote:

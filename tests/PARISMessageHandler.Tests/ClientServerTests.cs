@@ -136,18 +136,19 @@ namespace PARISMessageHandler.Tests
         [Theory, InlineData(false), InlineData(true)]
         public void Job4_CheckObjectVersions(bool encrypted)
         {
-            var patientId = NewPatient("Versions" + unique);
-            var study = NewStudy(patientId);
+            var lastName = "Versions" + unique;
+            var study = NewStudy(NewPatient(lastName));
             WithEncryption(encrypted, () =>
             {
+                System.Linq.Expressions.Expression<Func<TblStudies, bool>> patientsStudies = x => x.Patient.PATNachname == lastName;
                 var held = new Dictionary<object, string> { { study.StudyID, study.GetDeepSignature() } };
-                Assert.Null(client.CheckObjectVersions<TblStudies>(held, x => x.FKeyPATID == patientId));
+                Assert.Null(client.CheckObjectVersions<TblStudies>(held, patientsStudies));
 
-                Assert.Equal(study.StudyID, client.CheckObjectVersions<TblStudies>(new Dictionary<object, string>(), x => x.FKeyPATID == patientId).Single().StudyID);
+                Assert.Equal(study.StudyID, client.CheckObjectVersions<TblStudies>(new Dictionary<object, string>(), patientsStudies).Single().StudyID);
 
                 study.StudyDescription = "changed";
                 client.SaveObject3(study);
-                var current = client.CheckObjectVersions<TblStudies>(held, x => x.FKeyPATID == patientId);
+                var current = client.CheckObjectVersions<TblStudies>(held, patientsStudies);
                 Assert.Equal("changed", current.Single().StudyDescription);
                 return 0;
             });
