@@ -41,6 +41,7 @@ namespace PARISMessageHandler.Tests
         }
     }
 
+    [Collection("MessageServer")]
     public class ClientServerTests : IClassFixture<ServerFixture>
     {
         readonly ServerFixture server;
