@@ -28,7 +28,7 @@ namespace PARISMessageHandler
         {
             ReadSettings();
             Start(Port);
-            StartBackgroundWork(new TicketHandler(), new AutoScheduler(), new DicomHandler());
+            StartBackgroundWork();
             logger.Info("Listening on port " + Port);
             Thread.Sleep(Timeout.Infinite);
         }
@@ -94,22 +94,24 @@ namespace PARISMessageHandler
         }
 
         /// <summary>
-        /// Tickets, scheduling and sending images, one after another; the next run starts
-        /// BackgroundInterval after the last one ended, so runs never overlap.
+        /// Tickets, scheduling and sending images, one after another, each with handlers made for the run (so lines
+        /// added to sitemap.txt count from the next run); the next run starts BackgroundInterval after the last one
+        /// ended, so runs never overlap, and a job that fails is logged without keeping the others from their turn.
         /// </summary>
-        private static void StartBackgroundWork(TicketHandler tickets, AutoScheduler scheduler, DicomHandler dicom)
+        private static void StartBackgroundWork()
         {
             backgroundTimer = new Timer(state =>
             {
-                try
+                foreach (Action job in new Action[] { () => new TicketHandler().HandleTickets(), () => new AutoScheduler().DoAutoAssignment(), () => new DicomHandler().HandleSendImages() })
                 {
-                    tickets.HandleTickets();
-                    scheduler.DoAutoAssignment();
-                    dicom.HandleSendImages();
-                }
-                catch (Exception e)
-                {
-                    logger.Error("Background - " + e.Message);
+                    try
+                    {
+                        job();
+                    }
+                    catch (Exception e)
+                    {
+                        logger.Error("Background - " + e.Message);
+                    }
                 }
                 backgroundTimer.Change(BackgroundInterval, Timeout.Infinite);
             });
