@@ -69,8 +69,8 @@ namespace PARISMessageHandler.Tests
             });
         }
 
-        static TblDicomAETs NewAet(string aet, int port, string location = null) =>
-            Save(new TblDicomAETs { AETID = NewId("tbldicomaets"), AET = aet, IPAdress = "127.0.0.1", IPPort = port, ModalityLocation = location });
+        static TblDicomAETs NewAet(string aet, int port, string location = null, int sign = 1) =>
+            Save(new TblDicomAETs { AETID = sign * NewId("tbldicomaets"), AET = aet, IPAdress = "127.0.0.1", IPPort = port, ModalityLocation = location });
 
         static string WriteTicket(string folder, PARISTicket ticket)
         {
@@ -214,8 +214,10 @@ namespace PARISMessageHandler.Tests
         [Fact]
         public void Job4_AutoAssignment_WritesRulesAndBooksANewStudyOnTheLeastLoadedStationAtTheNextFreeSlot()
         {
-            var free = NewAet("FREE" + unique.Substring(0, 8), 104, "Reading");
-            var busy = NewAet("BUSY" + unique.Substring(0, 8), 104, "Reading");
+            // ids below all others: no booking of another test lands on them, and the free one comes first of the stations
+            // without bookings from today (in the order the scheduler keeps), whatever other stations the database holds
+            var free = NewAet("FREE" + unique.Substring(0, 8), 104, "Reading", -1);
+            var busy = NewAet("BUSY" + unique.Substring(0, 8), 104, "Reading", -1);
             var rules = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Rules");
             try
             {
