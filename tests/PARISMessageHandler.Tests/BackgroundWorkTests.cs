@@ -170,9 +170,13 @@ namespace PARISMessageHandler.Tests
             booking.Booking = new BookingInfo { LocalAETId = reader.AETID };
             var bookingFile = WriteTicket(TicketHandler.TicketOutGoingPath, booking);
             var reportingFile = WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, study, "R" + unique));
-            var unmappedFile = WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, study, "U" + unique));
+            WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, study, "U" + unique));
+            var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
+            NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(log, NLog.LogLevel.Error);
 
             new TicketHandler().HandleTickets();
+
+            Assert.Contains(log.Logs, x => x.Contains("U" + unique + " is not mapped"));
 
             Assert.Equal(new[] { Path.GetFileName(bookingFile) }, Directory.GetFiles(bookingSite).Select(Path.GetFileName));
             Assert.Equal(new[] { Path.GetFileName(reportingFile) }, Directory.GetFiles(reportingSite).Select(Path.GetFileName));
@@ -291,7 +295,10 @@ namespace PARISMessageHandler.Tests
             }
 
             Assert.Equal(study.StudyUID + ".9", Dicom.DicomFile.Open(Directory.GetFiles(received).Single()).Dataset.GetSingleValueOrDefault(Dicom.DicomTag.SOPInstanceUID, ""));
-            Assert.Equal("VARIOSTORAGE " + reader.AET, File.ReadAllText(Path.Combine(dir, "titles")).Trim());
+            var titles = Path.Combine(dir, "titles");                  // written by a shell that storescp starts
+            for (int i = 0; i < 50 && !(File.Exists(titles) && File.ReadAllText(titles).EndsWith("\n")); i++)
+                Thread.Sleep(100);
+            Assert.Equal("VARIOSTORAGE " + reader.AET, File.ReadAllText(titles).Trim());
             Assert.Equal(new[] { "b.dcm" }, Directory.GetFiles(Queue()).Select(Path.GetFileName));
         }
 
