@@ -82,6 +82,7 @@ namespace DevExpress.XtraReports.UserDesigner
         public XRDesignFormEx()
         {
             Text = "Report Designer";
+            Size = new System.Drawing.Size(800, 500);
             var bar = new ToolStrip();
             bar.Items.Add(new ToolStripButton("Save", null, (s, e) => DesignPanel.ExecCommand(ReportCommand.SaveFile)) { Name = "Save" });
             bar.Items.Add(new ToolStripButton("Save As", null, (s, e) => DesignPanel.ExecCommand(ReportCommand.SaveFileAs)) { Name = "SaveAs" });

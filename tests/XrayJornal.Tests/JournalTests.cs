@@ -251,5 +251,44 @@ namespace XrayJornal.Tests
                 File.WriteAllText(template, original);
             }
         }
+
+        // Closing the designer with unsaved changes asks first: Cancel keeps it open, Yes saves to the template and closes.
+        [Fact]
+        public void ClosingChangedDesignerAsksAndYesSavesTheTemplate()
+        {
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports", "xrayjournal.rpx");
+            string original = File.ReadAllText(template);
+            int step = 0;
+            bool openAfterCancel = false;
+            try
+            {
+                OnUi(() => CustomReportDesigner.OpenDesigner(template), f =>
+                {
+                    var designer = (XRDesignFormEx)f;
+                    // The prompt runs its own modal loop inside Close, so a second timer answers it.
+                    var answer = new Timer { Interval = 200 };
+                    answer.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(b => b.GetType().Name == "MessageBoxForm").ToList())
+                            box.Controls.OfType<Button>().First(b => b.Text == (step == 1 ? "Cancel" : "Yes")).PerformClick();
+                    };
+                    answer.Start();
+                    step = 1;
+                    designer.DesignPanel.Controls.OfType<DataGridView>().Single().Rows[9].Cells[1].Value = "Dose (Gy*cm2)";
+                    designer.Close();
+                    openAfterCancel = designer.Visible;
+                    step = 2;
+                    designer.Close();
+                    answer.Dispose();
+                    return true;
+                });
+                Assert.True(openAfterCancel);
+                Assert.Contains("Dose (Gy*cm2)", File.ReadAllText(template));
+            }
+            finally
+            {
+                File.WriteAllText(template, original);
+            }
+        }
     }
 }
