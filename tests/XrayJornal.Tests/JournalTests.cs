@@ -118,8 +118,9 @@ namespace XrayJornal.Tests
                 timer.Dispose();
             });
             thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
             thread.Start();
-            thread.Join();
+            if (!thread.Join(120000)) throw new TimeoutException("a window stayed open");
             if (error != null) throw new Exception("UI step failed", error);
         }
 
