@@ -54,16 +54,18 @@ namespace PARISMessageHandler.Tests
                 return Convert.ToInt32(NHibernateSession.CreateExecutor(s).GetNewID(table));
         }
 
+        TblStudies NewStudy(DateTime? registered = null, params string[] files) => NewStudy("S" + unique, registered, files);
+
         /// <summary>A study (with its patient and archive) whose folder holds the given files.</summary>
-        TblStudies NewStudy(DateTime? registered = null, params string[] files)
+        TblStudies NewStudy(string folder, DateTime? registered, params string[] files)
         {
             var archive = Save(new TblArchivePathes { ArchiveID = NewId("tblarchivepathes"), ArchivePath = Path.Combine(dir, "archive") });
-            var patient = Save(new TblPatienten { PATID = NewId("`tblpatienten`"), PATID1 = "P" + unique, PATNachname = "Background", PATVorname = "Berta" });
+            var patient = Save(new TblPatienten { PATID = NewId("`tblpatienten`"), PATID1 = "P" + unique, PATNachname = "B" + unique, PATVorname = "Berta", PATGebDatum = new DateTime(1970, 1, 2) });
             foreach (var file in files)
-                File.WriteAllText(Path.Combine(studyDir, file), file);
+                File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(dir, "archive", folder)).FullName, file), file);
             return Save(new TblStudies
             {
-                StudyID = NewId("tblstudies"), FKeyPATID = patient.PATID, FKeyArchiveID1 = archive.ArchiveID, StudyDirectory1 = "S" + unique,
+                StudyID = NewId("tblstudies"), FKeyPATID = patient.PATID, FKeyArchiveID1 = archive.ArchiveID, StudyDirectory1 = folder,
                 StudyUID = "1.2.826.0.1.3680043.9." + Math.Abs(unique.GetHashCode()) + "." + NewId("tblstudies"), SendAET = "Unknown",
                 RegisterDateTime = registered, StudyDate = registered
             });
@@ -85,9 +87,18 @@ namespace PARISMessageHandler.Tests
             Study = new StudyInfo { LocalStudyId = study.StudyID, StudyUID = study.StudyUID, ReportingSite = site }
         };
 
-        /// <summary>sitemap.txt in the program folder: "site|folder" lines.</summary>
-        static void SiteMap(params string[] lines) =>
-            File.WriteAllLines(Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "sitemap.txt"), lines);
+        /// <summary>Adds a line "site|folder" to sitemap.txt in the program folder.</summary>
+        static void SiteMap(string line) =>
+            File.AppendAllLines(Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "sitemap.txt"), new[] { line });
+
+        /// <summary>An outgoing booking of the study on the station, for a site mapped with "+" to the folder "booking".</summary>
+        string Book(TblStudies study, TblDicomAETs station)
+        {
+            SiteMap("B" + unique + "|" + Directory.CreateDirectory(Path.Combine(dir, "booking")).FullName + "+");
+            var booking = Ticket(TicketType.Booking, study, "B" + unique);
+            booking.Booking = new BookingInfo { LocalAETId = station.AETID };
+            return WriteTicket(TicketHandler.TicketOutGoingPath, booking);
+        }
 
         string Queue(string name = "") => Path.Combine(TicketHandler.TicketOutGoingPath, "DicomQueue", name);
 
@@ -163,12 +174,9 @@ namespace PARISMessageHandler.Tests
         {
             var study = NewStudy(null, "a.dcm", "b.SR", "c.pr", "d.txt");
             var reader = NewAet("READ" + unique.Substring(0, 8), 11112);
-            var bookingSite = Directory.CreateDirectory(Path.Combine(dir, "booking")).FullName;
+            var bookingFile = Book(study, reader);
             var reportingSite = Directory.CreateDirectory(Path.Combine(dir, "reporting")).FullName;
-            SiteMap("B" + unique + "|" + bookingSite + "+", "R" + unique + "|" + reportingSite);
-            var booking = Ticket(TicketType.Booking, study, "B" + unique);
-            booking.Booking = new BookingInfo { LocalAETId = reader.AETID };
-            var bookingFile = WriteTicket(TicketHandler.TicketOutGoingPath, booking);
+            SiteMap("R" + unique + "|" + reportingSite);
             var reportingFile = WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, study, "R" + unique));
             WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, study, "U" + unique));
             var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
@@ -178,7 +186,7 @@ namespace PARISMessageHandler.Tests
 
             Assert.Contains(log.Logs, x => x.Contains("U" + unique + " is not mapped"));
 
-            Assert.Equal(new[] { Path.GetFileName(bookingFile) }, Directory.GetFiles(bookingSite).Select(Path.GetFileName));
+            Assert.Equal(new[] { Path.GetFileName(bookingFile) }, Directory.GetFiles(Path.Combine(dir, "booking")).Select(Path.GetFileName));
             Assert.Equal(new[] { Path.GetFileName(reportingFile) }, Directory.GetFiles(reportingSite).Select(Path.GetFileName));
             Assert.Empty(Directory.GetFiles(TicketHandler.TicketOutGoingPath));
             Assert.Equal(new[] { "a.dcm", "b.SR", "c.pr" }, Directory.GetFiles(Queue()).Select(Path.GetFileName).OrderBy(x => x));
@@ -189,14 +197,29 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
+        public void Job2_BookingWithPriors_QueuesTheImagesOfThePatientsOtherStudies()
+        {
+            var study = NewStudy(null, "a.dcm");
+            NewStudy("prior", null, "p.dcm");                           // another patient row of the same name and birth date
+            Book(study, NewAet("READ" + unique.Substring(0, 8), 11112));
+            TicketHandler.IncludePriors = true;
+            try
+            {
+                new TicketHandler().HandleTickets();
+            }
+            finally
+            {
+                TicketHandler.IncludePriors = false;
+            }
+            Assert.Equal(new[] { "a.dcm", "p.dcm" }, Directory.GetFiles(Queue()).Select(Path.GetFileName).OrderBy(x => x));
+        }
+
+        [Fact]
         public void Job3_ImagesArrivingLaterInAQueuedStudy_AreQueuedOnceWithSendImagesOnlyOnce()
         {
             var study = NewStudy(null, "a.dcm");
             var reader = NewAet("READ" + unique.Substring(0, 8), 11112);
-            SiteMap("B" + unique + "|" + Directory.CreateDirectory(Path.Combine(dir, "booking")).FullName + "+");
-            var booking = Ticket(TicketType.Booking, study, "B" + unique);
-            booking.Booking = new BookingInfo { LocalAETId = reader.AETID };
-            WriteTicket(TicketHandler.TicketOutGoingPath, booking);
+            Book(study, reader);
             var tickets = new TicketHandler();
             tickets.HandleTickets();
             File.Delete(Queue("a.dcm"));                                // sent
@@ -274,10 +297,7 @@ namespace PARISMessageHandler.Tests
             var received = Directory.CreateDirectory(Path.Combine(dir, "received")).FullName;
             int port = FreePort();
             var reader = NewAet("STORE" + unique.Substring(0, 8), port);
-            SiteMap("B" + unique + "|" + Directory.CreateDirectory(Path.Combine(dir, "booking")).FullName + "+");
-            var booking = Ticket(TicketType.Booking, study, "B" + unique);
-            booking.Booking = new BookingInfo { LocalAETId = reader.AETID };
-            WriteTicket(TicketHandler.TicketOutGoingPath, booking);
+            Book(study, reader);
             new TicketHandler().HandleTickets();
 
             using (var storescp = Process.Start(new ProcessStartInfo("storescp", $"-od \"{received}\" -xcr \"echo #a #c > {dir}/titles\" {port}") { UseShellExecute = false }))
