@@ -71,8 +71,6 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
-        public object EditValue { get => Text; set => Text = value?.ToString(); }
-
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
@@ -100,8 +98,6 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
 
-        public event EventHandler EditValueChanged;
-
         public object EditValue
         {
             get => Checked ? (DateTime?)Value.Date : null;
@@ -110,12 +106,6 @@ namespace DevExpress.XtraEditors
                 if (value is DateTime d) { Value = d; Checked = true; }
                 else Checked = false;
             }
-        }
-
-        protected override void OnValueChanged(EventArgs e)
-        {
-            base.OnValueChanged(e);
-            EditValueChanged?.Invoke(this, e);
         }
     }
 
@@ -128,8 +118,6 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemImageComboBox Properties { get; }
-
-        public object EditValue => (SelectedItem as ImageComboBoxItem)?.Value;
     }
 }
 
