@@ -6,14 +6,15 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Dicom;
-using Dicom.Network;
 using DicomArchive;
+using PARISMessageHandler;
 using Xunit;
 
 namespace DicomNetwork.Tests
 {
-    /// <summary>The network jobs against real peers: dcmtk's storescp and findscu, and the archive
-    /// stand-in serving files made here with dcmtk's dump2dcm.</summary>
+    /// <summary>Sending to a peer that can't take the file, and the archive stand-in checked with dcmtk's findscu
+    /// and echoscu, real peers, serving files made here with dcmtk's dump2dcm. (A C-STORE that arrives is tested
+    /// through the server's queue, a C-FIND through the journal window.)</summary>
     public class DicomNetworkTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "dicomnet-" + Guid.NewGuid().ToString("N"));
@@ -23,85 +24,24 @@ namespace DicomNetwork.Tests
         public void Dispose() => Directory.Delete(dir, true);
 
         [Fact]
-        public void CStore_OldClient_FileArrivesAtStorescpWithSuccess()
+        public void SendImage_UnreachableOrSilentPeer_NoSuccessAndNoHangPastTheTimeout()
         {
             var file = MakeImage("archive/a.dcm", "DOE^JOHN", "20240105", "1.2.826.0.1.3680043.2.1125.1.1");
-            var received = Directory.CreateDirectory(Path.Combine(dir, "received")).FullName;
-            int port = FreePort();
-            using (var storescp = Start("storescp", $"-aet STORESCP -od \"{received}\" {port}"))
-            {
-                WaitForListener(port);
-                Assert.Equal(DicomStatus.Success, Send(port, file, out _));
-                var stored = Directory.GetFiles(received).Single();
-                Assert.Equal("DOE^JOHN", DicomFile.Open(stored).Dataset.GetSingleValueOrDefault(DicomTag.PatientName, ""));
-            }
-        }
-
-        [Fact]
-        public void UnreachableOrSilentPeer_NoSuccessAndNoHang()
-        {
-            var file = MakeImage("archive/a.dcm", "DOE^JOHN", "20240105", "1.2.826.0.1.3680043.2.1125.1.1");
+            var handler = new DicomHandler();
             var watch = Stopwatch.StartNew();
-            Assert.Null(Send(FreePort(), file, out var error));           // nothing listens: refused at once
-            Assert.NotNull(error);
+            Assert.False(handler.SendImage("127.0.0.1", FreePort(), "STORESCP", "VARIOSTORAGE", file));   // nothing listens: refused at once
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
 
-            var silent = new TcpListener(IPAddress.Loopback, 0);          // accepts, never answers: aborted by the caller's timer
+            var silent = new TcpListener(IPAddress.Loopback, 0);          // accepts, never answers: aborted by SendImage's timer
             silent.Start();
             try
             {
+                DicomHandler.ImageSendTimeout = 1;                         // minutes
                 watch.Restart();
-                Assert.Null(Send(((IPEndPoint)silent.LocalEndpoint).Port, file, out error, abortAfterMs: 1000));
-                Assert.NotNull(error);
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
-
-                watch.Restart();                                           // the new client's own request timeout
-                var client = new Dicom.Network.Client.DicomClient("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port, false, "XrayJournal", "ARCHIVE", 1000, 1000);
-                client.AddRequestAsync(new DicomCFindRequest(DicomQueryRetrieveLevel.Image)).Wait();
-                Assert.Throws<AggregateException>(() => client.SendAsync().Wait(30000));
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
+                Assert.False(handler.SendImage("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port, "STORESCP", "VARIOSTORAGE", file));
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(75));
             }
             finally { silent.Stop(); }
-        }
-
-        [Fact]
-        public void CFind_NewClient_ReturnsMatchingImagesWithTheirDatasets()
-        {
-            MakeImage("archive/1.dcm", "DOE^JOHN", "20240105", "1.2.826.0.1.3680043.2.1125.2.1");
-            MakeImage("archive/2.dcm", "DOE^JANE", "20240320", "1.2.826.0.1.3680043.2.1125.2.2");
-            MakeImage("archive/3.dcm", "SMITH^ANNA", "20240110", "1.2.826.0.1.3680043.2.1125.2.3");
-            MakeImage("archive/4.dcm", "DOE^JOSEF", "20240131", "1.2.826.0.1.3680043.2.1125.2.4");
-            var archive = new ArchiveServer(0, "ARCHIVE", Path.Combine(dir, "archive"));
-            archive.Start();
-            try
-            {
-                var found = Query(archive.Port, "DOE*", new DateTime(2024, 1, 1), new DateTime(2024, 1, 31), 0);
-                Assert.Equal(new[] { "DOE^JOHN", "DOE^JOSEF" }, found.Select(d => d.GetSingleValueOrDefault(DicomTag.PatientName, "")));
-                Assert.Equal("1.2.826.0.1.3680043.2.1125.2.1", found[0].GetSingleValueOrDefault(DicomTag.SOPInstanceUID, ""));
-                Assert.Equal(new byte[] { 1, 2, 3, 4 }, found[0].Get<byte[]>(DicomTag.PixelData, 0));
-            }
-            finally { archive.Stop(); }
-        }
-
-        [Fact]
-        public void CFind_OpenRangesSingleDateAndSortOrder()
-        {
-            MakeImage("archive/1.dcm", "DOE^JOHN", "20240105", "1.2.826.0.1.3680043.2.1125.3.1");
-            MakeImage("archive/2.dcm", "ADAMS^ANN", "20240320", "1.2.826.0.1.3680043.2.1125.3.2");
-            MakeImage("archive/3.dcm", "SMITH^ANNA", "20231231", "1.2.826.0.1.3680043.2.1125.3.3");
-            var archive = new ArchiveServer(0, "ARCHIVE", Path.Combine(dir, "archive"));
-            archive.Start();
-            try
-            {
-                string[] Names(DateTime? start, DateTime? end, int sort) =>
-                    Query(archive.Port, null, start, end, sort).Select(d => d.GetSingleValueOrDefault(DicomTag.PatientName, "")).ToArray();
-                Assert.Equal(new[] { "SMITH^ANNA", "DOE^JOHN", "ADAMS^ANN" }, Names(null, null, 1));
-                Assert.Equal(new[] { "ADAMS^ANN", "DOE^JOHN" }, Names(new DateTime(2024, 1, 1), null, 0));
-                Assert.Equal(new[] { "SMITH^ANNA", "DOE^JOHN" }, Names(null, new DateTime(2024, 1, 5), 1));
-                Assert.Equal(new[] { "ADAMS^ANN" }, Names(new DateTime(2024, 3, 20), new DateTime(2024, 3, 20), 0));
-                Assert.Empty(Query(archive.Port, "DOE?JAN*", null, null, 0));
-            }
-            finally { archive.Stop(); }
         }
 
         [Fact]
@@ -125,50 +65,6 @@ namespace DicomNetwork.Tests
                 Assert.NotEqual(0, Run("echoscu", $"-aec OTHER 127.0.0.1 {archive.Port}"));   // another AE title is rejected
             }
             finally { archive.Stop(); }
-        }
-
-        /// <summary>As PARISMessageHandler's DicomHandler.SendImage sends: the old client, the status
-        /// from OnResponseReceived, Abort from a timer.</summary>
-        private static DicomStatus Send(int port, string file, out Exception error, int abortAfterMs = 60000)
-        {
-            var client = new Dicom.Network.DicomClient { Logger = Dicom.Log.LogManager.Default.GetLogger("dicom") };
-            var request = new DicomCStoreRequest(DicomFile.Open(file));
-            DicomStatus status = null;
-            request.OnResponseReceived += (DicomCStoreRequest req, DicomCStoreResponse response) => status = response.Status;
-            client.AddRequest(request);
-            error = null;
-            using (new Timer(_ => client.Abort(), null, abortAfterMs, Timeout.Infinite))
-            {
-                try { client.Send("127.0.0.1", port, false, "VARIOSTORAGE", "STORESCP"); }
-                catch (Exception e) { error = e; }
-            }
-            return status;
-        }
-
-        /// <summary>As XrayJornal's DicomUtils.GetData builds and sends its query.</summary>
-        private static System.Collections.Generic.List<DicomDataset> Query(int port, string patientName, DateTime? start, DateTime? end, int sortOrder)
-        {
-            var ds = new System.Collections.Generic.List<DicomDataset>();
-            var client = new Dicom.Network.Client.DicomClient("127.0.0.1", port, false, "XrayJournal", "ARCHIVE", 5000, 10000);
-            var request = new DicomCFindRequest(DicomQueryRetrieveLevel.Image);
-            request.Dataset.AddOrUpdate(DicomTag.PatientName, string.IsNullOrEmpty(patientName) ? "*" : patientName);
-            var studyDate = new DicomDateRange();
-            if (start.HasValue) studyDate.Minimum = start.Value;
-            if (end.HasValue) studyDate.Maximum = end.Value;
-            if (studyDate.Minimum == studyDate.Maximum)
-                request.Dataset.AddOrUpdate(DicomTag.StudyDate, studyDate.Minimum);
-            else
-                request.Dataset.AddOrUpdate(DicomTag.StudyDate, studyDate);
-            request.Dataset.AddOrUpdate(DicomTag.Parse("(0009,0020)"), sortOrder.ToString());
-            request.Dataset.AddOrUpdate(DicomTag.Parse("(0009,0021)"), "XrayJournal");
-            request.OnResponseReceived += (rq, response) =>
-            {
-                if (response.HasDataset)
-                    ds.Add(response.Dataset.Clone());
-            };
-            client.AddRequestAsync(request).Wait();
-            Assert.True(client.SendAsync().Wait(30000));
-            return ds;
         }
 
         private string MakeImage(string name, string patientName, string studyDate, string sopInstanceUid)
@@ -195,35 +91,12 @@ namespace DicomNetwork.Tests
             return port;
         }
 
-        private static void WaitForListener(int port)
-        {
-            for (int i = 0; i < 100; i++, Thread.Sleep(100))
-            {
-                try { using (new TcpClient("127.0.0.1", port)) return; }
-                catch (SocketException) { }
-            }
-        }
-
-        private static KilledOnDispose Start(string exe, string args) =>
-            new KilledOnDispose(Process.Start(new ProcessStartInfo(exe, args) { UseShellExecute = false }));
-
         private static int Run(string exe, string args)
         {
             using (var p = Process.Start(new ProcessStartInfo(exe, args) { UseShellExecute = false }))
             {
                 Assert.True(p.WaitForExit(30000), exe + " did not end");
                 return p.ExitCode;
-            }
-        }
-
-        private sealed class KilledOnDispose : IDisposable
-        {
-            private readonly Process process;
-            public KilledOnDispose(Process process) => this.process = process;
-            public void Dispose()
-            {
-                if (!process.HasExited) process.Kill();
-                process.Dispose();
             }
         }
     }
