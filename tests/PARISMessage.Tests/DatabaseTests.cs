@@ -1,12 +1,20 @@
 using System;
 using System.Linq;
 using PARISMessage.Model;
+using PARISMessageHandler;
 using Xunit;
 
 namespace PARISMessage.Tests
 {
+    // All maps in the program's own session factory (007's NHibernateSession), on this machine's MariaDB (db/schema.sql).
     public class DatabaseTests
     {
+        static DatabaseTests()
+        {
+            NHibernateSession.UseMySql = true;
+            NHibernateSession.ConnectionString = "Server=127.0.0.1;Database=paris;User ID=paris;Password=paris-db";
+        }
+
         static int NewId(NHibernate.ISession s, string table) => Convert.ToInt32(new GALDEDEXModelMethodsExecutorMySQL(s).GetNewID(table));
 
         [Fact]
@@ -15,7 +23,7 @@ namespace PARISMessage.Tests
             int studyId;
             string uid = "1.2.276.0.7230010." + DateTime.Now.Ticks;
             byte[] verInsert, verUpdate, docVer;
-            using (var s = Db.Factory.OpenSession())
+            using (var s = NHibernateSession.OpenSession())
             using (var tr = s.BeginTransaction())
             {
                 var aet = new TblDicomAETs { AETID = NewId(s, "tbldicomaets"), AET = "AE" + uid.Substring(uid.Length - 8), ModalityLocation = "MG1" };
@@ -38,7 +46,7 @@ namespace PARISMessage.Tests
             Assert.Equal(8, verInsert.Length);
             Assert.NotEqual(BitConverter.ToUInt64(verInsert, 0), BitConverter.ToUInt64(verUpdate, 0));
 
-            using (var s = Db.Factory.OpenSession())
+            using (var s = NHibernateSession.OpenSession())
             {
                 var study = s.Get<TblStudies>(studyId);
                 Assert.Equal("Mammo beidseits", study.StudyDescription);
@@ -54,7 +62,7 @@ namespace PARISMessage.Tests
         [Fact]
         public void MySqlExecutorHandsOutIdsPerTableAndTheNextFreeSlot()
         {
-            using (var s = Db.Factory.OpenSession())
+            using (var s = NHibernateSession.OpenSession())
             {
                 var executor = new GALDEDEXModelMethodsExecutorMySQL(s);
                 int first = Convert.ToInt32(executor.GetNewID("`tblsatzfrag`"));

@@ -213,9 +213,8 @@ namespace PARISMessage.Model
 				.Precision(10)
 				.GeneratedBy.Assigned();
 
-			// This shares the FKeySeriesID column with the Series reference below. Keep the scalar
-			// and the reference pointing at the same series, or the two values written for one
-			// column will disagree.
+			// This shares the FKeySeriesID column with the Series reference below: only this
+			// scalar writes the column, the reference only reads it.
 			Map(x => x.FKeySeriesID)
 				.Column("FKeySeriesID")
                 .CustomType("Int32")

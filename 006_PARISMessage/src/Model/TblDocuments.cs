@@ -81,8 +81,8 @@ namespace PARISMessage.Model
             // defaults apply.
             Map(x => x.SeriesUID).Column("SeriesUID");
             Map(x => x.SOPInstanceUID).Column("SOPInstanceUID");
-            // Eager, non-updating reference: loading a document also loads its study, while
-            // updates write only FKeyStudyID.
+            // Eager, non-inserting, non-updating reference: loading a document also loads its
+            // study, while inserts and updates write only FKeyStudyID.
             References(x => x.Study).Column("FKeyStudyID").Not.LazyLoad().Not.Update().Not.Insert().Nullable();
         }
     }

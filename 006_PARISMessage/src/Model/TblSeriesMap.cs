@@ -21,7 +21,7 @@ namespace PARISMessage.Model
 			Map(x => x.SeriesNr).Column("SeriesNr").CustomType("Int32").Access.Property().Generated.Never().CustomSqlType("int").Precision(10);
 			Map(x => x.Changed).Column("Changed").CustomType("Boolean").Access.Property().Generated.Never().Default("1").CustomSqlType("bit").Not.Nullable();
 			// FKeyModalityID is mapped twice, once as a scalar and once through the Modality
-			// reference. Keep both mappings consistent.
+			// reference: only the scalar writes the column, the reference only reads it.
 			Map(x => x.FKeyModalityID).Column("FKeyModalityID");
 			References(x => x.Modality).Column("FKeyModalityID").Not.LazyLoad().Nullable().Not.Insert().Not.Update();
 			// Study shares FKeyStudyID with the non-nullable scalar mapping.

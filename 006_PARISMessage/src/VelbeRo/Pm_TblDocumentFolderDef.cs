@@ -4,6 +4,7 @@ namespace PARISMessage.VelbeRo
 {
     /// <summary>
     /// The entity representation for the Pm_TblDocumentFolderDef in the database.
+    /// Default properties for project should be created in web.config and overridden in registry
     /// </summary>
    [Serializable]
 	public class Pm_TblDocumentFolderDef
