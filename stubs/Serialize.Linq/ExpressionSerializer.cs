@@ -13,6 +13,9 @@ namespace Serialize.Linq.Serializers
     public class ExpressionSerializer
     {
         const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        // The unary nodes Read rebuilds; Write refuses any other.
+        static readonly ExpressionType[] Unary = { ExpressionType.Not, ExpressionType.Negate, ExpressionType.NegateChecked, ExpressionType.UnaryPlus,
+            ExpressionType.OnesComplement, ExpressionType.Convert, ExpressionType.ConvertChecked, ExpressionType.Quote, ExpressionType.ArrayLength, ExpressionType.TypeAs };
 
         public ExpressionSerializer(BinarySerializer serializer)
         {
@@ -133,7 +136,7 @@ namespace Serialize.Linq.Serializers
                     if (b.Method != null)
                         WriteMember(w, b.Method);
                     break;
-                case UnaryExpression u:
+                case UnaryExpression u when Unary.Contains(u.NodeType):
                     Write(w, u.Operand);
                     break;
                 case MethodCallExpression call:
@@ -184,16 +187,7 @@ namespace Serialize.Linq.Serializers
                     return Expression.Call(instance, method, method.GetParameters().Select(p => Read(r, scope)).ToArray());
                 case ExpressionType.Conditional:
                     return Expression.Condition(Read(r, scope), Read(r, scope), Read(r, scope), type);
-                case ExpressionType.Not:
-                case ExpressionType.Negate:
-                case ExpressionType.NegateChecked:
-                case ExpressionType.UnaryPlus:
-                case ExpressionType.OnesComplement:
-                case ExpressionType.Convert:
-                case ExpressionType.ConvertChecked:
-                case ExpressionType.Quote:
-                case ExpressionType.ArrayLength:
-                case ExpressionType.TypeAs:
+                case var unary when Unary.Contains(unary):
                     return Expression.MakeUnary(nodeType, Read(r, scope), type);
                 default:
                     var left = Read(r, scope);
