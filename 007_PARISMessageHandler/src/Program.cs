@@ -98,7 +98,7 @@ namespace PARISMessageHandler
         /// added to sitemap.txt count from the next run); the next run starts BackgroundInterval after the last one
         /// ended, so runs never overlap, and a job that fails is logged without keeping the others from their turn.
         /// </summary>
-        private static void StartBackgroundWork()
+        public static void StartBackgroundWork()
         {
             backgroundTimer = new Timer(state =>
             {

@@ -103,6 +103,41 @@ namespace PARISMessageHandler.Tests
         string Queue(string name = "") => Path.Combine(TicketHandler.TicketOutGoingPath, "DicomQueue", name);
 
         [Fact]
+        public void ReadSettings_SetsTheStaticFieldsNamedInTheConfig()
+        {
+            var saved = (MessageHandler.DaysBackStudyDate, TicketHandler.SendImagesOnlyOnce, TicketHandler.DefaultReportingAET);
+            try
+            {
+                Program.ReadSettings();                                 // this test assembly's App.config
+                Assert.Equal((21, false, "CONFIGREADER"), (MessageHandler.DaysBackStudyDate, TicketHandler.SendImagesOnlyOnce, TicketHandler.DefaultReportingAET));
+            }
+            finally
+            {
+                (MessageHandler.DaysBackStudyDate, TicketHandler.SendImagesOnlyOnce, TicketHandler.DefaultReportingAET) = saved;
+            }
+        }
+
+        [Fact]
+        public void StartBackgroundWork_RunsTheJobsOnItsTimer()
+        {
+            var study = NewStudy();
+            var urgent = Ticket(TicketType.Booking, study, "SITE");
+            urgent.Study.IsUrgent = true;
+            var file = WriteTicket(TicketHandler.TicketIncommingPath, urgent);
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Queue()).FullName, "short"), "");  // logged by the run's last job
+            var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
+            NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(log, NLog.LogLevel.Error);
+            Program.BackgroundInterval = Timeout.Infinite;              // one run: the timer is not set again after it
+
+            Program.StartBackgroundWork();
+            for (int i = 0; i < 300 && !log.Logs.ToList().Any(x => x.Contains("less than 4 lines")); i++)
+                Thread.Sleep(100);
+
+            Assert.False(File.Exists(file));
+            Assert.Equal((byte)1, Load<TblStudies>(study.StudyID).Statim);
+        }
+
+        [Fact]
         public void Job1_IncomingBooking_MarksAKnownStudyUrgentAndKeepsOneForAnUnknownStudy()
         {
             var study = NewStudy();
