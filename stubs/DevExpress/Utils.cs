@@ -8,9 +8,9 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum DefaultBoolean { True, False, Default }
+    public enum HorzAlignment { Default, Center }
+    public enum FormatType { Numeric }
+    public enum DefaultBoolean { True }
 
     public class AppearanceOptions
     {
@@ -25,7 +25,7 @@ namespace DevExpress.Utils
 
     public class FormatInfo
     {
-        public string FormatString { get; set; } = "";
+        public string FormatString { get; set; }
         public FormatType FormatType { get; set; }
     }
 
@@ -49,7 +49,7 @@ namespace DevExpress.Utils
         }
 
         internal static HorizontalAlignment ToHorizontal(HorzAlignment a) =>
-            a == HorzAlignment.Center ? HorizontalAlignment.Center : a == HorzAlignment.Far ? HorizontalAlignment.Right : HorizontalAlignment.Left;
+            a == HorzAlignment.Center ? HorizontalAlignment.Center : HorizontalAlignment.Left;
     }
 }
 

@@ -8,15 +8,14 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
-    [System.Flags]
-    public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+    public enum BarCanDockStyle { Bottom }
+    public enum BarDockStyle { Left, Top, Right, Bottom }
 
     public class BarManager : Component, ISupportInitialize
     {
         public BarManager(IContainer container) { container.Add(this); }
 
-        public bool AllowCustomization { get; set; } = true;
+        public bool AllowCustomization { get; set; }
         public List<Bar> Bars { get; } = new List<Bar>();
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public Control Form { get; set; }
@@ -45,17 +44,17 @@ namespace DevExpress.XtraBars
 
     public class BarOptions
     {
-        public bool AllowQuickCustomization { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; }
         public bool DisableClose { get; set; }
         public bool DisableCustomization { get; set; }
-        public bool DrawDragBorder { get; set; } = true;
+        public bool DrawDragBorder { get; set; }
         public bool UseWholeRow { get; set; }
     }
 
     public class Bar
     {
         public string BarName { get; set; }
-        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public BarCanDockStyle CanDockStyle { get; set; }
         public int DockCol { get; set; }
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; }

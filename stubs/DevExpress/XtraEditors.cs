@@ -10,7 +10,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, TopCenter, MiddleLeft, MiddleCenter, MiddleRight, BottomCenter }
+    public enum ImageLocation { TopCenter }
 
     public class XtraForm : Form
     {
@@ -36,12 +36,9 @@ namespace DevExpress.XtraEditors
             set
             {
                 imageLocation = value;
-                if (value == ImageLocation.TopCenter)
-                {
-                    ImageAlign = ContentAlignment.TopCenter;
-                    TextAlign = ContentAlignment.BottomCenter;
-                    TextImageRelation = TextImageRelation.ImageAboveText;
-                }
+                ImageAlign = ContentAlignment.TopCenter;
+                TextAlign = ContentAlignment.BottomCenter;
+                TextImageRelation = TextImageRelation.ImageAboveText;
             }
         }
 
@@ -59,8 +56,7 @@ namespace DevExpress.XtraEditors
         protected override void OnCreateControl()
         {
             Appearance.ApplyTo(this);
-            var h = AppearanceObject.ToHorizontal(Appearance.TextOptions.HAlignment);
-            TextAlign = h == HorizontalAlignment.Center ? ContentAlignment.MiddleCenter : h == HorizontalAlignment.Right ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
+            TextAlign = Appearance.TextOptions.HAlignment == HorzAlignment.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
             base.OnCreateControl();
         }
     }
@@ -98,15 +94,7 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
 
-        public object EditValue
-        {
-            get => Checked ? (DateTime?)Value.Date : null;
-            set
-            {
-                if (value is DateTime d) { Value = d; Checked = true; }
-                else Checked = false;
-            }
-        }
+        public object EditValue => Checked ? (DateTime?)Value.Date : null;
     }
 
     public class ImageComboBoxEdit : ComboBox
@@ -123,28 +111,19 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, DropDown, Plus, Minus, Delete, OK, Clear }
+    public enum ButtonPredefines { Combo }
 
     public class EditorButton
     {
-        public EditorButton() : this(ButtonPredefines.Ellipsis) { }
-        public EditorButton(ButtonPredefines kind) { Kind = kind; }
-
-        public ButtonPredefines Kind { get; set; }
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { }
     }
 
     public class ImageComboBoxItem
     {
-        public ImageComboBoxItem(string description, object value, int imageIndex)
-        {
-            Description = description;
-            Value = value;
-            ImageIndex = imageIndex;
-        }
+        public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; }
 
         public string Description { get; set; }
-        public object Value { get; set; }
-        public int ImageIndex { get; set; }
 
         public override string ToString() => Description;
     }
@@ -162,19 +141,19 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum AutoCompleteType { Default, None, Strong, Optimistic }
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, TimeSpan, Custom }
+    public enum AutoCompleteType { Default }
+    public enum MaskType { None, DateTime }
 
     public class MaskProperties
     {
         public AutoCompleteType AutoComplete { get; set; }
         public bool BeepOnError { get; set; }
-        public string EditMask { get; set; } = "";
-        public bool IgnoreMaskBlank { get; set; } = true;
+        public string EditMask { get; set; }
+        public bool IgnoreMaskBlank { get; set; }
         public MaskType MaskType { get; set; }
-        public char PlaceHolder { get; set; } = '_';
-        public bool SaveLiteral { get; set; } = true;
-        public bool ShowPlaceHolders { get; set; } = true;
+        public char PlaceHolder { get; set; }
+        public bool SaveLiteral { get; set; }
+        public bool ShowPlaceHolders { get; set; }
         public bool UseMaskAsDisplayFormat { get; set; }
     }
 }
@@ -190,7 +169,7 @@ namespace DevExpress.XtraEditors.Repository
         public string AccessibleDescription { get; set; }
         public string AccessibleName { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool AutoHeight { get; set; } = true;
+        public bool AutoHeight { get; set; }
 
         public void BeginInit() { }
         public void EndInit() { }

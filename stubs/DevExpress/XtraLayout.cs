@@ -10,7 +10,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraLayout
 {
-    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+    public enum SizeConstraintsType { Custom }
 
     public class LayoutAppearanceCollection
     {
@@ -25,7 +25,7 @@ namespace DevExpress.XtraLayout
 
     public class OptionsFocus
     {
-        public bool EnableAutoTabOrder { get; set; } = true;
+        public bool EnableAutoTabOrder { get; set; }
     }
 
     public class LayoutControl : ContainerControl, ISupportInitialize
@@ -60,7 +60,7 @@ namespace DevExpress.XtraLayout
         public string Name { get; set; }
         public Point Location { get; set; }
         public Size Size { get; set; }
-        public bool TextVisible { get; set; } = true;
+        public bool TextVisible { get; set; }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -78,8 +78,8 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControlGroup : BaseLayoutItem
     {
-        public DefaultBoolean EnableIndentsWithoutBorders { get; set; } = DefaultBoolean.Default;
-        public bool GroupBordersVisible { get; set; } = true;
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
+        public bool GroupBordersVisible { get; set; }
         public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
         public Utils.Padding Padding { get; set; }
     }

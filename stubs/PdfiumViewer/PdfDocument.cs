@@ -10,9 +10,9 @@ using System.Linq;
 
 namespace PdfiumViewer
 {
-    public enum PdfPrintMode { AdjustDpi, CutMargin, ShrinkToMargin }
+    public enum PdfPrintMode { ShrinkToMargin }
 
-    public class PdfDocument : IDisposable
+    public class PdfDocument
     {
         readonly byte[] data;
         List<Bitmap> pages;
@@ -29,7 +29,7 @@ namespace PdfiumViewer
 
         public void Save(string path) => File.WriteAllBytes(path, data);
 
-        // Prints one page per sheet, each shrunk to the margins keeping its proportions.
+        // Prints one page per sheet, each shrunk to the margins keeping its proportions (a blank sheet if there are none).
         public PrintDocument CreatePrintDocument()
         {
             var doc = new PrintDocument();
@@ -37,6 +37,7 @@ namespace PdfiumViewer
             doc.BeginPrint += (s, e) => next = 0;
             doc.PrintPage += (s, e) =>
             {
+                if (next >= Pages.Count) return;
                 var page = Pages[next++];
                 var m = e.MarginBounds;
                 float scale = Math.Min((float)m.Width / page.Width, (float)m.Height / page.Height);
@@ -62,12 +63,6 @@ namespace PdfiumViewer
                     .Select(f => { using (var b = new Bitmap(f)) return new Bitmap(b); }).ToList();
             }
             finally { Directory.Delete(dir, true); }
-        }
-
-        public void Dispose()
-        {
-            pages?.ForEach(b => b.Dispose());
-            pages = null;
         }
     }
 }

@@ -1,17 +1,16 @@
 // Stand-in for PdfiumViewer's PdfViewer control: shows the document's pages (rendered by PdfDocument) one below the
-// other in a scrolling renderer, scaled to the zoom mode.
+// other in a scrolling renderer, each scaled to the renderer's width.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace PdfiumViewer
 {
-    public enum PdfViewerZoomMode { FitHeight, FitWidth, FitBest }
+    public enum PdfViewerZoomMode { FitWidth }
 
     public class PdfRenderer : ScrollableControl
     {
         PdfDocument document;
-        PdfViewerZoomMode zoomMode;
 
         public PdfRenderer()
         {
@@ -20,17 +19,13 @@ namespace PdfiumViewer
             BackColor = Color.Gray;
         }
 
-        public PdfViewerZoomMode ZoomMode { get => zoomMode; set { zoomMode = value; Layout(); } }
+        public PdfViewerZoomMode ZoomMode { get; set; }
 
-        internal PdfDocument Document { get => document; set { document = value; Layout(); } }
+        internal PdfDocument Document { get => document; set { document = value; LayoutPages(); } }
 
-        float Scale(Bitmap page)
-        {
-            float w = (float)(ClientSize.Width - 8) / page.Width, h = (float)(ClientSize.Height - 8) / page.Height;
-            return Math.Max(0.01f, zoomMode == PdfViewerZoomMode.FitWidth ? w : zoomMode == PdfViewerZoomMode.FitHeight ? h : Math.Min(w, h));
-        }
+        float Scale(Bitmap page) => Math.Max(0.01f, (float)(ClientSize.Width - 8) / page.Width);
 
-        new void Layout()
+        void LayoutPages()
         {
             int height = 4;
             if (document != null)
@@ -39,7 +34,7 @@ namespace PdfiumViewer
             Invalidate();
         }
 
-        protected override void OnResize(EventArgs e) { base.OnResize(e); Layout(); }
+        protected override void OnResize(EventArgs e) { base.OnResize(e); LayoutPages(); }
 
         protected override void OnPaint(PaintEventArgs e)
         {

@@ -55,7 +55,7 @@ namespace CDMaker.Tests
                 Assert.Contains(names, n => n.EndsWith(dir.TrimStart('/') + "/a/b/deep.txt"));
             }
 
-            // a file that can't be read while saving (a link to nothing) is a save error
+            // a file that can't be read while saving (held open here with an exclusive lock) is a save error
             var flag = typeof(ZipHelper).GetField("noerror", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {

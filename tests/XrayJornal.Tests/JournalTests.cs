@@ -73,8 +73,11 @@ namespace XrayJornal.Tests
         // Sets the query editors and clicks Query; returns the status text.
         static string Query(frmMain form, string name, int sort)
         {
-            ((DevExpress.XtraEditors.DateEdit)Field(form, "dtFrom")).EditValue = new DateTime(2024, 3, 1);
-            ((DevExpress.XtraEditors.DateEdit)Field(form, "dtTo")).EditValue = new DateTime(2024, 3, 31);
+            var from = (DateTimePicker)Field(form, "dtFrom");
+            var to = (DateTimePicker)Field(form, "dtTo");
+            from.Value = new DateTime(2024, 3, 1);
+            to.Value = new DateTime(2024, 3, 31);
+            from.Checked = to.Checked = true;
             ((Control)Field(form, "txtPatientName")).Text = name;
             ((DevExpress.XtraEditors.ImageComboBoxEdit)Field(form, "cmbSortOrder")).SelectedIndex = sort;
             Call(form, "btnQuery_Click");
@@ -190,14 +193,19 @@ namespace XrayJornal.Tests
             Assert.Equal(new[] { "Baker Tom" }, Names(PdfText(file)));
         }
 
-        // No printer exists here, so the print document's pages are drawn the way a print controller would, onto bitmaps.
+        // No printer is installed here: Print sends the shown report to the default printer, which Mono refuses. The
+        // pages that document would send are then drawn the way a print controller would, onto bitmaps.
         [Fact]
-        public void PrintDrawsEveryPageOfTheReport()
+        public void PrintSendsTheShownReportToThePrinter()
         {
             OnUi(() =>
             {
                 var form = new frmMain();
                 Query(form, "", 0);
+                var error = Assert.Throws<TargetInvocationException>(() => Call(form, "btnPrint_Click")).InnerException;
+                Assert.IsType<InvalidPrinterException>(error);
+                Assert.Contains("PrintDocument.Print", error.StackTrace);
+
                 var doc = Shown(form).CreatePrintDocument();
                 var raise = typeof(PrintDocument).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance);
                 raise.First(m => m.Name == "OnBeginPrint").Invoke(doc, new object[] { new PrintEventArgs() });
@@ -217,7 +225,7 @@ namespace XrayJornal.Tests
                     }
                     pages++;
                 } while (e.HasMorePages);
-                Assert.Equal(1, pages);
+                Assert.Equal(PdfText(Shown(form)).Count(c => c == '\f'), pages);
                 Assert.True(dark > 100, "page drawn blank");
             });
         }
