@@ -1,35 +1,25 @@
 // Stand-in for DevExpress XPO's DevExpress.Xpo.DB types that ConnectionHelper uses. The Access engine
-// (Jet/OLE DB) is a host these machines lack: the provider keeps its connection string and options only.
-using System;
-
+// (Jet/OLE DB) is a host these machines lack: the provider keeps the connection string it is given.
 namespace DevExpress.Xpo.DB
 {
-    public enum AutoCreateOption { DatabaseAndSchema, SchemaOnly, None, SchemaAlreadyExists }
+    /// <summary>ConnectionHelper passes its caller's choice through; it names no value.</summary>
+    public enum AutoCreateOption { }
 
-    public interface IDataStore
+    public interface IDataStore { }
+
+    public class AccessConnectionProvider : IDataStore
     {
-        AutoCreateOption AutoCreateOption { get; }
-    }
-
-    public class AccessConnectionProvider : IDataStore, IDisposable
-    {
-        public const string XpoProviderTypeString = "MSAccess";
-
-        public AccessConnectionProvider(string connectionString, AutoCreateOption autoCreateOption)
+        internal AccessConnectionProvider(string connectionString)
         {
             ConnectionString = connectionString;
-            AutoCreateOption = autoCreateOption;
         }
 
         public string ConnectionString { get; }
-        public AutoCreateOption AutoCreateOption { get; }
 
-        // The Access file with the default credentials: user Admin, empty password.
+        /// <summary>A connection string naming the Access file.</summary>
         public static string GetConnectionString(string database)
         {
-            return "XpoProvider=" + XpoProviderTypeString + ";Provider=Microsoft.Jet.OLEDB.4.0;Mode=Share Deny None;Data Source=" + database + ";User ID=Admin;Password=;";
+            return "Data Source=" + database;
         }
-
-        public void Dispose() { }
     }
 }

@@ -42,13 +42,15 @@ namespace Dicom
 
         internal override DicomItem WithTag(DicomTag tag) { return new DicomElement(tag, vr, Text, Bytes) { Fragments = Fragments }; }
 
-        /// <summary>The values as strings: split text, trailing spaces and NULs removed; binary numbers formatted.</summary>
+        /// <summary>The values as strings: text split at backslashes (LT, ST, UT and UR hold one value, backslashes
+        /// included: PS3.5 6.2), trailing spaces and NULs removed; binary numbers formatted.</summary>
         internal string[] Strings(Encoding encoding)
         {
             if (Text != null || !IsNumber(vr))
             {
                 string text = Text ?? encoding.GetString(Bytes);
-                return text.Length == 0 ? new string[0] : text.Split('\\').Select(s => s.TrimEnd(' ', '\0')).ToArray();
+                bool single = vr == DicomVR.LT || vr == DicomVR.ST || vr == DicomVR.UT || vr == DicomVR.UR;
+                return text.Length == 0 ? new string[0] : (single ? new[] { text } : text.Split('\\')).Select(s => s.TrimEnd(' ', '\0')).ToArray();
             }
             return Enumerable.Range(0, Bytes.Length / vr.ValueSize).Select(i => Convert.ToString(Number(i), CultureInfo.InvariantCulture)).ToArray();
         }
@@ -103,24 +105,17 @@ namespace Dicom
         internal override DicomItem WithTag(DicomTag tag) { return new DicomSequence(tag, Items.Select(i => i.Clone()).ToArray()); }
     }
 
-    /// <summary>A date range query value, written "min-max" with an open end left blank (both open: empty, matching any).</summary>
+    /// <summary>A date range query value (DA), written "min-max" with an open end left blank (both open: empty, matching any).</summary>
     public class DicomDateRange
     {
-        public DicomDateRange() : this(DateTime.MinValue, DateTime.MaxValue) { }
+        public DateTime Minimum { get; set; } = DateTime.MinValue;
+        public DateTime Maximum { get; set; } = DateTime.MaxValue;
 
-        public DicomDateRange(DateTime minimum, DateTime maximum)
-        {
-            Minimum = minimum; Maximum = maximum;
-        }
-
-        public DateTime Minimum { get; set; }
-        public DateTime Maximum { get; set; }
-
-        internal string Format(string format)
+        internal string Format()
         {
             if (Minimum == DateTime.MinValue && Maximum == DateTime.MaxValue) return "";
-            return (Minimum == DateTime.MinValue ? "" : Minimum.ToString(format, CultureInfo.InvariantCulture)) + "-" +
-                   (Maximum == DateTime.MaxValue ? "" : Maximum.ToString(format, CultureInfo.InvariantCulture));
+            return (Minimum == DateTime.MinValue ? "" : Minimum.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + "-" +
+                   (Maximum == DateTime.MaxValue ? "" : Maximum.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
         }
     }
 
@@ -137,7 +132,8 @@ namespace Dicom
 
         public bool Contains(DicomTag tag) { return Find(tag) != null; }
 
-        /// <summary>Value n of the tag converted to T; throws when the tag is missing or has no value n.</summary>
+        /// <summary>Value n of the tag converted to T; throws when the tag is missing or has no value n (an empty
+        /// element reads as "" at 0).</summary>
         public T Get<T>(DicomTag tag, int n)
         {
             DicomItem item = Find(tag);
@@ -152,11 +148,10 @@ namespace Dicom
                 object number = element.Number(n);
                 return number is T ? (T)number : (T)Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
             }
-            string value = element.Strings(TextEncoding)[n];
+            string[] values = element.Strings(TextEncoding);
+            string value = n == 0 && values.Length == 0 ? "" : values[n];
             if (type == typeof(string)) return (T)(object)value;
             if (type == typeof(DicomUID)) return (T)(object)DicomUID.Parse(value);
-            if (type == typeof(DicomTransferSyntax)) return (T)(object)DicomTransferSyntax.Parse(value);
-            if (type == typeof(DateTime)) return (T)(object)ParseDate(value.Trim(), element.ValueRepresentation);
             return (T)Convert.ChangeType(value.Trim(), Nullable.GetUnderlyingType(type) ?? type, CultureInfo.InvariantCulture);
         }
 
@@ -235,10 +230,10 @@ namespace Dicom
             vr = vr ?? DicomDictionary.Default.GetVR(tag);
             values = values ?? new T[0];
             if (vr == DicomVR.SQ) return new DicomSequence(tag, values.Cast<DicomDataset>().ToArray());
-            if (vr.IsString) return new DicomElement(tag, vr, string.Join("\\", values.Select(v => Format(v, vr))), null);
+            if (vr.IsString) return new DicomElement(tag, vr, string.Join("\\", values.Select(v => Format(v))), null);
             if (typeof(T) == typeof(byte)) return new DicomElement(tag, vr, null, (byte[])(object)values);
             if (values.Length == 1 && values[0] is byte[]) return new DicomElement(tag, vr, null, (byte[])(object)values[0]);
-            if (!DicomElement.IsNumber(vr)) return new DicomElement(tag, vr, null, TextEncoding.GetBytes(string.Join("\\", values.Select(v => Format(v, vr)))));
+            if (!DicomElement.IsNumber(vr)) return new DicomElement(tag, vr, null, TextEncoding.GetBytes(string.Join("\\", values.Select(v => Format(v)))));
             var bytes = new List<byte>();
             foreach (object v in values)
             {
@@ -261,7 +256,7 @@ namespace Dicom
             return new DicomElement(tag, vr, null, bytes.ToArray());
         }
 
-        private static string Format(object value, DicomVR vr)
+        private static string Format(object value)
         {
             switch (value)
             {
@@ -269,19 +264,11 @@ namespace Dicom
                 case string s: return s;
                 case DicomUID u: return u.UID;
                 case DicomTransferSyntax ts: return ts.UID.UID;
-                case DateTime d: return d.ToString(vr == DicomVR.DA ? "yyyyMMdd" : vr == DicomVR.TM ? "HHmmss" : "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
-                case DicomDateRange r: return r.Format(vr == DicomVR.TM ? "HHmmss" : vr == DicomVR.DT ? "yyyyMMddHHmmss" : "yyyyMMdd");
+                case DateTime d: return d.ToString("yyyyMMdd", CultureInfo.InvariantCulture);      // dates (DA) only
+                case DicomDateRange r: return r.Format();
                 case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
                 default: return value.ToString();
             }
-        }
-
-        private static DateTime ParseDate(string value, DicomVR vr)
-        {
-            string[] formats = vr == DicomVR.TM ? new[] { "HHmmss", "HHmmss.FFFFFF", "HHmm", "HH", "HH:mm:ss" }
-                : vr == DicomVR.DT ? new[] { "yyyyMMddHHmmss", "yyyyMMddHHmmss.FFFFFF", "yyyyMMddHHmm", "yyyyMMdd" }
-                : new[] { "yyyyMMdd", "yyyy.MM.dd" };
-            return DateTime.ParseExact(value, formats, CultureInfo.InvariantCulture, DateTimeStyles.None);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Dicom
             return new DicomFile(Part10.Read(System.IO.File.ReadAllBytes(fileName))) { File = new FileReference(fileName) };
         }
 
-        /// <summary>Writes the file in explicit VR little endian (tests and the stand-in archive write files this way).</summary>
+        /// <summary>Writes the file in explicit VR little endian (tests write files this way to check them with dcmdump and read them back).</summary>
         internal void Save(string fileName)
         {
             System.IO.File.WriteAllBytes(fileName, Part10.Write(Dataset));

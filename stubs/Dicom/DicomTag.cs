@@ -56,19 +56,10 @@ namespace Dicom
             RescaleIntercept = T(0x0028, 0x1052, DicomVR.DS),
             RescaleSlope = T(0x0028, 0x1053, DicomVR.DS),
             EncapsulatedDocument = T(0x0042, 0x0011, DicomVR.OB),
-            SOPInstanceStatus = T(0x0100, 0x0410, DicomVR.CS),
             PixelData = T(0x7FE0, 0x0010, DicomVR.OW),
             Item = new DicomTag(0xFFFE, 0xE000),
             ItemDelimitationItem = new DicomTag(0xFFFE, 0xE00D),
             SequenceDelimitationItem = new DicomTag(0xFFFE, 0xE0DD);
-
-        static DicomTag()
-        {
-            // The command group (PS3.7 E.1) carries no names here; the network code builds these tags as (0000,eeee).
-            foreach (ushort e in new ushort[] { 0x0002, 0x0003, 0x1000, 0x1001 }) T(0, e, DicomVR.UI);
-            foreach (ushort e in new ushort[] { 0x0100, 0x0110, 0x0120, 0x0700, 0x0800, 0x0900, 0x1020, 0x1021, 0x1022, 0x1023, 0x1031 }) T(0, e, DicomVR.US);
-            T(0, 0x0600, DicomVR.AE); T(0, 0x1030, DicomVR.AE); T(0, 0x0901, DicomVR.AT); T(0, 0x0902, DicomVR.LO);
-        }
 
         private static DicomTag T(ushort group, ushort element, DicomVR vr)
         {

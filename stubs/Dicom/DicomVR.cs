@@ -114,34 +114,25 @@ namespace Dicom
         public override string ToString() { return UID.Name; }
     }
 
+    /// <summary>A value multiplicity; the dictionary here keeps VRs only, so nothing reads it.</summary>
     public sealed class DicomVM
     {
-        public DicomVM(int minimum, int maximum, int multiplicity)
-        {
-            Minimum = minimum; Maximum = maximum; Multiplicity = multiplicity;
-        }
-
-        public int Minimum { get; }
-        public int Maximum { get; }
-        public int Multiplicity { get; }
+        public DicomVM(int minimum, int maximum, int multiplicity) { }
     }
 
+    /// <summary>A dictionary entry: the tag and its VRs are kept; name, keyword, multiplicity and retirement are not read.</summary>
     public sealed class DicomDictionaryEntry
     {
         public DicomDictionaryEntry(DicomTag tag, string name, string keyword, DicomVM vm, bool retired, params DicomVR[] vrs)
         {
-            Tag = tag; Name = name; Keyword = keyword; ValueMultiplicity = vm; IsRetired = retired; ValueRepresentations = vrs;
+            Tag = tag; ValueRepresentations = vrs;
         }
 
         public DicomTag Tag { get; }
-        public string Name { get; }
-        public string Keyword { get; }
-        public DicomVM ValueMultiplicity { get; }
-        public bool IsRetired { get; }
         public DicomVR[] ValueRepresentations { get; }
     }
 
-    /// <summary>Tag to VR lookup: the named tags of DicomTag, the command group, and entries added at run time.</summary>
+    /// <summary>Tag to VR lookup: the named tags of DicomTag and entries added at run time.</summary>
     public sealed class DicomDictionary
     {
         public static readonly DicomDictionary Default = new DicomDictionary();

@@ -1,6 +1,6 @@
 // Stand-in for the remote DICOM archive that the X-ray journal (008) queries: the service class
 // provider side. It accepts associations called by its own AE title for Verification and the
-// study and patient root C-FIND models (explicit or implicit VR little endian), answers C-ECHO,
+// study root C-FIND model (explicit or implicit VR little endian), answers C-ECHO,
 // and answers each C-FIND with one pending response per matching file, then Success.
 using System;
 using System.IO;
@@ -16,7 +16,7 @@ namespace DicomArchive
 {
     public class ArchiveServer
     {
-        private static readonly string[] Supported = { DicomUids.Verification, DicomUids.StudyRootFind, DicomUids.PatientRootFind };
+        private static readonly string[] Supported = { DicomUids.Verification, DicomUids.StudyRootFind };
 
         private readonly TcpListener listener;
         private readonly string aeTitle;

@@ -1,9 +1,7 @@
 // Stand-in for Ninject (dependency injection kernel): StandardKernel with Bind<T>().To<U>() and Get<T>(),
-// the members DIFactory calls. Get<T>() builds the bound type through its public constructor,
-// resolving each constructor parameter the same way.
+// the members DIFactory calls. Get<T>() makes the bound type with its parameterless constructor.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Ninject
 {
@@ -16,11 +14,6 @@ namespace Ninject
     {
         IBindingToSyntax<T> Bind<T>();
         T Get<T>();
-    }
-
-    public class ActivationException : Exception
-    {
-        public ActivationException(string message) : base(message) { }
     }
 
     public class StandardKernel : IKernel
@@ -36,20 +29,7 @@ namespace Ninject
 
         public IBindingToSyntax<T> Bind<T>() { return new BindingToSyntax<T>(this); }
 
-        public T Get<T>() { return (T)Get(typeof(T)); }
-
-        object Get(Type service)
-        {
-            Type target;
-            if (!bindings.TryGetValue(service, out target)) {
-                if (service.IsInterface || service.IsAbstract)
-                    throw new ActivationException("No binding for " + service.FullName + ".");
-                target = service;
-            }
-            var constructor = target.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
-            if (constructor == null)
-                throw new ActivationException(target.FullName + " has no public constructor.");
-            return constructor.Invoke(constructor.GetParameters().Select(p => Get(p.ParameterType)).ToArray());
-        }
+        /// <summary>Throws KeyNotFoundException when T has no binding.</summary>
+        public T Get<T>() { return (T)Activator.CreateInstance(bindings[typeof(T)]); }
     }
 }

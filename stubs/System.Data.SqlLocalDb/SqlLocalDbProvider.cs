@@ -1,24 +1,21 @@
 // Stand-in for System.Data.SqlLocalDb (the SQL Server Express LocalDB instance API, Windows' SQL Server):
-// the members NHibernateHelper's LocalSQLServer branch calls. There is no LocalDB host here: instances are
-// kept by name in this process, and their connections point at (LocalDB)\<name>, which no server answers.
-using System.Collections.Generic;
+// the members NHibernateHelper's LocalSQLServer branch calls. There is no LocalDB host here: an instance
+// only records that it was started, and its connections point at (LocalDB)\<name>, which no server answers.
 using System.Data.SqlClient;
 
 namespace System.Data.SqlLocalDb
 {
     public class SqlLocalDbInstanceInfo
     {
-        public string Name { get; set; }
         public bool IsRunning { get; set; }
     }
 
     public class SqlLocalDbInstance
     {
-        readonly SqlLocalDbInstanceInfo info;
+        readonly string name;
+        readonly SqlLocalDbInstanceInfo info = new SqlLocalDbInstanceInfo();
 
-        public SqlLocalDbInstance(string name) { info = new SqlLocalDbInstanceInfo { Name = name }; }
-
-        public string Name { get { return info.Name; } }
+        internal SqlLocalDbInstance(string name) { this.name = name; }
 
         public SqlLocalDbInstanceInfo GetInstanceInfo() { return info; }
 
@@ -26,22 +23,15 @@ namespace System.Data.SqlLocalDb
 
         public SqlConnection CreateConnection()
         {
-            return new SqlConnection(@"Data Source=(LocalDB)\" + Name + ";Integrated Security=True");
+            return new SqlConnection(@"Data Source=(LocalDB)\" + name + ";Integrated Security=True");
         }
     }
 
     public class SqlLocalDbProvider
     {
-        static readonly Dictionary<string, SqlLocalDbInstance> instances = new Dictionary<string, SqlLocalDbInstance>();
-
         public SqlLocalDbInstance GetOrCreateInstance(string instanceName)
         {
-            lock (instances) {
-                SqlLocalDbInstance instance;
-                if (!instances.TryGetValue(instanceName, out instance))
-                    instances[instanceName] = instance = new SqlLocalDbInstance(instanceName);
-                return instance;
-            }
+            return new SqlLocalDbInstance(instanceName);
         }
     }
 }

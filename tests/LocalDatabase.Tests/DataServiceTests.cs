@@ -35,9 +35,16 @@ namespace LocalDatabase.Tests
         static string Uid() { return DicomFiles.NewUid(); }
 
         static Image Make(string patId, string study, string series, string modality = "CT", string sopClass = DicomFiles.SecondaryCapture,
-            bool pixels = true, bool openDirect = false, bool temporary = false, string sop = null)
+            bool pixels = true, bool openDirect = false, bool temporary = false, string sop = null, string[] frameLines = null, byte[] frameData = null)
         {
-            return DicomFiles.Make(store, patId, study, series, sop ?? Uid(), modality, sopClass, pixels, openDirect, temporary);
+            return DicomFiles.Make(store, patId, study, series, sop ?? Uid(), modality, sopClass, pixels, openDirect, temporary, frameLines, frameData);
+        }
+
+        /// <summary>Dump lines of two 64 x 32 frames with the given bits allocated, samples per pixel and photometric interpretation.</summary>
+        static string[] TwoFrames(int bits, int samples, string photometric, params string[] more)
+        {
+            return new[] { "(0028,0002) US " + samples, "(0028,0004) CS [" + photometric + "]", "(0028,0008) IS [2]", "(0028,0010) US 32",
+                "(0028,0011) US 64", "(0028,0100) US " + bits, "(0028,0103) US 0" }.Concat(more).ToArray();
         }
 
         static Series FindSeries(string uid) { return service.GetData<Series>(x => x.SeriesInstanceUID == uid).Single(); }
@@ -80,6 +87,27 @@ namespace LocalDatabase.Tests
             using (var thumb = Thumb(se1)) {
                 Assert.True(thumb.GetPixel(64, 64).GetBrightness() > 0.8);
                 Assert.True(thumb.GetPixel(64, 8).GetBrightness() < 0.1);
+            }
+
+            // Two frames each, the second all white (4000) or green: the thumbnail shows the first. 16-bit MONOCHROME2,
+            // window 1000/1000: 1000 on the left is mid grey, 500 on the right black.
+            string mono = Uid(), rgb = Uid();
+            var grey = Enumerable.Range(0, 2 * 64 * 32).Select(i => (ushort)(i >= 64 * 32 ? 4000 : i % 64 < 32 ? 1000 : 500));
+            Assert.True(service.RegisterImage(Make(pat, st1, mono, frameData: grey.SelectMany(BitConverter.GetBytes).ToArray(),
+                frameLines: TwoFrames(16, 1, "MONOCHROME2", "(0028,0101) US 12", "(0028,0102) US 11", "(0028,1050) DS [1000]", "(0028,1051) DS [1000]"))));
+            using (var thumb = Thumb(mono)) {
+                Assert.InRange(thumb.GetPixel(32, 64).R, 118, 138);
+                Assert.True(thumb.GetPixel(96, 64).GetBrightness() < 0.1);
+            }
+            // 8-bit RGB, interleaved: red on the left, blue on the right.
+            var colours = Enumerable.Range(0, 2 * 64 * 32).SelectMany(i => i >= 64 * 32 ? new byte[] { 0, 255, 0 } : i % 64 < 32 ? new byte[] { 255, 0, 0 } : new byte[] { 0, 0, 255 });
+            Assert.True(service.RegisterImage(Make(pat, st1, rgb, frameData: colours.ToArray(),
+                frameLines: TwoFrames(8, 3, "RGB", "(0028,0006) US 0", "(0028,0101) US 8", "(0028,0102) US 7"))));
+            using (var thumb = Thumb(rgb)) {
+                var left = thumb.GetPixel(32, 64);
+                var right = thumb.GetPixel(96, 64);
+                Assert.True(left.R > 200 && left.G < 60 && left.B < 60, left.ToString());
+                Assert.True(right.B > 200 && right.R < 60 && right.G < 60, right.ToString());
             }
         }
 
@@ -244,19 +272,20 @@ namespace LocalDatabase.Tests
         }
 
         [Fact]
-        public void ConnectionHelper_ConnectsThroughXpoToViewerMdb()
+        public void ConnectionHelper_PointsXpoAtViewerMdbInTheApplicationFolder()
         {
-            ConnectionHelper.Connect(AutoCreateOption.DatabaseAndSchema);
-            var provider = (AccessConnectionProvider)XpoDefault.DataLayer.ConnectionProvider;
-            Assert.EndsWith("viewer.mdb", new System.Data.Common.DbConnectionStringBuilder { ConnectionString = provider.ConnectionString }["Data Source"].ToString());
-            Assert.Same(XpoDefault.DataLayer, XpoDefault.Session.DataLayer);
+            XpoDefault.DataLayer = null;
+            XpoDefault.Session = new Session();
+            ConnectionHelper.Connect(default(AutoCreateOption));
+            Assert.NotNull(XpoDefault.DataLayer);
+            Assert.Null(XpoDefault.Session);
+            Assert.NotNull(ConnectionHelper.GetDataLayer(default(AutoCreateOption)));
 
+            string mdb = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"\viewer.mdb";
             IDisposable[] disposables;
-            var store = ConnectionHelper.GetConnectionProvider(AutoCreateOption.SchemaAlreadyExists, out disposables);
-            Assert.Equal(AutoCreateOption.SchemaAlreadyExists, store.AutoCreateOption);
-            Assert.Same(store, disposables.Single());
-            Assert.Equal(AutoCreateOption.None, ConnectionHelper.GetConnectionProvider(AutoCreateOption.None).AutoCreateOption);
-            Assert.Equal(AutoCreateOption.SchemaOnly, ConnectionHelper.GetDataLayer(AutoCreateOption.SchemaOnly).ConnectionProvider.AutoCreateOption);
+            foreach (var store in new[] { ConnectionHelper.GetConnectionProvider(default(AutoCreateOption)),
+                ConnectionHelper.GetConnectionProvider(default(AutoCreateOption), out disposables) })
+                Assert.EndsWith(mdb, ((AccessConnectionProvider)store).ConnectionString);
         }
     }
 }

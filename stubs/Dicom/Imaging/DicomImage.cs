@@ -13,13 +13,11 @@ namespace Dicom.Imaging
     {
         private readonly DicomPixelData pixelData;
 
-        public DicomImage(DicomDataset dataset, int frame = 0)
+        public DicomImage(DicomDataset dataset)
         {
-            Dataset = dataset;
             pixelData = DicomPixelData.Create(dataset);
         }
 
-        public DicomDataset Dataset { get; }
         public int Width { get { return pixelData.Width; } }
         public int Height { get { return pixelData.Height; } }
         /// <summary>The rendered size is Width and Height times Scale.</summary>

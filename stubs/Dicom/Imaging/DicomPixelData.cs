@@ -12,8 +12,6 @@ namespace Dicom.Imaging
 
     public sealed class PhotometricInterpretation
     {
-        public static readonly PhotometricInterpretation Monochrome1 = new PhotometricInterpretation("MONOCHROME1");
-        public static readonly PhotometricInterpretation Monochrome2 = new PhotometricInterpretation("MONOCHROME2");
         public static readonly PhotometricInterpretation Rgb = new PhotometricInterpretation("RGB");
 
         private PhotometricInterpretation(string value)

@@ -1,6 +1,6 @@
 // Stand-in for fo-dicom's C-FIND messages (not served by any registry): a query at one level of
-// the study root information model (patient root for patients, the worklist model for worklists),
-// answered by pending responses with a data set each and a final status (PS3.4 C.4.1).
+// the study root information model, answered by pending responses with a data set each and a
+// final status (PS3.4 C.4.1).
 namespace Dicom.Network
 {
     public class DicomCFindRequest : DicomRequest
@@ -11,18 +11,11 @@ namespace Dicom.Network
 
         public DicomCFindRequest(DicomQueryRetrieveLevel level)
         {
-            Level = level;
             Dataset = new DicomDataset();
-            if (level != DicomQueryRetrieveLevel.Worklist)
-                Dataset.AddOrUpdate(DicomTag.QueryRetrieveLevel, level.ToString().ToUpperInvariant());
+            Dataset.AddOrUpdate(DicomTag.QueryRetrieveLevel, level.ToString().ToUpperInvariant());
         }
 
-        public DicomQueryRetrieveLevel Level { get; }
-
-        internal override string SopClassUid =>
-            Level == DicomQueryRetrieveLevel.Patient ? DicomUids.PatientRootFind
-            : Level == DicomQueryRetrieveLevel.Worklist ? DicomUids.WorklistFind
-            : DicomUids.StudyRootFind;
+        internal override string SopClassUid => DicomUids.StudyRootFind;
 
         internal override DimseCommand CreateCommand(ushort messageId) =>
             DimseCommand.Request(DimseCommand.CFindRQ, messageId, SopClassUid);

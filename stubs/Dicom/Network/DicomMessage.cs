@@ -1,8 +1,8 @@
 // Stand-in for fo-dicom's DIMSE messages (not served by any registry): the request and response
-// bases the C-STORE and C-FIND messages build on, and the query/retrieve levels.
+// bases the C-STORE and C-FIND messages build on, and the query/retrieve level the journal queries at.
 namespace Dicom.Network
 {
-    public enum DicomQueryRetrieveLevel { Patient, Study, Series, Image, Worklist }
+    public enum DicomQueryRetrieveLevel { Image }
 
     public abstract class DicomMessage
     {

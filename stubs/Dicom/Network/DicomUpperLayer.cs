@@ -16,9 +16,7 @@ namespace Dicom.Network
         public const string ImplicitVRLittleEndian = "1.2.840.10008.1.2";
         public const string ExplicitVRLittleEndian = "1.2.840.10008.1.2.1";
         public const string Verification = "1.2.840.10008.1.1";
-        public const string PatientRootFind = "1.2.840.10008.5.1.4.1.2.1.1";
         public const string StudyRootFind = "1.2.840.10008.5.1.4.1.2.2.1";
-        public const string WorklistFind = "1.2.840.10008.5.1.4.31";
         public const string ImplementationClass = "2.25.272774795143386742178602551879913533122";
         public const string ImplementationVersion = "DICOM_STANDIN_1";
     }
@@ -40,7 +38,6 @@ namespace Dicom.Network
         public string CalledAe = "";
         public List<PresentationContext> Contexts = new List<PresentationContext>();
         public uint MaxPduLength = 16384;
-        public string ImplementationClassUid = DicomUids.ImplementationClass;
     }
 
     /// <summary>One DIMSE message as it arrives: the presentation context, the command set and the
@@ -174,7 +171,6 @@ namespace Dicom.Network
                     foreach (var (subType, subValue) in ReadItems(value, 0, value.Length))
                     {
                         if (subType == 0x51 && subValue.Length == 4) info.MaxPduLength = ReadUInt32BE(subValue, 0);
-                        else if (subType == 0x52) info.ImplementationClassUid = Uid(subValue);
                     }
                 }
             }

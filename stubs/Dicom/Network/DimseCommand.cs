@@ -20,7 +20,7 @@ namespace Dicom.Network
 
         // Elements of VR US; the group length is UL; every other element here is a string.
         private static readonly HashSet<ushort> UsElements = new HashSet<ushort>
-            { 0x0100, 0x0110, 0x0120, 0x0700, 0x0800, 0x0900, 0x1020, 0x1021, 0x1022, 0x1023, 0x1031 };
+            { 0x0100, 0x0110, 0x0120, 0x0700, 0x0800, 0x0900 };
 
         private readonly SortedDictionary<ushort, object> elements = new SortedDictionary<ushort, object>();
 

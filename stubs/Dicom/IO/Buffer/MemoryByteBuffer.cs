@@ -4,7 +4,6 @@ namespace Dicom.IO.Buffer
     public interface IByteBuffer
     {
         byte[] Data { get; }
-        long Size { get; }
     }
 
     public class MemoryByteBuffer : IByteBuffer
@@ -15,6 +14,5 @@ namespace Dicom.IO.Buffer
         }
 
         public byte[] Data { get; }
-        public long Size { get { return Data.Length; } }
     }
 }
