@@ -134,7 +134,7 @@ namespace DataEncapsulator.Tests
         {
             var encapsulator = new DataEncapsulator();
             byte[] bmp = BmpBytes();
-            var data = new EncapsulatorData { dicomFileIn = DicomFile.Open(Dump2Dcm(SourceDump)), dataType = "BMP", documentName = "scan.bmp", encapsulatedData = bmp };
+            var data = new EncapsulatorData { dicomFileIn = DicomFile.Open(Dump2Dcm(SourceDump)), dataType = "BMP", documentName = @"scans\scan.bmp", encapsulatedData = bmp };
             Assert.True(encapsulator.Encapsulate(data));
             string saved = Path.Combine(dir, "saved.dcm");
             data.dicomFileOut.Save(saved);
@@ -144,7 +144,7 @@ namespace DataEncapsulator.Tests
                 var result = new EncapsulatorData { dicomFileIn = file };
                 Assert.True(encapsulator.Decapsulate(result));
                 Assert.Equal("BMP", result.dataType);
-                Assert.Equal("scan.bmp", result.documentName);
+                Assert.Equal(@"scans\scan.bmp", result.documentName);     // LT: one value, backslash and all
                 Assert.Equal(bmp, result.encapsulatedData);
             }
 
