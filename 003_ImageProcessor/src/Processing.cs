@@ -1018,7 +1018,7 @@ namespace ImageProcessor
             }
             double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
             
-            var line = FitLine(new double[] { row_min, row_max }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
             for (int i = row_min; i < row_max; i++)
             {
                 // The correction pulls each row's average onto the straight line between the first
@@ -1072,7 +1072,7 @@ namespace ImageProcessor
             }
             double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
 
-            var line = FitLine(new double[] { row_min, row_max }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
             Parallel.For(row_min, row_max, i =>
             {
                 double correction = line(i) - crosssection[i - row_min];

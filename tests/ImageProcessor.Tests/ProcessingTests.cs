@@ -140,11 +140,14 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 5000 + Math.Exp(0.25), 20 }, { 30, 40 } },
                 Processing.FlattenSignal(new double[,] { { 10, 20 }, { 30, 40 } }, 0, 1, 0, 1));
 
-            // A bright strap in row 1 is pulled onto the line through rows 0 and 2.
-            var straps = new double[,] { { 2, 2, 9 }, { 10, 10, 9 }, { 2, 2, 9 } };
-            Near(new double[,] { { 0, 0, 0 }, { -8, -8, 0 }, { 0, 0, 0 } }, Processing.CreateStrapCorrectionMask(straps, 0, 3, 0, 2));
+            // A bright strap in row 1 is pulled onto the line through rows 0 and 2; the gradient that gives is left as it is.
+            var straps = new double[,] { { 0, 0, 9 }, { 50, 50, 9 }, { 6, 6, 9 } };
+            Near(new double[,] { { 0, 0, 0 }, { -47, -47, 0 }, { 0, 0, 0 } }, Processing.CreateStrapCorrectionMask(straps, 0, 3, 0, 2));
             Processing.CorrectStrapsVertical(ref straps, 0, 3, 0, 2);
-            Near(new double[,] { { 2, 2, 9 }, { 2, 2, 9 }, { 2, 2, 9 } }, straps);
+            Near(new double[,] { { 0, 0, 9 }, { 3, 3, 9 }, { 6, 6, 9 } }, straps);
+            Near(new double[3, 3], Processing.CreateStrapCorrectionMask(straps, 0, 3, 0, 2));
+            Processing.CorrectStrapsVertical(ref straps, 0, 3, 0, 2);
+            Near(new double[,] { { 0, 0, 9 }, { 3, 3, 9 }, { 6, 6, 9 } }, straps);
             var cols = new double[,] { { 2, 10, 2 }, { 2, 10, 2 } };
             Processing.CorrectStrapsHorizontal(ref cols, 0, 2, 0, 1);
             Near(new[] { 2d, 2, 2 }, cols.GetRow(0));
