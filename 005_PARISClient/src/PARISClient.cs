@@ -431,7 +431,7 @@ namespace PARISClient
             System.Buffer.BlockCopy(BitConverter.GetBytes(strBufen.Length), 0, msgToSend, 0, sizeofint);
             System.Buffer.BlockCopy(strBufen, 0, msgToSend, sizeofint, strBufen.Length);
 
-            StringBuilder messageReceived = new StringBuilder();
+            var messageReceived = new System.IO.MemoryStream();
 
             using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
@@ -472,12 +472,12 @@ namespace PARISClient
                                     nPackets = BitConverter.ToInt32(intBytes, 0);
                                     byte[] tempBuffer1 = new byte[recbuffer.Length - sizeofint];
                                     Buffer.BlockCopy(recbuffer, sizeofint, tempBuffer1, 0, recbuffer.Length - sizeofint);
-                                    messageReceived.Append(Encoding.UTF8.GetString(tempBuffer1, 0, bytes - sizeofint));
+                                    messageReceived.Write(tempBuffer1, 0, bytes - sizeofint);
 
                                 }
                                 else
                                 {
-                                    messageReceived.Append(Encoding.UTF8.GetString(recbuffer, 0, bytes));
+                                    messageReceived.Write(recbuffer, 0, bytes);
                                 }
                             }
                         }
@@ -485,7 +485,7 @@ namespace PARISClient
 
                         socket.Disconnect(false);
 
-                        return messageReceived.ToString();
+                        return Encoding.UTF8.GetString(messageReceived.ToArray());
                     }
                     catch (SocketException)
                     {

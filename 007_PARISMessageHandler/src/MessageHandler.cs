@@ -507,7 +507,7 @@ namespace PARISMessageHandler
 
         private bool IsImageCached(string localCacheDir, string imageUid)
         {
-           return false;
+           return Directory.Exists(localCacheDir) && Directory.GetDirectories(localCacheDir).Any(study => File.Exists(Path.Combine(study, imageUid)));
         }
 
         private long GetFileSizeFromString(string filename)

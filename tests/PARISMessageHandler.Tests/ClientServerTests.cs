@@ -161,6 +161,8 @@ namespace PARISMessageHandler.Tests
             var file = Path.Combine(server.Folder, unique + ".bin");
             var copy = Path.Combine(server.Folder, unique + ".copy");
             var bytes = new byte[] { 1, 2, 3, 250 };
+            Directory.CreateDirectory(Path.Combine(server.Folder, "cache", "1.2.3"));
+            File.WriteAllBytes(Path.Combine(server.Folder, "cache", "1.2.3", "1.2.3.4"), bytes);
             Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Wow6432Node\DALTATO\Medistore\PARISServer\01").SetValue("Site" + unique, "Radiology " + unique);
             WithEncryption(encrypted, () =>
             {
@@ -169,7 +171,8 @@ namespace PARISMessageHandler.Tests
                 File.Delete(copy);
                 Assert.Null(client.ExecuteCommand("COPY_FILE", file + ">" + copy, null));
                 Assert.Equal(bytes, File.ReadAllBytes(copy));
-                Assert.Equal("NOT", client.ExecuteCommand("CHECK_CACHE", server.Folder + ">1.2.3", null));
+                Assert.Equal("OK", client.ExecuteCommand("CHECK_CACHE", Path.Combine(server.Folder, "cache") + ">1.2.3.4", null));
+                Assert.Equal("NOT", client.ExecuteCommand("CHECK_CACHE", Path.Combine(server.Folder, "cache") + ">1.2.3.5", null));
                 Assert.Equal("OK", client.ExecuteCommand("TICKET", unique + ".xml", bytes));
                 Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(server.Folder, "out", unique + ".xml")));
                 Assert.Equal("2", client.ExecuteCommand("SQL", "select 1 + 1", null));
@@ -196,6 +199,22 @@ namespace PARISMessageHandler.Tests
             };
             var reply = Utility.DeserializeObject<PARISMessage.PARISMessage>(Encoding.UTF8.GetString(client.SendDataBinary(Encoding.UTF8.GetBytes(Utility.SerializeObject(request)))));
             Assert.Equal(id, Utility.DeserializeObject<List<TblAccessions>>(reply.ReturnValue).Single().AccessionID);
+        }
+
+        [Fact]
+        public void SendData_KeepsLongMultiByteTextWhole()
+        {
+            var text = string.Concat(Enumerable.Repeat("Жёлтый свет ", 125));
+            var request = new PARISMessage.PARISMessage
+            {
+                MessageId = Guid.NewGuid().ToString(),
+                Command = "SQL",
+                RequestValueType = typeof(string).AssemblyQualifiedName,
+                RequestSingleElementType = typeof(string).AssemblyQualifiedName,
+                ParameterString = "select '" + text + "'"
+            };
+            var reply = Utility.DeserializeObject<PARISMessage.PARISMessage>(client.SendData(Utility.SerializeObject(request)));
+            Assert.Equal(text, reply.ReturnValue);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ namespace PARISMessage.VelbeRo
 	using System;
 
 
+	[Serializable]
 	public class Alm_Tbl_Document_Changes
 	{
 		public Alm_Tbl_Document_Changes() {}

@@ -6,6 +6,7 @@ namespace PARISMessage.VelbeRo
     /// <summary>
     /// Lookup row naming a document type.
     /// </summary>
+    [Serializable]
     public class Alm_Tbl_Document_Type
     {
         public Alm_Tbl_Document_Type()
