@@ -29,6 +29,7 @@ namespace XrayJornal
 
 
             request.Dataset.AddOrUpdate(DicomTag.PatientName, patientName);
+            request.Dataset.AddOrUpdate(DicomTag.PatientID, patientID);
 
             if (patientDob.HasValue)
                 request.Dataset.AddOrUpdate(DicomTag.PatientBirthDate, patientDob);

@@ -70,7 +70,7 @@ namespace XrayJornal {
                     queriedData = queriedData.OrderBy(x => x.PatientName);
                     break;
                 case 1:
-                    queriedData = queriedData.OrderBy(x => x.StudyDateTime);
+                    queriedData = queriedData.OrderBy(x => DateTime.TryParse(x.StudyDateTime.Replace(" - ", " "), out DateTime studyDateTime) ? studyDateTime : DateTime.MinValue);
                     break;
                 default:
                     break;

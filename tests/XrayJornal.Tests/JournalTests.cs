@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -30,7 +29,7 @@ namespace XrayJornal.Tests
             Make(2, "Smith^John", "P001", "M", "20240312", "101800", "CHEST", "110", "2000", "2", "0.8");
             Make(3, "Adams^Mary", "P002", "F", "20240315", "083000", "HAND", "55", "800", "1", "0.05");
             Make(4, "Baker^Tom", "P003", "M", "20240320", "141000", "KNEE", "65", "1600", "1", "0.3");
-            Make(5, "Old^Case", "P004", "F", "20230110", "090000", "SKULL", "70", "1200", "1", "0.4");
+            Make(5, "Old^Case", "P004", "F", "20231120", "090000", "SKULL", "70", "1200", "1", "0.4");
             Server = new ArchiveServer(0, "VARIOSTORAGE", Folder);
             Server.Start();
         }
@@ -71,14 +70,15 @@ namespace XrayJornal.Tests
             typeof(frmMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length > 0 ? args : new object[] { form, EventArgs.Empty });
 
         // Sets the query editors and clicks Query; returns the status text.
-        static string Query(frmMain form, string name, int sort)
+        static string Query(frmMain form, string name, int sort, string id = "", DateTime? since = null)
         {
             var from = (DateTimePicker)Field(form, "dtFrom");
             var to = (DateTimePicker)Field(form, "dtTo");
-            from.Value = new DateTime(2024, 3, 1);
+            from.Value = since ?? new DateTime(2024, 3, 1);
             to.Value = new DateTime(2024, 3, 31);
             from.Checked = to.Checked = true;
             ((Control)Field(form, "txtPatientName")).Text = name;
+            ((Control)Field(form, "txtPatientID")).Text = id;
             ((DevExpress.XtraEditors.ImageComboBoxEdit)Field(form, "cmbSortOrder")).SelectedIndex = sort;
             Call(form, "btnQuery_Click");
             return ((DevExpress.XtraBars.BarStaticItem)Field(form, "bStatus")).Caption;
@@ -86,13 +86,15 @@ namespace XrayJornal.Tests
 
         static PdfDocument Shown(frmMain form) => ((PdfViewer)Field(form, "_viewer")).Document;
 
-        static string PdfText(string file)
+        static string Output(string program, string arguments)
         {
-            var p = Process.Start(new ProcessStartInfo("pdftotext", $"-layout \"{file}\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            var p = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
             string text = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             return text;
         }
+
+        static string PdfText(string file) => Output("pdftotext", $"-layout \"{file}\" -");
 
         static string PdfText(PdfDocument doc)
         {
@@ -136,8 +138,11 @@ namespace XrayJornal.Tests
                 Assert.EndsWith("4", Query(form, "", 0));
                 Assert.Equal(new[] { "Adams Mary", "Baker Tom", "Smith John", "Smith John" }, Names(PdfText(Shown(form))));
 
-                Assert.EndsWith("4", Query(form, "", 1));
-                Assert.Equal(new[] { "Smith John", "Smith John", "Adams Mary", "Baker Tom" }, Names(PdfText(Shown(form))));
+                Assert.EndsWith("5", Query(form, "", 1, since: new DateTime(2023, 1, 1)));
+                Assert.Equal(new[] { "Old Case", "Smith John", "Smith John", "Adams Mary", "Baker Tom" }, Names(PdfText(Shown(form))));
+
+                Assert.EndsWith("2", Query(form, "", 0, "P001"));
+                Assert.Equal(new[] { "Smith John", "Smith John" }, Names(PdfText(Shown(form))));
 
                 Assert.EndsWith("2", Query(form, "Sm?th*", 0));
                 string text = PdfText(Shown(form));
@@ -193,41 +198,39 @@ namespace XrayJornal.Tests
             Assert.Equal(new[] { "Baker Tom" }, Names(PdfText(file)));
         }
 
-        // No printer is installed here: Print sends the shown report to the default printer, which Mono refuses. The
-        // pages that document would send are then drawn the way a print controller would, onto bitmaps.
+        // Print sends the shown report to the default printer: here cups-pdf (.ci/run), which writes each job as a PDF under ~/PDF.
+        // The viewer prints pictures of the pages, so the printed file is checked by its pages and the dark rows on the first.
         [Fact]
         public void PrintSendsTheShownReportToThePrinter()
         {
+            string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            DateTime sent = DateTime.UtcNow.AddSeconds(-1);
+            int reportPages = 0;
             OnUi(() =>
             {
                 var form = new frmMain();
                 Query(form, "", 0);
-                var error = Assert.Throws<TargetInvocationException>(() => Call(form, "btnPrint_Click")).InnerException;
-                Assert.IsType<InvalidPrinterException>(error);
-                Assert.Contains("PrintDocument.Print", error.StackTrace);
-
-                var doc = Shown(form).CreatePrintDocument();
-                var raise = typeof(PrintDocument).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance);
-                raise.First(m => m.Name == "OnBeginPrint").Invoke(doc, new object[] { new PrintEventArgs() });
-                int pages = 0, dark = 0;
-                PrintPageEventArgs e;
-                do
-                {
-                    using (var sheet = new Bitmap(850, 1100))
-                    using (var g = Graphics.FromImage(sheet))
-                    {
-                        g.Clear(Color.White);
-                        e = new PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), null);
-                        raise.First(m => m.Name == "OnPrintPage").Invoke(doc, new object[] { e });
-                        for (int y = 0; y < sheet.Height; y += 3)
-                            for (int x = 0; x < sheet.Width; x += 3)
-                                if (sheet.GetPixel(x, y).R < 128) dark++;
-                    }
-                    pages++;
-                } while (e.HasMorePages);
-                Assert.Equal(PdfText(Shown(form)).Count(c => c == '\f'), pages);
-                Assert.True(dark > 100, "page drawn blank");
+                reportPages = PdfText(Shown(form)).Count(c => c == '\f');
+                Call(form, "btnPrint_Click");
             });
+            string printed = null;
+            for (int i = 0; i < 120 && printed == null; i++)
+            {
+                Thread.Sleep(500);
+                if (Output("lpstat", "-o") == "" && Directory.Exists(output))
+                    printed = Directory.GetFiles(output, "*.pdf").FirstOrDefault(f => File.GetLastWriteTimeUtc(f) > sent);
+            }
+            Assert.NotNull(printed);
+            Assert.Equal(reportPages.ToString(), Output("pdfinfo", $"\"{printed}\"").Split('\n').Single(l => l.StartsWith("Pages:")).Substring(6).Trim());
+
+            string page = Path.Combine(archive.Folder, "printed");
+            Output("pdftoppm", $"-r 50 -f 1 -l 1 -singlefile -png \"{printed}\" \"{page}\"");
+            int dark = 0;
+            using (var sheet = new Bitmap(page + ".png"))
+                for (int y = 0; y < sheet.Height; y++)
+                    for (int x = 0; x < sheet.Width; x++)
+                        if (sheet.GetPixel(x, y).R < 128) dark++;
+            Assert.True(dark > 100, "first page printed blank");
         }
 
         [Fact]
