@@ -101,14 +101,14 @@ namespace PARISMessage
 
         public void EncryptMe()
         {
-            for (int i = 0; i < Report.Length; i++) Report[i].ReportContent = BCEngine.Encrypt(Report[i].ReportContent);
+            for (int i = 0; Report != null && i < Report.Length; i++) Report[i].ReportContent = BCEngine.Encrypt(Report[i].ReportContent);
             IsEncrypted = true;
             
         }
 
         public void DecryptMe()
         {
-            for (int i = 0; i < Report.Length; i++) Report[i].ReportContent = BCEngine.Decrypt(Report[i].ReportContent);
+            for (int i = 0; Report != null && i < Report.Length; i++) Report[i].ReportContent = BCEngine.Decrypt(Report[i].ReportContent);
             IsEncrypted = false;
         }
 

@@ -16,7 +16,7 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
@@ -31,7 +31,7 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
@@ -148,7 +148,7 @@ namespace PARISMessage
             else
                 for (int i = 0; i < list.Count; i++)
                 {
-                    IList row = (IList)list[i];
+                    IList row = list[i] as IList ?? new[] { list[i] };
                     string row_result = "";
 
                     foreach (var el in row)
@@ -172,17 +172,17 @@ namespace PARISMessage
         {
             signature += a.Version;
             var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase))
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
                               select x;
 
-            foreach (var i in assignables) { GetObjectSignature( (T) i.GetValue(a, null), ref signature); }
+            foreach (var i in assignables) { GetObjectSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
         }
 
         public static void GetObjectStringSignature<T>(T a, ref string signature) where T : Model.IEntityBase
         {
             signature += BitConverter.ToString(a.RowVersion).Replace("-","");
             var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase))
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
                               select x;
 
             foreach (var i in assignables) { GetObjectStringSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
@@ -202,6 +202,31 @@ namespace PARISMessage
             catch { return null; }
         }
 
-        
+        /// <summary>
+        /// Lets the binary formatter build only the types that messages carry: this library's messages and entities,
+        /// NHibernate's queries and collections, and the framework's plain values and collections (no delegates).
+        /// </summary>
+        class MessageTypesBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsMessageType(type))
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed in a message: " + typeName);
+                return type;
+            }
+
+            static bool IsMessageType(Type type)
+            {
+                if (type.IsArray)
+                    return IsMessageType(type.GetElementType());
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsMessageType))
+                    return false;
+                if (type.Assembly == typeof(Utility).Assembly || type.Assembly == typeof(DetachedCriteria).Assembly)
+                    return true;
+                return (type.Namespace == "System" || type.Namespace == "System.Collections" || type.Namespace == "System.Collections.Generic")
+                    && !type.FullName.StartsWith("System.DelegateSerializationHolder");
+            }
+        }
     }
 }

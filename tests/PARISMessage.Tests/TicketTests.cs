@@ -28,6 +28,9 @@ namespace PARISMessage.Tests
             Assert.Equal((17, "1.2.3.17", "Mammo", "READER", "SITE_A", 12, (int?)1, "urgent", (bool?)true),
                 (back.Study.LocalStudyId, back.Study.StudyUID, back.Study.StudyDescription, back.Study.ReportingSite, back.Study.OriginalSite, back.Study.NumberOfImages, back.Study.LocalStudyStatus, back.Study.StudyComment, back.Study.IsReadyToRead));
             Assert.Equal((start, start.AddMinutes(10), "ACC1", 4), (back.Booking.BookingStart, back.Booking.BookingEnd, back.Booking.Comments, back.Booking.LocalAETId));
+            back.EncryptMe();                                           // a booking carries no reports
+            back.DecryptMe();
+            Assert.False(back.IsEncrypted);
 
             var update = PARISTicket.CreateDataUpdateTicket(Study());
             Assert.Equal((TicketType.DataUpdate, "P17", 17, (int?)1, "urgent"), (update.TicketMessageType, update.Patient.PatientID, update.Study.LocalStudyId, update.Study.LocalStudyStatus, update.Study.StudyComment));

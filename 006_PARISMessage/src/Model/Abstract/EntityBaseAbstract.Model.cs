@@ -40,7 +40,8 @@ namespace PARISMessage.Model.Abstract
 
 			foreach(IEntityBase item in GetVersionedChildren())
 			{
-				returnString += item.GetDeepSignature();
+				if (item != null)
+					returnString += item.GetDeepSignature();
 			}
 			return returnString;
 		}
