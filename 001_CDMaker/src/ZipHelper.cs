@@ -6,34 +6,41 @@ namespace CDMaker
     public class ZipHelper
     {
         /// <summary>
-        /// Static flag shared by both methods; only zf_ZipError changes it, by setting it false.
+        /// Static flag shared by both methods; each call sets it true, and zf_ZipError sets it false.
         /// </summary>
         static private bool noerror = true;
 
         public static bool AddFileToZip(string pathToFile, string passWord, string zipFileName)
         {
             /* add a file */
-            var zip = new ZipFile(zipFileName);
-            zip.ZipError += zf_ZipError;
-            zip.Password = passWord;
-            zip.AddFile(pathToFile);
-            zip.Save();
-            zip.ZipError -= zf_ZipError;
+            noerror = true;
+            using (var zip = new ZipFile(zipFileName))
+            {
+                zip.ZipError += zf_ZipError;
+                zip.Password = passWord;
+                zip.AddFile(pathToFile);
+                zip.Save();
+                zip.ZipError -= zf_ZipError;
+            }
             return noerror;
         }
 
         public static bool AddFolderToZip(string pathName, string passWrod, bool recursive, string zipFileName)
         {
             /* add a folder */
-            var zip = new ZipFile(zipFileName);
-            zip.ZipError += zf_ZipError;
-            zip.AddProgress += zf_AddProgress;
-            // The search always walks every subfolder below pathName.
-            string[] filenames = Directory.GetFiles(pathName, "*.*", SearchOption.AllDirectories);
-            // Each file keeps its folder path inside the archive, placed under the archive root.
-            zip.AddFiles(filenames, true, "\\");
-            zip.Save();
-            zip.ZipError -= zf_ZipError;
+            noerror = true;
+            using (var zip = new ZipFile(zipFileName))
+            {
+                zip.ZipError += zf_ZipError;
+                zip.AddProgress += zf_AddProgress;
+                zip.Password = passWrod;
+                // The search walks every subfolder below pathName only when recursive is set.
+                string[] filenames = Directory.GetFiles(pathName, "*.*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                // Each file keeps its folder path inside the archive, placed under the archive root.
+                zip.AddFiles(filenames, true, "\\");
+                zip.Save();
+                zip.ZipError -= zf_ZipError;
+            }
             return noerror;
         }
 
@@ -43,7 +50,7 @@ namespace CDMaker
 
         static void zf_ZipError(object sender, ZipErrorEventArgs e)
         {
-            // Any error raised while saving makes both methods return false.
+            // Any error raised while saving makes the running call return false.
             noerror = false;
             e.CurrentEntry.ZipErrorAction = ZipErrorAction.Skip;
         }

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using CDMaker;
 using Ionic.Zip;
 using Xunit;
@@ -38,7 +37,7 @@ namespace CDMaker.Tests
         }
 
         [Fact]
-        public void AddFolderToZip_KeepsTheTree_AndASaveErrorGivesFalse()
+        public void AddFolderToZip_KeepsTheTree_EntriesNeedThePassword_FlatWithoutRecursive()
         {
             var dir = NewDir();
             Directory.CreateDirectory(Path.Combine(dir, "a", "b"));
@@ -46,26 +45,44 @@ namespace CDMaker.Tests
             File.WriteAllText(Path.Combine(dir, "a", "b", "deep.txt"), "2");
             var zipName = Path.Combine(NewDir(), "tree.zip");
 
-            Assert.True(ZipHelper.AddFolderToZip(dir, "unused", true, zipName));
+            Assert.True(ZipHelper.AddFolderToZip(dir, "pw123", true, zipName));
             using (var zip = ZipFile.Read(zipName))
             {
                 var names = zip.EntryFileNames.Select(n => n.Replace('\\', '/')).ToList();
                 Assert.Equal(2, names.Count);
                 Assert.Contains(names, n => n.EndsWith(dir.TrimStart('/') + "/top.txt"));
                 Assert.Contains(names, n => n.EndsWith(dir.TrimStart('/') + "/a/b/deep.txt"));
+                Assert.All(zip.Entries, e => Assert.NotEqual(EncryptionAlgorithm.None, e.Encryption));
+                var entry = zip.Entries.First(e => e.FileName.EndsWith("top.txt"));
+                Assert.Throws<BadPasswordException>(() => entry.Extract(new MemoryStream()));
+                var ms = new MemoryStream();
+                entry.ExtractWithPassword(ms, "pw123");
+                Assert.Equal("1", System.Text.Encoding.UTF8.GetString(ms.ToArray()));
             }
 
+            // not recursive: only the folder's own files; no password (null): stored plainly
+            var flatName = Path.Combine(NewDir(), "flat.zip");
+            Assert.True(ZipHelper.AddFolderToZip(dir, null, false, flatName));
+            using (var zip = ZipFile.Read(flatName))
+            {
+                var entry = zip.Entries.Single();
+                Assert.EndsWith("top.txt", entry.FileName);
+                Assert.Equal(EncryptionAlgorithm.None, entry.Encryption);
+            }
+        }
+
+        [Fact]
+        public void AddFolderToZip_ASaveErrorGivesFalse_ForThatCallOnly()
+        {
+            var dir = NewDir();
+            File.WriteAllText(Path.Combine(dir, "top.txt"), "1");
+
             // a file that can't be read while saving (held open here with an exclusive lock) is a save error
-            var flag = typeof(ZipHelper).GetField("noerror", BindingFlags.NonPublic | BindingFlags.Static);
-            try
-            {
-                using (File.Open(Path.Combine(dir, "top.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
-                    Assert.False(ZipHelper.AddFolderToZip(dir, "unused", true, Path.Combine(NewDir(), "bad.zip")));
-            }
-            finally
-            {
-                flag.SetValue(null, true);
-            }
+            using (File.Open(Path.Combine(dir, "top.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                Assert.False(ZipHelper.AddFolderToZip(dir, null, true, Path.Combine(NewDir(), "bad.zip")));
+
+            // the next call, with the file free again, succeeds
+            Assert.True(ZipHelper.AddFolderToZip(dir, null, true, Path.Combine(NewDir(), "good.zip")));
         }
 
         [Fact]
