@@ -167,7 +167,7 @@ namespace DataEncapsulator
             // GetTagValue returns null for a missing tag instead of throwing, so missing source
             // values do not stop the clone.
             target.Add(DicomTag.PatientID, source.GetTagValue<string>(DicomTag.PatientID));
-            target.Add(new DicomPersonName(DicomTag.PatientName, enc, source.Get<string>(DicomTag.PatientName, 0)));
+            target.Add(new DicomPersonName(DicomTag.PatientName, enc, source.GetTagValue<string>(DicomTag.PatientName)));
             target.Add(DicomTag.PatientBirthDate, source.GetTagValue<string>(DicomTag.PatientBirthDate));
             target.Add(DicomTag.PatientSex, source.GetTagValue<string>(DicomTag.PatientSex));
             target.Add(DicomTag.StudyInstanceUID, source.GetTagValue<string>(DicomTag.StudyInstanceUID));
@@ -195,7 +195,8 @@ namespace DataEncapsulator
             
             // Scaling the 1x1 black pixel gives a 512x512 black background, so the white text
             // shows.
-            bmp = new Bitmap(bmp, 512, 512);
+            using (Bitmap dot = bmp)
+                bmp = new Bitmap(dot, 512, 512);
 
             using (Font dumbFont = new Font("Calibri", 30, FontStyle.Bold, GraphicsUnit.Point))
             {
@@ -204,6 +205,7 @@ namespace DataEncapsulator
                 strFormat.Alignment = StringAlignment.Center;
                 strFormat.LineAlignment = StringAlignment.Center;
 
+                using (strFormat)
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
                     g.DrawString("Embedded " + dataType + " report. Created on " + System.DateTime.Now.ToShortDateString(), dumbFont, Brushes.White, strRect, strFormat);
@@ -282,12 +284,13 @@ namespace DataEncapsulator
         /// <returns></returns>
         private static DicomFile CreateEmbeddedBitmap(Bitmap bitmap, DicomDataset dataset)
         {
-            // Conversion disposes a bitmap that is not 24bpp RGB, so the caller's bitmap may not
-            // be usable afterwards.
+            // Conversion disposes a bitmap that is not 24bpp RGB, and the bitmap used is disposed
+            // once its pixels are copied, so the caller's bitmap is not usable afterwards.
             bitmap = GetValidImage(bitmap);
 
             int rows, columns;
             var buffer = new MemoryByteBuffer(GetPixelData(bitmap, out rows, out columns));
+            bitmap.Dispose();
 
             dataset.Add(DicomTag.SOPClassUID, DicomUID.RawDataStorage);
             dataset.Add(DicomTag.Modality, "RW");
