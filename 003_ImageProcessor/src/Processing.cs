@@ -205,8 +205,8 @@ namespace ImageProcessor
                 double dist = i - median - mi;
                 dist = Math.Pow(dist, 2);
                 dist /= coeef2;
-                // app is indexed by i, so min must be 0; any other min writes out of range.
-                app[i] = coeef * Math.Exp(-dist);
+                // Entry i - min holds level i.
+                app[i - min] = coeef * Math.Exp(-dist);
             });
             return app;
         }
@@ -336,8 +336,8 @@ namespace ImageProcessor
         {
             double[] gaussCDF = GaussianDistribution(min, max, mi, sigma);
 
-            // Scales the CDF, whose values lie between 0 and 1, to grey levels; pixels must lie
-            // below max to index the curve.
+            // Scales the CDF, whose values lie between 0 and 1, to grey levels; entry pixel - min
+            // holds the level of pixel, so pixels must lie in min..max-1.
             double[] scurve = gaussCDF.Denormalize(max);
             ushort[,] output = new ushort[pixels.GetLength(0), pixels.GetLength(1)];
             
@@ -345,7 +345,7 @@ namespace ImageProcessor
             {
                 Parallel.For(0, pixels.GetLength(1), j =>
                 {
-                    output[i,j] = (ushort) scurve[pixels[i,j]];
+                    output[i,j] = (ushort) scurve[pixels[i,j] - min];
                 })
                 ;
             });

@@ -54,6 +54,8 @@ namespace ImageProcessor.Tests
             // Normal density sampled at 0..3, centred on 4/2 - 1 = 1, and its running sum.
             Near(new[] { 0.2419707, 0.3989423, 0.2419707, 0.0539910 }, Processing.GaussApproximation(0, 4), 6);
             Near(new[] { 0.2419707, 0.6409130, 0.8828837, 0.9368747 }, Processing.GaussianDistribution(0, 4), 6);
+            // From min 1 the entries hold levels 1..3, the first at the centre.
+            Near(new[] { 0.3989423, 0.2419707, 0.0539910 }, Processing.GaussApproximation(1, 4), 6);
         }
 
         // Job 3: LUTs and grey-level maps.
@@ -74,6 +76,8 @@ namespace ImageProcessor.Tests
                 Processing.RescaleLinear(new ushort[] { 500, 1000, 2000, 3000 }, 1000, 0, 3000, 16383));
             // 4 * the Gaussian CDF above: 0.97, 2.56, 3.53, 3.75, truncated.
             Assert.Equal(new ushort[,] { { 0, 2, 3 } }, Processing.RescaleSigmoid(new ushort[,] { { 0, 1, 3 } }, 0, 4));
+            // From min 1 the CDF holds levels 1..3: 4 * 0.40, 0.64, 0.69.
+            Assert.Equal(new ushort[,] { { 1, 2, 2 } }, Processing.RescaleSigmoid(new ushort[,] { { 1, 2, 3 } }, 1, 4));
             Near(new double[,] { { 0, 15, 15, 0 } }, Processing.ThresholdProcess(new double[,] { { 1, 2, 5, 9 } }, 2, 5, 16));
         }
 
