@@ -132,9 +132,8 @@ namespace ImageProcessor
             double[] LUT = new double[max - min + 1];
             for (int i = min; i <= max; i++)
             {
-                // LUT is indexed by i, not i - min, so a non-zero min writes past the end of the
-                // array.
-                LUT[i] = histogram(i) / normalizingFactor; 
+                // Entry i - min holds level i.
+                LUT[i - min] = histogram(i) / normalizingFactor; 
             }
             return LUT;
         }
@@ -219,8 +218,8 @@ namespace ImageProcessor
             double targetStep = (double)(targetMax - targetMin) / ( f(sourceMax) - f(sourceMin));
             for (int i = targetMin; i <= targetMax; i++)
             {
-                // LUT is indexed by i, which must start at 0.
-                LUT[i] = f(i/sourceStep) * targetStep;
+                // Entry i - targetMin holds level i.
+                LUT[i - targetMin] = f(i/sourceStep) * targetStep;
             }
             return LUT;
         }

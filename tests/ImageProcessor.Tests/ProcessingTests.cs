@@ -65,6 +65,8 @@ namespace ImageProcessor.Tests
             var lut = Processing.CreateLUT(Processing.GetPowFunc(2), 0, 10, 0, 100);   // (i / 10)^2
             Assert.Equal(101, lut.Length);
             Assert.Equal(new ushort[] { 25, 100 }, Processing.ApplyLUT(new ushort[] { 50, 100 }, lut));
+            // Target levels 2..4 over source 0..4: entry k holds level i = 2 + k, f(2i) / 2 = i.
+            Assert.Equal(new double[] { 2, 3, 4 }, Processing.CreateLUT(x => x, 0, 4, 2, 4));
             Assert.Equal(8, Processing.GetExpFunc(2)(3));
 
             Assert.Equal(new ushort[] { 5, 15, 16383 }, Processing.ShiftGreyScale(new ushort[] { 0, 10, 16380 }, 5));
