@@ -302,9 +302,8 @@ namespace ImageProcessor
         public static ushort[] RescaleLinear(ushort [] pixels, ushort lowIn, ushort lowOut, ushort highIn, ushort highOut)
         {
 
-            // The table covers only levels 0..highIn, so any pixel above highIn throws
-            // IndexOutOfRangeException.
-            int lutLen = highIn + 1;
+            // The table covers every ushort level, so a pixel above highIn maps to highOut.
+            int lutLen = ushort.MaxValue + 1;
             ushort[] lut = new ushort[lutLen];
             ushort[] output = new ushort[pixels.Length];
 

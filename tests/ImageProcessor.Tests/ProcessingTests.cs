@@ -74,8 +74,8 @@ namespace ImageProcessor.Tests
 
             Near(new[] { 0, 8191.5, 16383 }, Processing.Rescale(new double[] { 0, 5, 10 }));
             Near(new[,] { { 0, 8191.5, 16383 } }, Processing.RescaleLinear(new double[,] { { 10, 20, 30 } }));
-            Assert.Equal(new ushort[] { 0, 0, 8191, 16383 },
-                Processing.RescaleLinear(new ushort[] { 500, 1000, 2000, 3000 }, 1000, 0, 3000, 16383));
+            Assert.Equal(new ushort[] { 0, 0, 8191, 16383, 16383 },
+                Processing.RescaleLinear(new ushort[] { 500, 1000, 2000, 3000, 4000 }, 1000, 0, 3000, 16383));
             // 4 * the Gaussian CDF above: 0.97, 2.56, 3.53, 3.75, truncated.
             Assert.Equal(new ushort[,] { { 0, 2, 3 } }, Processing.RescaleSigmoid(new ushort[,] { { 0, 1, 3 } }, 0, 4));
             // From min 1 the CDF holds levels 1..3: 4 * 0.40, 0.64, 0.69.
