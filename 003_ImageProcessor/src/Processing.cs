@@ -442,15 +442,15 @@ namespace ImageProcessor
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
             double[] AvgCrossecion = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
             
-            // The points are given as (yEnd, last average) and (yStart, first average), but
-            // newLine is evaluated on average values rather than row numbers.
-            var newLine = FitLine(new double[] { yEnd, AvgCrossecion[AvgCrossecion.Length - 1] }, new double[] { yStart, AvgCrossecion[0] });
+            // The line runs through the first and last row averages; each row is moved by
+            // scaleRange times its distance towards the line.
+            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { AvgCrossecion[0], AvgCrossecion[AvgCrossecion.Length - 1] });
             double addition = 0;
 
             for (int y = yStart; y < yEnd; y++)
             {
                 
-                addition = scaleRange * (newLine(AvgCrossecion[y - yStart]) - AvgCrossecion[y - yStart]);
+                addition = scaleRange * (newLine(y) - AvgCrossecion[y - yStart]);
 
                 for (int x = xStart; x < xEnd; x++)
                 {

@@ -141,6 +141,8 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 15, 16383 } }, Processing.ApplyMask(new double[,] { { 10, 16380 } }, new double[,] { { 5, 10 } }));
 
             Near(new[] { 0d, 100, 200 }, Processing.ApplyVerticalWedge(new double[3, 1], 0, 3, 0, 1, 0, 300).GetCol(0));
+            // Row 1 (50) is moved half way to the line through rows 0 and 2 (3 there).
+            Near(new[] { 0, 26.5, 6 }, Processing.ApplyNLCorVerical(new double[,] { { 0 }, { 50 }, { 6 } }, 0, 3, 0, 1, 0.5).GetCol(0));
             // 2 e^(-2/4) + 2, -e^(-1) + 3, 4 e^(-1) + 4: damped samples on the line through the ends.
             Near(new[] { 3.2130613, 2.6321206, 5.4715178 }, Processing.FlattenSignal(new double[] { 2, -1, 4 }), 6);
             Near(new double[,] { { 5000 + Math.Exp(0.25), 20 }, { 30, 40 } },
