@@ -1267,9 +1267,9 @@ namespace ImageProcessor
             for (int row = row_min; row < row_max; row++)
             {
                 // Only the rows between the 22nd and 24th detected 0/1 transitions in gaps are
-                // raised by 1000, with row offsets taken relative to row_min; fewer than 24
-                // transitions throws IndexOutOfRangeException.
-                if (stripRows[21] <= row - row_min &&  stripRows[23] > row - row_min)
+                // raised by 1000, with row offsets taken relative to row_min; with fewer than 24
+                // transitions no row is raised.
+                if (stripRows.Length > 23 && stripRows[21] <= row - row_min &&  stripRows[23] > row - row_min)
                 {
                     for (int col = 0; col < output.GetLength(1); col++)
                     {

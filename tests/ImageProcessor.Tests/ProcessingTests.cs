@@ -164,9 +164,10 @@ namespace ImageProcessor.Tests
             Near(new[] { 1d, 1, 1, 1 }, Processing.EqualizeShadesHorizontal(new double[,] { { 1, 1, 5, 5 }, { 2, 2, 9, 9 } }, 2, 0, 1).GetRow(0));
 
             Assert.Equal(10000, Processing.DiscoverStraps(new double[,] { { 0, 0, 0 }, { 5, 5, 5 }, { 400, 400, 400 } })[1, 1]);
-            // gaps alternate 0/1, so transitions are rows 1..29 and rows 22..23 are raised.
+            // gaps alternate 0/1, so transitions are rows 1..29 and rows 22..23 are raised; 3 transitions raise none.
             var raised = Processing.ProcessStraps(new double[30, 1], Enumerable.Range(0, 30).Select(i => (double)(i % 2)).ToArray(), 0, 30);
             Assert.Equal(Enumerable.Range(0, 30).Select(i => i == 22 || i == 23 ? 1000d : 0), raised.GetCol(0));
+            Near(new double[4, 1], Processing.ProcessStraps(new double[4, 1], new double[] { 0, 1, 0, 1 }, 0, 4));
             Near(new double[,] { { 6, 1 }, { 8, 1 } }, Processing.ApplyCorrectionFactors(new double[,] { { 1, 1 }, { 1, 1 } }, new double[] { 5, 7 }, 0, 2, 0, 1));
             // Column 1 {0, 5, 0} fits the flat line 5/3; the residuals are shifted so the lowest is 0.
             Near(new double[,] { { 5.0 / 3, 0 }, { 5.0 / 3, 5 }, { 5.0 / 3, 0 } },
