@@ -174,11 +174,11 @@ namespace ImageProcessor
             double sum = 0;
             double [,] output = new double[height, width];
             
-            // The offsets run from -w/2 to w/2 inclusive, so only odd sizes fill the array
-            // exactly; an even size writes one column or row past the end.
-            for (int i = -width /2; i < width / 2 + 1 ; i++)
+            // The offsets run from -w/2 to w - w/2 - 1, so an odd size is centred and an even
+            // size has one more offset below 0 than above.
+            for (int i = -width /2; i < width - width / 2 ; i++)
             {
-                for (int j = -height / 2; j < height / 2 + 1; j++)
+                for (int j = -height / 2; j < height - height / 2; j++)
                 {
                     double dist = amplitude * Math.Exp(- (Math.Pow(i, 2) / (2 * Math.Pow(sigma, 2)) + Math.Pow(j, 2) / (2 * Math.Pow(sigma, 2)) ));
                     output[j + height / 2, i + width / 2] = dist;
