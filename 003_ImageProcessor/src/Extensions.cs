@@ -140,10 +140,11 @@ namespace ImageProcessor
             // the same range.
             var minval = tmpdbl.Min();
             var maxval = tmpdbl.Max();
-            if (action == PixelHandling.Scale)
+            if (action == PixelHandling.Scale && maxval > minval)
             {
                 // Scale maps the minimum to 0 and the maximum to about grayScaleLength - 1. For
-                // example, with min -50 and max 200 the factor is 16383 / 250 = 65.532.
+                // example, with min -50 and max 200 the factor is 16383 / 250 = 65.532. A uniform
+                // image keeps the factor 1, so every pixel maps to 0.
                 scalefactor = (grayScaleLength - 1) / (maxval - minval);
             }
             Parallel.For(0, tmpdbl.Length, i =>
