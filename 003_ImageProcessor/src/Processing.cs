@@ -132,9 +132,8 @@ namespace ImageProcessor
             double[] LUT = new double[max - min + 1];
             for (int i = min; i <= max; i++)
             {
-                // LUT is indexed by i, not i - min, so a non-zero min writes past the end of the
-                // array.
-                LUT[i] = histogram(i) / normalizingFactor; 
+                // Entry i - min holds level i.
+                LUT[i - min] = histogram(i) / normalizingFactor; 
             }
             return LUT;
         }
@@ -175,11 +174,11 @@ namespace ImageProcessor
             double sum = 0;
             double [,] output = new double[height, width];
             
-            // The offsets run from -w/2 to w/2 inclusive, so only odd sizes fill the array
-            // exactly; an even size writes one column or row past the end.
-            for (int i = -width /2; i < width / 2 + 1 ; i++)
+            // The offsets run from -w/2 to w - w/2 - 1, so an odd size is centred and an even
+            // size has one more offset below 0 than above.
+            for (int i = -width /2; i < width - width / 2 ; i++)
             {
-                for (int j = -height / 2; j < height / 2 + 1; j++)
+                for (int j = -height / 2; j < height - height / 2; j++)
                 {
                     double dist = amplitude * Math.Exp(- (Math.Pow(i, 2) / (2 * Math.Pow(sigma, 2)) + Math.Pow(j, 2) / (2 * Math.Pow(sigma, 2)) ));
                     output[j + height / 2, i + width / 2] = dist;
@@ -205,8 +204,8 @@ namespace ImageProcessor
                 double dist = i - median - mi;
                 dist = Math.Pow(dist, 2);
                 dist /= coeef2;
-                // app is indexed by i, so min must be 0; any other min writes out of range.
-                app[i] = coeef * Math.Exp(-dist);
+                // Entry i - min holds level i.
+                app[i - min] = coeef * Math.Exp(-dist);
             });
             return app;
         }
@@ -219,8 +218,8 @@ namespace ImageProcessor
             double targetStep = (double)(targetMax - targetMin) / ( f(sourceMax) - f(sourceMin));
             for (int i = targetMin; i <= targetMax; i++)
             {
-                // LUT is indexed by i, which must start at 0.
-                LUT[i] = f(i/sourceStep) * targetStep;
+                // Entry i - targetMin holds level i.
+                LUT[i - targetMin] = f(i/sourceStep) * targetStep;
             }
             return LUT;
         }
@@ -303,9 +302,8 @@ namespace ImageProcessor
         public static ushort[] RescaleLinear(ushort [] pixels, ushort lowIn, ushort lowOut, ushort highIn, ushort highOut)
         {
 
-            // The table covers only levels 0..highIn, so any pixel above highIn throws
-            // IndexOutOfRangeException.
-            int lutLen = highIn + 1;
+            // The table covers every ushort level, so a pixel above highIn maps to highOut.
+            int lutLen = ushort.MaxValue + 1;
             ushort[] lut = new ushort[lutLen];
             ushort[] output = new ushort[pixels.Length];
 
@@ -336,8 +334,8 @@ namespace ImageProcessor
         {
             double[] gaussCDF = GaussianDistribution(min, max, mi, sigma);
 
-            // Scales the CDF, whose values lie between 0 and 1, to grey levels; pixels must lie
-            // below max to index the curve.
+            // Scales the CDF, whose values lie between 0 and 1, to grey levels; entry pixel - min
+            // holds the level of pixel, so pixels must lie in min..max-1.
             double[] scurve = gaussCDF.Denormalize(max);
             ushort[,] output = new ushort[pixels.GetLength(0), pixels.GetLength(1)];
             
@@ -345,7 +343,7 @@ namespace ImageProcessor
             {
                 Parallel.For(0, pixels.GetLength(1), j =>
                 {
-                    output[i,j] = (ushort) scurve[pixels[i,j]];
+                    output[i,j] = (ushort) scurve[pixels[i,j] - min];
                 })
                 ;
             });
@@ -444,15 +442,15 @@ namespace ImageProcessor
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
             double[] AvgCrossecion = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
             
-            // The points are given as (yEnd, last average) and (yStart, first average), but
-            // newLine is evaluated on average values rather than row numbers.
-            var newLine = FitLine(new double[] { yEnd, AvgCrossecion[AvgCrossecion.Length - 1] }, new double[] { yStart, AvgCrossecion[0] });
+            // The line runs through the first and last row averages; each row is moved by
+            // scaleRange times its distance towards the line.
+            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { AvgCrossecion[0], AvgCrossecion[AvgCrossecion.Length - 1] });
             double addition = 0;
 
             for (int y = yStart; y < yEnd; y++)
             {
                 
-                addition = scaleRange * (newLine(AvgCrossecion[y - yStart]) - AvgCrossecion[y - yStart]);
+                addition = scaleRange * (newLine(y) - AvgCrossecion[y - yStart]);
 
                 for (int x = xStart; x < xEnd; x++)
                 {
@@ -1269,9 +1267,9 @@ namespace ImageProcessor
             for (int row = row_min; row < row_max; row++)
             {
                 // Only the rows between the 22nd and 24th detected 0/1 transitions in gaps are
-                // raised by 1000, with row offsets taken relative to row_min; fewer than 24
-                // transitions throws IndexOutOfRangeException.
-                if (stripRows[21] <= row - row_min &&  stripRows[23] > row - row_min)
+                // raised by 1000, with row offsets taken relative to row_min; with fewer than 24
+                // transitions no row is raised.
+                if (stripRows.Length > 23 && stripRows[21] <= row - row_min &&  stripRows[23] > row - row_min)
                 {
                     for (int col = 0; col < output.GetLength(1); col++)
                     {

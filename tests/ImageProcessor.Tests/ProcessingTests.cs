@@ -54,6 +54,8 @@ namespace ImageProcessor.Tests
             // Normal density sampled at 0..3, centred on 4/2 - 1 = 1, and its running sum.
             Near(new[] { 0.2419707, 0.3989423, 0.2419707, 0.0539910 }, Processing.GaussApproximation(0, 4), 6);
             Near(new[] { 0.2419707, 0.6409130, 0.8828837, 0.9368747 }, Processing.GaussianDistribution(0, 4), 6);
+            // From min 1 the entries hold levels 1..3, the first at the centre.
+            Near(new[] { 0.3989423, 0.2419707, 0.0539910 }, Processing.GaussApproximation(1, 4), 6);
         }
 
         // Job 3: LUTs and grey-level maps.
@@ -63,6 +65,8 @@ namespace ImageProcessor.Tests
             var lut = Processing.CreateLUT(Processing.GetPowFunc(2), 0, 10, 0, 100);   // (i / 10)^2
             Assert.Equal(101, lut.Length);
             Assert.Equal(new ushort[] { 25, 100 }, Processing.ApplyLUT(new ushort[] { 50, 100 }, lut));
+            // Target levels 2..4 over source 0..4: entry k holds level i = 2 + k, f(2i) / 2 = i.
+            Assert.Equal(new double[] { 2, 3, 4 }, Processing.CreateLUT(x => x, 0, 4, 2, 4));
             Assert.Equal(8, Processing.GetExpFunc(2)(3));
 
             Assert.Equal(new ushort[] { 5, 15, 16383 }, Processing.ShiftGreyScale(new ushort[] { 0, 10, 16380 }, 5));
@@ -70,10 +74,12 @@ namespace ImageProcessor.Tests
 
             Near(new[] { 0, 8191.5, 16383 }, Processing.Rescale(new double[] { 0, 5, 10 }));
             Near(new[,] { { 0, 8191.5, 16383 } }, Processing.RescaleLinear(new double[,] { { 10, 20, 30 } }));
-            Assert.Equal(new ushort[] { 0, 0, 8191, 16383 },
-                Processing.RescaleLinear(new ushort[] { 500, 1000, 2000, 3000 }, 1000, 0, 3000, 16383));
+            Assert.Equal(new ushort[] { 0, 0, 8191, 16383, 16383 },
+                Processing.RescaleLinear(new ushort[] { 500, 1000, 2000, 3000, 4000 }, 1000, 0, 3000, 16383));
             // 4 * the Gaussian CDF above: 0.97, 2.56, 3.53, 3.75, truncated.
             Assert.Equal(new ushort[,] { { 0, 2, 3 } }, Processing.RescaleSigmoid(new ushort[,] { { 0, 1, 3 } }, 0, 4));
+            // From min 1 the CDF holds levels 1..3: 4 * 0.40, 0.64, 0.69.
+            Assert.Equal(new ushort[,] { { 1, 2, 2 } }, Processing.RescaleSigmoid(new ushort[,] { { 1, 2, 3 } }, 1, 4));
             Near(new double[,] { { 0, 15, 15, 0 } }, Processing.ThresholdProcess(new double[,] { { 1, 2, 5, 9 } }, 2, 5, 16));
         }
 
@@ -135,6 +141,8 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 15, 16383 } }, Processing.ApplyMask(new double[,] { { 10, 16380 } }, new double[,] { { 5, 10 } }));
 
             Near(new[] { 0d, 100, 200 }, Processing.ApplyVerticalWedge(new double[3, 1], 0, 3, 0, 1, 0, 300).GetCol(0));
+            // Row 1 (50) is moved half way to the line through rows 0 and 2 (3 there).
+            Near(new[] { 0, 26.5, 6 }, Processing.ApplyNLCorVerical(new double[,] { { 0 }, { 50 }, { 6 } }, 0, 3, 0, 1, 0.5).GetCol(0));
             // 2 e^(-2/4) + 2, -e^(-1) + 3, 4 e^(-1) + 4: damped samples on the line through the ends.
             Near(new[] { 3.2130613, 2.6321206, 5.4715178 }, Processing.FlattenSignal(new double[] { 2, -1, 4 }), 6);
             Near(new double[,] { { 5000 + Math.Exp(0.25), 20 }, { 30, 40 } },
@@ -156,9 +164,10 @@ namespace ImageProcessor.Tests
             Near(new[] { 1d, 1, 1, 1 }, Processing.EqualizeShadesHorizontal(new double[,] { { 1, 1, 5, 5 }, { 2, 2, 9, 9 } }, 2, 0, 1).GetRow(0));
 
             Assert.Equal(10000, Processing.DiscoverStraps(new double[,] { { 0, 0, 0 }, { 5, 5, 5 }, { 400, 400, 400 } })[1, 1]);
-            // gaps alternate 0/1, so transitions are rows 1..29 and rows 22..23 are raised.
+            // gaps alternate 0/1, so transitions are rows 1..29 and rows 22..23 are raised; 3 transitions raise none.
             var raised = Processing.ProcessStraps(new double[30, 1], Enumerable.Range(0, 30).Select(i => (double)(i % 2)).ToArray(), 0, 30);
             Assert.Equal(Enumerable.Range(0, 30).Select(i => i == 22 || i == 23 ? 1000d : 0), raised.GetCol(0));
+            Near(new double[4, 1], Processing.ProcessStraps(new double[4, 1], new double[] { 0, 1, 0, 1 }, 0, 4));
             Near(new double[,] { { 6, 1 }, { 8, 1 } }, Processing.ApplyCorrectionFactors(new double[,] { { 1, 1 }, { 1, 1 } }, new double[] { 5, 7 }, 0, 2, 0, 1));
             // Column 1 {0, 5, 0} fits the flat line 5/3; the residuals are shifted so the lowest is 0.
             Near(new double[,] { { 5.0 / 3, 0 }, { 5.0 / 3, 5 }, { 5.0 / 3, 0 } },
