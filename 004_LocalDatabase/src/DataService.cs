@@ -94,9 +94,9 @@ namespace LocalDatabase {
                         });
                     }
                     catch {
-                        // Any failure rolls back all three deletes and is not reported to the
-                        // caller.
+                        // Any failure rolls back all three deletes and goes on to the caller.
                         tran.Rollback();
+                        throw;
                     }
                 }
             }
@@ -255,7 +255,7 @@ namespace LocalDatabase {
         }
 
         /// <summary>
-        /// One failing object rolls back the whole batch, without any error reaching the caller.
+        /// One failing object rolls back the whole batch, and its error goes on to the caller.
         /// </summary>
         public void SaveObjects<T>(IEnumerable<T> objectList) {
             using (var session = NHibernateHelper.OpenSession()) {
@@ -268,6 +268,7 @@ namespace LocalDatabase {
                     }
                     catch {
                         tran.Rollback();
+                        throw;
                     }
                 }
             }
@@ -328,7 +329,9 @@ namespace LocalDatabase {
         }
 
         public void SaveWorklistItem(DicomWorklist item) {
-            this.SaveObject(item);
+            if (this.SaveObject(item) == null) {
+                throw new InvalidOperationException("The worklist item was not saved.");
+            }
         }
 
         public void DeleteWorklistItem(DicomWorklist item) {

@@ -227,6 +227,32 @@ namespace LocalDatabase.Tests
         }
 
         [Fact]
+        public void FailedDeleteAndSaves_ReachTheCaller()
+        {
+            // The study object the image was registered with: its series list was never loaded.
+            string st = Uid();
+            var image = Make(Uid(), st, Uid());
+            Assert.True(service.RegisterImage(image));
+            Assert.ThrowsAny<Exception>(() => service.DeleteStudy(image.SeriesId.StudyId));
+            Assert.NotNull(service.FindStudy(st));
+
+            // Copies read before their rows were deleted.
+            var item = new DicomWorklist { StudyInstanceUID = Uid(), PatID = "W2", PatLastName = "Doe", PatDOB = new DateTime(1970, 1, 2), Date = DateTime.Today, Time = DateTime.Now };
+            service.SaveWorklistItem(item);
+            var staleItem = service.GetObjectByID<DicomWorklist>(item.ID);
+            service.DeleteWorklistItem(item);
+            staleItem.PatLastName = "Roe";
+            Assert.Throws<InvalidOperationException>(() => service.SaveWorklistItem(staleItem));
+
+            var study = Uid().GetHashCode();
+            var forward = service.SaveObject(new DicomForward { StudyID = study, TargetAET = "A" });
+            var staleForward = service.GetObjectByID<DicomForward>(forward.ID);
+            service.DeleteObject(forward);
+            Assert.ThrowsAny<Exception>(() => service.SaveObjects(new[] { new DicomForward { StudyID = study, TargetAET = "B" }, staleForward }));
+            Assert.Empty(service.GetData<DicomForward>(x => x.StudyID == study));
+        }
+
+        [Fact]
         public void UpdateImageCount_SetsStoredCountsFromImageRows()
         {
             string st = Uid(), se1 = Uid(), se2 = Uid();
