@@ -57,8 +57,10 @@ namespace LocalDatabase {
                     // Files are matched by name without extension against the SOP instance UIDs,
                     // searching the study folder and all its subfolders.
                     var folder = Path.Combine(imageStoragePath, series.StudyId.StudyInstanceUID) + @"\";
-                    // Directory.GetFiles throws if the study folder does not exist; this runs
-                    // after the commit, so the rows are already gone even when that happens.
+                    // A study folder that no longer exists leaves no files to remove.
+                    if (!Directory.Exists(folder)) {
+                        return;
+                    }
                     var fileNames = Directory.GetFiles(folder, "*.*", SearchOption.AllDirectories)
                         .Where(x => images.Contains(Path.GetFileNameWithoutExtension(x)));
 

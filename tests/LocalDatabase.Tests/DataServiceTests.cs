@@ -194,6 +194,16 @@ namespace LocalDatabase.Tests
         }
 
         [Fact]
+        public void DeleteSeries_StudyFolderGone_RemovesRowsWithoutError()
+        {
+            string st = Uid(), se = Uid();
+            service.RegisterImage(Make(Uid(), st, se));
+            Directory.Delete(Path.Combine(store, st), true);
+            service.DeleteSeries(FindSeries(se));
+            Assert.Empty(service.GetData<Series>(x => x.SeriesInstanceUID == se));
+        }
+
+        [Fact]
         public void ClearDatabase_RemovesEveryStudy()
         {
             service.RegisterImage(Make(Uid(), Uid(), Uid()));
