@@ -40,10 +40,8 @@ namespace LocalDatabase.ModelPOCO
                 {
                     if (this.ImageJPeg == null || this.ImageJPeg.Length == 0)
                         return null;
-                    using (MemoryStream ms = new MemoryStream(this.ImageJPeg))
-                    {
-                        return System.Drawing.Image.FromStream(ms);
-                    }
+                    // The stream is left open: GDI+ reads from it for as long as the image lives.
+                    return System.Drawing.Image.FromStream(new MemoryStream(this.ImageJPeg));
                 }
                 catch { return null; }
             }

@@ -33,10 +33,8 @@ namespace LocalDatabase.ModelPOCO
                 {
                     if (this.FirstImage == null || this.FirstImage.Length == 0)
                         return null;
-                    using (MemoryStream ms = new MemoryStream(this.FirstImage))
-                    {
-                        return System.Drawing.Image.FromStream(ms);
-                    }
+                    // The stream is left open: GDI+ reads from it for as long as the image lives.
+                    return System.Drawing.Image.FromStream(new MemoryStream(this.FirstImage));
                 }
                 catch { return null; }
             }
