@@ -65,12 +65,14 @@ namespace LocalDatabase
                 {
                     // A 1x1 black bitmap stretched to imageSize gives a black square to write the
                     // label on.
-                    Bitmap bmsr = new Bitmap(1, 1);
-                    bmsr.SetPixel(0, 0, System.Drawing.Color.Black);
-                    bmsr = new Bitmap(bmsr, imageSize, imageSize);
+                    Bitmap dot = new Bitmap(1, 1);
+                    dot.SetPixel(0, 0, System.Drawing.Color.Black);
+                    Bitmap bmsr = new Bitmap(dot, imageSize, imageSize);
+                    dot.Dispose();
                     using (Graphics graphicsHandle = Graphics.FromImage(bmsr))
+                    using (Font font = new Font("Arial", 40))
                     {
-                        graphicsHandle.DrawString(" SR", new Font("Arial", 40), Brushes.White, rect, stringFormat);
+                        graphicsHandle.DrawString(" SR", font, Brushes.White, rect, stringFormat);
                     }
 
                     ser.FirstImage = Utils.ImageToByte(bmsr);
@@ -78,12 +80,14 @@ namespace LocalDatabase
                 }
                 else if (dicomImage.Dataset.GetTagValue<DicomUID>(DicomTag.SOPClassUID) == DicomUID.EncapsulatedPDFStorage)
                 {
-                    Bitmap pdfbitmap = new Bitmap(1, 1);
-                    pdfbitmap.SetPixel(0, 0, System.Drawing.Color.Black);
-                    pdfbitmap = new Bitmap(pdfbitmap, imageSize, imageSize);
+                    Bitmap dot = new Bitmap(1, 1);
+                    dot.SetPixel(0, 0, System.Drawing.Color.Black);
+                    Bitmap pdfbitmap = new Bitmap(dot, imageSize, imageSize);
+                    dot.Dispose();
                     using (Graphics graphicsHandle = Graphics.FromImage(pdfbitmap))
+                    using (Font font = new Font("Arial", 40))
                     {
-                        graphicsHandle.DrawString("PDF", new Font("Arial", 40), Brushes.White, rect, stringFormat);
+                        graphicsHandle.DrawString("PDF", font, Brushes.White, rect, stringFormat);
                     }
 
                     ser.FirstImage = Utils.ImageToByte(pdfbitmap);
@@ -124,12 +128,14 @@ namespace LocalDatabase
                     {
 
                         // Placeholder for any render failure, labelled with the modality.
-                        Bitmap bm = new Bitmap(1, 1);
-                        bm.SetPixel(0, 0, System.Drawing.Color.Black);
-                        bm = new Bitmap(bm, imageSize, imageSize);
+                        Bitmap dot = new Bitmap(1, 1);
+                        dot.SetPixel(0, 0, System.Drawing.Color.Black);
+                        Bitmap bm = new Bitmap(dot, imageSize, imageSize);
+                        dot.Dispose();
                         using (Graphics graphicsHandle = Graphics.FromImage(bm))
+                        using (Font font = new Font("Arial", 40))
                         {
-                            graphicsHandle.DrawString(" " + ser.Modality, new Font("Arial", 40), Brushes.White, rect, stringFormat);
+                            graphicsHandle.DrawString(" " + ser.Modality, font, Brushes.White, rect, stringFormat);
                         }
 
                         ser.FirstImage = Utils.ImageToByte(bm);
