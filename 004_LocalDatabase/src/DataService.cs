@@ -57,8 +57,10 @@ namespace LocalDatabase {
                     // Files are matched by name without extension against the SOP instance UIDs,
                     // searching the study folder and all its subfolders.
                     var folder = Path.Combine(imageStoragePath, series.StudyId.StudyInstanceUID) + @"\";
-                    // Directory.GetFiles throws if the study folder does not exist; this runs
-                    // after the commit, so the rows are already gone even when that happens.
+                    // A study folder that no longer exists leaves no files to remove.
+                    if (!Directory.Exists(folder)) {
+                        return;
+                    }
                     var fileNames = Directory.GetFiles(folder, "*.*", SearchOption.AllDirectories)
                         .Where(x => images.Contains(Path.GetFileNameWithoutExtension(x)));
 
@@ -94,9 +96,9 @@ namespace LocalDatabase {
                         });
                     }
                     catch {
-                        // Any failure rolls back all three deletes and is not reported to the
-                        // caller.
+                        // Any failure rolls back all three deletes and goes on to the caller.
                         tran.Rollback();
+                        throw;
                     }
                 }
             }
@@ -255,7 +257,7 @@ namespace LocalDatabase {
         }
 
         /// <summary>
-        /// One failing object rolls back the whole batch, without any error reaching the caller.
+        /// One failing object rolls back the whole batch, and its error goes on to the caller.
         /// </summary>
         public void SaveObjects<T>(IEnumerable<T> objectList) {
             using (var session = NHibernateHelper.OpenSession()) {
@@ -268,6 +270,7 @@ namespace LocalDatabase {
                     }
                     catch {
                         tran.Rollback();
+                        throw;
                     }
                 }
             }
@@ -328,7 +331,9 @@ namespace LocalDatabase {
         }
 
         public void SaveWorklistItem(DicomWorklist item) {
-            this.SaveObject(item);
+            if (this.SaveObject(item) == null) {
+                throw new InvalidOperationException("The worklist item was not saved.");
+            }
         }
 
         public void DeleteWorklistItem(DicomWorklist item) {
