@@ -29,28 +29,28 @@ namespace XrayJornal
                 var lines = File.ReadAllLines(DEFAULT_FILENAME);
                 try
                 {
-                    // A key absent from the file leaves the setting null, not its default, since
-                    // FirstOrDefault yields null.
-                    LocalAET = lines.FirstOrDefault(x => x.StartsWith("LocalAET="))?.Split('=')[1];
+                    // A key absent from the file leaves the setting as it was: FirstOrDefault yields
+                    // null and ?? keeps the current value.
+                    LocalAET = lines.FirstOrDefault(x => x.StartsWith("LocalAET="))?.Split('=')[1] ?? LocalAET;
                 }
                 catch { }
                 try
                 {
                     // Split('=')[1] keeps only the text up to a second '=', so values cannot
                     // contain '='.
-                    RemoteHost = lines.FirstOrDefault(x => x.StartsWith("RemoteHost="))?.Split('=')[1];
+                    RemoteHost = lines.FirstOrDefault(x => x.StartsWith("RemoteHost="))?.Split('=')[1] ?? RemoteHost;
                 }
                 catch { }
                 try
                 {
-                    RemoteAET = lines.FirstOrDefault(x => x.StartsWith("RemoteAET="))?.Split('=')[1];
+                    RemoteAET = lines.FirstOrDefault(x => x.StartsWith("RemoteAET="))?.Split('=')[1] ?? RemoteAET;
                 }
                 catch { }
                 try
                 {
-                    // A missing RemotePort line gives Convert.ToInt32(null), which is 0; only a
-                    // non-numeric value keeps the default port.
-                    RemotePort = Convert.ToInt32(lines.FirstOrDefault(x => x.StartsWith("RemotePort="))?.Split('=')[1]);
+                    // A missing RemotePort line gives int.Parse(null), which throws like a
+                    // non-numeric value, so both keep the previous port.
+                    RemotePort = int.Parse(lines.FirstOrDefault(x => x.StartsWith("RemotePort="))?.Split('=')[1]);
                 }
                 catch { }
 
