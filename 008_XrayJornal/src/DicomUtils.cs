@@ -67,7 +67,8 @@ namespace XrayJornal
             request.OnResponseReceived += (rq, response) =>
             {
                 if (response.HasDataset)
-                    ds.Add(response.Dataset.Clone());
+                    lock (ds)
+                        ds.Add(response.Dataset.Clone());
             };
 
             client.AddRequestAsync(request).Wait();
@@ -83,7 +84,9 @@ namespace XrayJornal
                 // returned.
                 MessageBox.Show(e.InnerException?.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            return ds;
+            // A copy is returned, so answers still arriving after the wait go to ds alone.
+            lock (ds)
+                return new List<DicomDataset>(ds);
         }
 
         /// <summary>
