@@ -125,15 +125,15 @@ namespace XrayJornal
             return "";
         }
         /// <summary>
-        /// Accepts a time with or without fractional seconds, such as 143005 or 143005.123456;
-        /// other forms become empty.
+        /// Accepts a time with or without one to six fractional second digits, such as 143005,
+        /// 143005.12 or 143005.123456; other forms become empty.
         /// </summary>
         private static string FormatTime(string time)
         {
             DateTime dt;
             if (DateTime.TryParseExact(time, "HHmmss", null, System.Globalization.DateTimeStyles.None, out dt))
                 return dt.ToShortTimeString();
-            if (DateTime.TryParseExact(time, "HHmmss.ffffff", null, System.Globalization.DateTimeStyles.None, out dt))
+            if (DateTime.TryParseExact(time, "HHmmss.FFFFFF", null, System.Globalization.DateTimeStyles.None, out dt))
                 return dt.ToShortTimeString();
             return "";
         }
