@@ -461,6 +461,8 @@ namespace PARISClient
                         do
                         {
                             bytes = socket.Receive(recbuffer, recbuffer.Length, SocketFlags.None);
+                            if (bytes == 0)     // the server closed the connection before the whole answer came
+                                return "ERROR";
                             totalbytes += bytes;
 
                             if (totalbytes >= sizeofint)
@@ -546,6 +548,8 @@ namespace PARISClient
                         do
                         {
                             nBytes = socket.Receive(recbuffer, recbuffer.Length, SocketFlags.None);
+                            if (nBytes == 0)    // the server closed the connection before the whole answer came
+                                return null;
 
                             totNBytesReceived += nBytes;
 

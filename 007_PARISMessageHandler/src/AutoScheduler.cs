@@ -68,8 +68,11 @@ namespace PARISMessageHandler
                 {
                     aetnodesMatched.Add(DefaultReportingStation);
                 }
-                // Yields 0 when no station id could be determined.
+                // Yields 0 when no station id could be determined; the study then stays unassigned
+                // until a later run.
                 var aetIdToBook = ChooseAet(aetnodesMatched);
+                if (aetIdToBook == 0)
+                    continue;
                 var slotStart = GetNextFreeSlot(aetIdToBook);
                 var termine = CreateTermineEntry(study, slotStart, aetIdToBook);
                 PARISTicket terminBookingData = PARISTicket.CreateBookingTicket(termine);
@@ -248,8 +251,9 @@ namespace PARISMessageHandler
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
+                logger.Error("No reporting station could be chosen: " + e.Message);
                 leastLoaded = 0;
             }
             logger.Info("Chosen: " + leastLoaded);
@@ -308,7 +312,7 @@ namespace PARISMessageHandler
                         FKeyPATID = study.FKeyPATID,
                         CurrentPatientLocation = study.SendAET,
                         FKStatusID = 0,
-                        Modality = "MG",
+                        Modality = study.Modality?.Modality,
                         StudyDescription = study.StudyDescription,
                         StudyInstanceUID = study.StudyUID,
                         TerminZeit = start,

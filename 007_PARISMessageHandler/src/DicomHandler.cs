@@ -87,6 +87,7 @@ namespace PARISMessageHandler
                         processSendT.Kill();
                         retVal = false;
                     }
+                    processSendT.Dispose();
                 }
                 else
                 {

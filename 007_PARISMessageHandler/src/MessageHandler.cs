@@ -166,7 +166,7 @@ namespace PARISMessageHandler
                     }
                     break;
                 case "GET_FILE":
-                    if (File.Exists(message.ParameterString))
+                    if (File.Exists(InFolders(message.ParameterString, ArchiveFolders())))
                     {
                         try
                         {
@@ -191,7 +191,8 @@ namespace PARISMessageHandler
                     try
                     {
                         var pathNames = message.ParameterString.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                        Array.ForEach(pathNames, delegate(string x) { if (Directory.Exists(Path.GetDirectoryName(x))) File.WriteAllBytes(x, message.ParameterBinary); });
+                        var archiveFolders = ArchiveFolders();
+                        Array.ForEach(pathNames, delegate(string x) { if (Directory.Exists(Path.GetDirectoryName(InFolders(x, archiveFolders)))) File.WriteAllBytes(x, message.ParameterBinary); });
                         result.ReturnValue = "OK";
                     }
                     catch (SystemException ex)
@@ -230,7 +231,7 @@ namespace PARISMessageHandler
                 case "TICKET":
                     try
                     {
-                        File.WriteAllBytes(TicketHandler.TicketOutGoingPath + @"\" + message.ParameterString, message.ParameterBinary);
+                        File.WriteAllBytes(InFolders(TicketHandler.TicketOutGoingPath + @"\" + message.ParameterString, new[] { TicketHandler.TicketOutGoingPath }), message.ParameterBinary);
                         result.ReturnValue = "OK";
                     }
                     catch (SystemException ex)
@@ -244,7 +245,8 @@ namespace PARISMessageHandler
                     {
                         try
                         {
-                            File.Copy(pars[0], pars[1], true);
+                            var archiveFolders = ArchiveFolders();
+                            File.Copy(InFolders(pars[0], archiveFolders), InFolders(pars[1], archiveFolders), true);
                         }
                         catch (SystemException ex)
                         {
@@ -310,6 +312,26 @@ namespace PARISMessageHandler
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Returns the path when it lies inside one of the folders; any other path is refused.
+        /// </summary>
+        private static string InFolders(string path, IEnumerable<string> folders)
+        {
+            var fullPath = Path.GetFullPath(path.Replace('\\', Path.DirectorySeparatorChar));
+            if (!folders.Any(x => !string.IsNullOrEmpty(x) && fullPath.StartsWith(Path.GetFullPath(x.Replace('\\', Path.DirectorySeparatorChar)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)))
+                throw new UnauthorizedAccessException(path + " is outside the server's folders.");
+            return path;
+        }
+
+        /// <summary>
+        /// The archive folders (local and UNC) of tblArchivePathes: the only files that GET_FILE, PUT_FILE and COPY_FILE reach.
+        /// </summary>
+        private static string[] ArchiveFolders()
+        {
+            using (var session = NHibernateSession.OpenSession())
+                return session.QueryOver<TblArchivePathes>().List().SelectMany(x => new[] { x.ArchivePath, x.ArchiveUNC }).ToArray();
         }
 
         private static Type ResolveType(string QualifiedAssyName)
@@ -441,8 +463,8 @@ namespace PARISMessageHandler
         {
             foreach (IEntityBase child in objectToSave.GetVersionedChildren())
             {
-                if(child != null)
-                    SaveDataRecursive(child);
+                if(child != null && SaveDataRecursive(child) == null)
+                    return null;    // a child that could not be saved keeps its parent from being saved
             }
             return SaveData2(objectToSave);
         }

@@ -131,13 +131,14 @@ namespace PARISMessageHandler
                     logger.Trace("Ticket " + ticket.MessageId + " recognized as REPORTING");
 
                     if(Directory.Exists(path))
-                    File.Copy(fileName, path + "\\" + new FileInfo(fileName).Name);
+                    File.Copy(fileName, path + "\\" + new FileInfo(fileName).Name, true);
                 }
 
             }
             catch (SystemException e)
             {
                 logger.Error("HOT - "+e.Message);
+                return false;
             }
             return true;
         }
@@ -624,17 +625,18 @@ namespace PARISMessageHandler
 
                         var path = session.QueryOver<TblArchivePathes>().Where(x => x.ArchiveID == study1.FKeyArchiveID1).List().FirstOrDefault();
                         var basePath = "";
-                        if (!string.IsNullOrEmpty(path.ArchivePath) && Directory.Exists(path.ArchivePath))
+                        if (!string.IsNullOrEmpty(path?.ArchivePath) && Directory.Exists(path.ArchivePath))
                         {
                             basePath = path.ArchivePath;
                         }
-                        else if (!string.IsNullOrEmpty(path.ArchiveUNC) && Directory.Exists(path.ArchiveUNC))
+                        else if (!string.IsNullOrEmpty(path?.ArchiveUNC) && Directory.Exists(path.ArchiveUNC))
                         {
                             basePath = path.ArchiveUNC;
                         }
 
                         var dir = basePath + @"\" + study.StudyDirectory1 + @"\";
-                        var files = new DirectoryInfo(dir)
+                        // A study folder that is missing or unreachable has no new images this time.
+                        var files = !Directory.Exists(dir) ? new FileInfo[0] : new DirectoryInfo(dir)
                         .GetFiles("*.*", SearchOption.TopDirectoryOnly)
                         .Where(x => _filesToSearch.Contains(x.Extension.ToLower()) 
                         && !sentFileNames.Contains(x.Name))
@@ -653,7 +655,7 @@ namespace PARISMessageHandler
                             }
                         }
 
-                        if (di.LastWriteTime.AddDays(-1) > DateTime.Now)
+                        if (di.LastWriteTime.AddDays(1) < DateTime.Now)
                             di.Delete(true);
                     }
                 }

@@ -232,6 +232,34 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
+        public void Job2_StudiesWithoutTheirFolderOrArchive_KeepTheirTicketAndStopNoOther_AndOldQueueFoldersGo()
+        {
+            var noFolder = NewStudy("gone", null);                      // its study folder does not exist
+            var noArchive = NewStudy();
+            using (var s = NHibernateSession.OpenSession())
+            using (var tr = s.BeginTransaction())
+            {
+                s.CreateQuery("delete TblArchivePathes where ArchiveID = :id").SetInt32("id", noArchive.FKeyArchiveID1.Value).ExecuteUpdate();
+                tr.Commit();
+            }
+            Directory.CreateDirectory(Queue(noFolder.StudyUID + "_1"));
+            var old = Directory.CreateDirectory(Queue(noArchive.StudyUID + "_1"));
+            old.LastWriteTime = DateTime.Now.AddDays(-2);
+            var booking = Book(noFolder, NewAet("READ" + unique.Substring(0, 8), 11112));     // its images can't be queued
+            var reportingSite = Directory.CreateDirectory(Path.Combine(dir, "reporting")).FullName;
+            SiteMap("R" + unique + "|" + reportingSite);
+            var reporting = WriteTicket(TicketHandler.TicketOutGoingPath, Ticket(TicketType.Reporting, noFolder, "R" + unique));
+
+            new TicketHandler().HandleTickets();
+
+            Assert.True(File.Exists(booking + ".no_path_mapping"));
+            Assert.Equal(new[] { Path.GetFileName(reporting) }, Directory.GetFiles(reportingSite).Select(Path.GetFileName));
+            Assert.False(File.Exists(reporting));
+            Assert.True(Directory.Exists(Queue(noFolder.StudyUID + "_1")));
+            Assert.False(Directory.Exists(old.FullName));
+        }
+
+        [Fact]
         public void Job2_BookingWithPriors_QueuesTheImagesOfThePatientsOtherStudies()
         {
             var study = NewStudy(null, "a.dcm");
@@ -284,6 +312,13 @@ namespace PARISMessageHandler.Tests
             try
             {
                 var study = NewStudy(DateTime.Now);
+                var ct = Save(new TblModalities { ModID = NewId("tblmodalities"), Modality = "CT" });
+                using (var s = NHibernateSession.OpenSession())
+                using (var tr = s.BeginTransaction())
+                {
+                    s.CreateQuery("update TblStudies set FKeyModID = :mod where StudyID = :id").SetInt32("mod", ct.ModID).SetInt32("id", study.StudyID).ExecuteUpdate();
+                    tr.Commit();
+                }
                 var today = DateTime.Today;
                 Save(new TblTermine { FKeyAETID = busy.AETID, FKeyPATID = study.FKeyPATID, TerminDatum = today, TerminZeit = today.AddHours(1), TerminZeitEnd = today.AddHours(2) });
                 // from yesterday into today: not today's load, but the station is busy until 00:07
@@ -302,7 +337,7 @@ namespace PARISMessageHandler.Tests
                 using (var s = NHibernateSession.OpenSession())
                 {
                     var booked = s.QueryOver<TblTermine>().Where(x => x.StudyInstanceUID == study.StudyUID).List().Single();
-                    Assert.Equal((free.AETID, today.AddMinutes(10), today.AddMinutes(20)), (booked.FKeyAETID, booked.TerminZeit, booked.TerminZeitEnd.Value));
+                    Assert.Equal((free.AETID, today.AddMinutes(10), today.AddMinutes(20), "CT"), (booked.FKeyAETID, booked.TerminZeit, booked.TerminZeitEnd.Value, booked.Modality));
                     Assert.Equal(0, s.Get<TblStudies>(study.StudyID).FKeyStatusID);
                 }
                 var ticket = Directory.GetFiles(TicketHandler.TicketOutGoingPath, "*.xml")
@@ -321,6 +356,39 @@ namespace PARISMessageHandler.Tests
                 }
                 File.Delete(Path.Combine(rules, free.AET + ".xml"));
                 File.Delete(Path.Combine(rules, busy.AET + ".xml"));
+            }
+        }
+
+        [Fact]
+        public void Job4_AutoAssignment_WithoutAMatchingReportingStation_LeavesTheStudyUnassigned()
+        {
+            var study = NewStudy(DateTime.Now);
+            new AutoScheduler().DoAutoAssignment();                     // a rule file for each reporting station of the database
+            var rules = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Rules"), "*.xml").ToDictionary(x => x, File.ReadAllText);
+            foreach (var rule in rules)                                 // none takes this study's origin: the default station, not a reporting one, is left
+                File.WriteAllText(rule.Key, rule.Value.Replace("<StudyOrigin>ANY</StudyOrigin>", "<StudyOrigin>ELSEWHERE</StudyOrigin>"));
+            AutoScheduler.DoAutoSchedule = true;
+            try
+            {
+                new AutoScheduler().DoAutoAssignment();
+                using (var s = NHibernateSession.OpenSession())
+                {
+                    Assert.Empty(s.QueryOver<TblTermine>().Where(x => x.StudyInstanceUID == study.StudyUID).List());
+                    Assert.Null(s.Get<TblStudies>(study.StudyID).FKeyStatusID);
+                }
+                Assert.Empty(Directory.GetFiles(TicketHandler.TicketOutGoingPath, "*.xml"));
+            }
+            finally
+            {
+                AutoScheduler.DoAutoSchedule = false;
+                foreach (var rule in rules)
+                    File.WriteAllText(rule.Key, rule.Value);
+                using (var s = NHibernateSession.OpenSession())                // no later run books it
+                using (var tr = s.BeginTransaction())
+                {
+                    s.CreateQuery("update TblStudies set FKeyStatusID = 0 where StudyID = :id").SetInt32("id", study.StudyID).ExecuteUpdate();
+                    tr.Commit();
+                }
             }
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
 using Microsoft.Win32;
 using NHibernate.Criterion;
 using PARISMessage;
@@ -30,6 +31,12 @@ namespace PARISMessageHandler.Tests
             NHibernateSession.UseMySql = true;
             NHibernateSession.ConnectionString = "Server=127.0.0.1;Database=paris;User ID=paris;Password=paris-db";
             TicketHandler.TicketOutGoingPath = Path.Combine(Folder, "out");
+            using (var session = NHibernateSession.OpenSession())       // the file commands reach the archive folders alone
+            using (var tr = session.BeginTransaction())
+            {
+                session.Save(new TblArchivePathes { ArchiveID = Convert.ToInt32(NHibernateSession.CreateExecutor(session).GetNewID("tblarchivepathes")), ArchivePath = Folder });
+                tr.Commit();
+            }
             listener = Program.Start(0);
             EndPoint = new IPEndPoint(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
         }
@@ -218,10 +225,60 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
+        public void SendData_ServerClosingBeforeTheWholeAnswer_GivesTheErrorResult()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var early = new PARISClient.PARISClient(new IPEndPoint(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port), 10000);
+            Task.Run(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                    using (var peer = listener.AcceptSocket())
+                    {
+                        peer.Receive(new byte[1024]);
+                        peer.Send(BitConverter.GetBytes(100).Concat(new byte[10]).ToArray());   // announces 100 bytes, sends 10 and closes
+                        peer.Shutdown(SocketShutdown.Send);
+                    }
+            });
+            try
+            {
+                var text = Task.Run(() => early.SendData("<?xml?>"));
+                Assert.True(text.Wait(20000));
+                Assert.Equal("ERROR", text.Result);
+                var binary = Task.Run(() => early.SendDataBinary(new byte[] { 1 }));
+                Assert.True(binary.Wait(20000));
+                Assert.Null(binary.Result);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void Job7_UnservableRequestsGiveTheErrorText()
         {
             Assert.Equal("File not found inthe location specified.", client.ExecuteCommand("GET_FILE", Path.Combine(server.Folder, "missing"), null));
             Assert.Equal("There must be two filenames explicitly specified.", client.ExecuteCommand("COPY_FILE", "only-one", null));
+
+            // the file commands keep to the archive folders, a ticket to the outgoing folder
+            var inArchive = Path.Combine(server.Folder, unique + ".txt");
+            var outside = Path.Combine(Path.GetTempPath(), unique + ".txt");
+            File.WriteAllText(inArchive, "in the archive");
+            File.WriteAllText(outside, "elsewhere");
+            try
+            {
+                Assert.Equal("ERROR - " + outside + " is outside the server's folders.", client.ExecuteCommand("GET_FILE", outside, null));
+                Assert.Equal(outside + ".put is outside the server's folders.", client.ExecuteCommand("PUT_FILE", outside + ".put", new byte[] { 1 }));
+                Assert.Equal(outside + ".copy is outside the server's folders.", client.ExecuteCommand("COPY_FILE", inArchive + ">" + outside + ".copy", null));
+                Assert.EndsWith(" is outside the server's folders.", client.ExecuteCommand("TICKET", "../" + unique + ".xml", new byte[] { 1 }));
+                Assert.False(File.Exists(outside + ".put") || File.Exists(outside + ".copy"));
+                Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(TicketHandler.TicketOutGoingPath), unique + ".xml")));
+            }
+            finally
+            {
+                File.Delete(outside);
+            }
 
             var badCriterion = new PARISMessage.PARISMessage
             {
