@@ -165,7 +165,7 @@ namespace Serialize.Linq.Serializers
             {
                 case ExpressionType.Constant:
                     var bytes = r.ReadBytes(r.ReadInt32());
-                    return Expression.Constant(bytes.Length == 0 ? null : new BinaryFormatter().Deserialize(new MemoryStream(bytes)), type);
+                    return Expression.Constant(bytes.Length == 0 ? null : new BinaryFormatter { Binder = new ConstantBinder() }.Deserialize(new MemoryStream(bytes)), type);
                 case ExpressionType.Parameter:
                     var name = r.ReadString();
                     return scope.Last(p => p.Name == name && p.Type == type);
@@ -196,6 +196,22 @@ namespace Serialize.Linq.Serializers
                     var op = r.ReadBoolean() ? (MethodInfo)ReadMember(r) : null;
                     return Expression.MakeBinary(nodeType, left, right, liftToNull, op);
             }
+        }
+
+        // A constant is read back only as the framework's plain values and collections (no delegates).
+        class ConstantBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsPlain(type))
+                    throw new System.Runtime.Serialization.SerializationException("Type not allowed in a constant: " + typeName);
+                return type;
+            }
+
+            static bool IsPlain(Type type) => type.IsArray ? IsPlain(type.GetElementType())
+                : (!type.IsGenericType || type.GetGenericArguments().All(IsPlain)) && (type.Namespace == "System" || type.Namespace == "System.Collections.Generic")
+                    && !type.FullName.StartsWith("System.DelegateSerializationHolder");
         }
     }
 }
