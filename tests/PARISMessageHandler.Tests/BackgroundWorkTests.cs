@@ -42,6 +42,17 @@ namespace PARISMessageHandler.Tests
             return row;
         }
 
+        /// <summary>Runs one HQL update or delete in a transaction of its own.</summary>
+        static void Execute(Func<NHibernate.ISession, NHibernate.IQuery> query)
+        {
+            using (var s = NHibernateSession.OpenSession())
+            using (var tr = s.BeginTransaction())
+            {
+                query(s).ExecuteUpdate();
+                tr.Commit();
+            }
+        }
+
         static T Load<T>(object id)
         {
             using (var s = NHibernateSession.OpenSession())
@@ -236,12 +247,7 @@ namespace PARISMessageHandler.Tests
         {
             var noFolder = NewStudy("gone", null);                      // its study folder does not exist
             var noArchive = NewStudy();
-            using (var s = NHibernateSession.OpenSession())
-            using (var tr = s.BeginTransaction())
-            {
-                s.CreateQuery("delete TblArchivePathes where ArchiveID = :id").SetInt32("id", noArchive.FKeyArchiveID1.Value).ExecuteUpdate();
-                tr.Commit();
-            }
+            Execute(s => s.CreateQuery("delete TblArchivePathes where ArchiveID = :id").SetInt32("id", noArchive.FKeyArchiveID1.Value));
             Directory.CreateDirectory(Queue(noFolder.StudyUID + "_1"));
             var old = Directory.CreateDirectory(Queue(noArchive.StudyUID + "_1"));
             old.LastWriteTime = DateTime.Now.AddDays(-2);
@@ -313,12 +319,7 @@ namespace PARISMessageHandler.Tests
             {
                 var study = NewStudy(DateTime.Now);
                 var ct = Save(new TblModalities { ModID = NewId("tblmodalities"), Modality = "CT" });
-                using (var s = NHibernateSession.OpenSession())
-                using (var tr = s.BeginTransaction())
-                {
-                    s.CreateQuery("update TblStudies set FKeyModID = :mod where StudyID = :id").SetInt32("mod", ct.ModID).SetInt32("id", study.StudyID).ExecuteUpdate();
-                    tr.Commit();
-                }
+                Execute(s => s.CreateQuery("update TblStudies set FKeyModID = :mod where StudyID = :id").SetInt32("mod", ct.ModID).SetInt32("id", study.StudyID));
                 var today = DateTime.Today;
                 Save(new TblTermine { FKeyAETID = busy.AETID, FKeyPATID = study.FKeyPATID, TerminDatum = today, TerminZeit = today.AddHours(1), TerminZeitEnd = today.AddHours(2) });
                 // from yesterday into today: not today's load, but the station is busy until 00:07
@@ -383,12 +384,7 @@ namespace PARISMessageHandler.Tests
                 AutoScheduler.DoAutoSchedule = false;
                 foreach (var rule in rules)
                     File.WriteAllText(rule.Key, rule.Value);
-                using (var s = NHibernateSession.OpenSession())                // no later run books it
-                using (var tr = s.BeginTransaction())
-                {
-                    s.CreateQuery("update TblStudies set FKeyStatusID = 0 where StudyID = :id").SetInt32("id", study.StudyID).ExecuteUpdate();
-                    tr.Commit();
-                }
+                Execute(s => s.CreateQuery("update TblStudies set FKeyStatusID = 0 where StudyID = :id").SetInt32("id", study.StudyID));  // no later run books it
             }
         }
 
