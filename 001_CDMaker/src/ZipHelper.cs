@@ -25,7 +25,7 @@ namespace CDMaker
             return noerror;
         }
 
-        public static bool AddFolderToZip(string pathName, string passWrod, bool recursive, string zipFileName)
+        public static bool AddFolderToZip(string pathName, string passWord, bool recursive, string zipFileName)
         {
             /* add a folder */
             noerror = true;
@@ -33,7 +33,7 @@ namespace CDMaker
             {
                 zip.ZipError += zf_ZipError;
                 zip.AddProgress += zf_AddProgress;
-                zip.Password = passWrod;
+                zip.Password = passWord;
                 // The search walks every subfolder below pathName only when recursive is set.
                 string[] filenames = Directory.GetFiles(pathName, "*.*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
                 // Each file keeps its folder path inside the archive, placed under the archive root.
