@@ -295,11 +295,11 @@ namespace PARISClient
             return Utility.DeserializeObjectFromBinary<T>(retMessage.ReturnValueBinary);
         }
 
-        public List<T> CheckObjectVersions<T>(Dictionary<object, string> listToCheck, Expression<Func<T, bool>> critetia) where T:IEntityBase
+        public List<T> CheckObjectVersions<T>(Dictionary<object, string> listToCheck, Expression<Func<T, bool>> criteria) where T:IEntityBase
         {
             var exprSerializer = new ExpressionSerializer(new Serialize.Linq.Serializers.BinarySerializer());
 
-            byte[] criterionSerial = exprSerializer.SerializeBinary(critetia);
+            byte[] criterionSerial = exprSerializer.SerializeBinary(criteria);
 
             var messageToSend = new PARISMessage.PARISMessage
             {
@@ -413,7 +413,7 @@ namespace PARISClient
 
             int sizeofint = sizeint;
 
-            int nPackets = 0;
+            int messageLength = 0;
 
             byte[] recbuffer = new byte[1024];
 
@@ -425,11 +425,11 @@ namespace PARISClient
 
             // encode string
 
-            var strBufen = Encoding.UTF8.GetBytes(messageToSend);
+            var messageBytes = Encoding.UTF8.GetBytes(messageToSend);
 
 
-            System.Buffer.BlockCopy(BitConverter.GetBytes(strBufen.Length), 0, msgToSend, 0, sizeofint);
-            System.Buffer.BlockCopy(strBufen, 0, msgToSend, sizeofint, strBufen.Length);
+            System.Buffer.BlockCopy(BitConverter.GetBytes(messageBytes.Length), 0, msgToSend, 0, sizeofint);
+            System.Buffer.BlockCopy(messageBytes, 0, msgToSend, sizeofint, messageBytes.Length);
 
             var messageReceived = new System.IO.MemoryStream();
 
@@ -468,10 +468,10 @@ namespace PARISClient
                             if (totalbytes >= sizeofint)
                             {
 
-                                if (nPackets == 0)
+                                if (messageLength == 0)
                                 {
                                     Buffer.BlockCopy(recbuffer, 0, intBytes, 0, sizeofint);
-                                    nPackets = BitConverter.ToInt32(intBytes, 0);
+                                    messageLength = BitConverter.ToInt32(intBytes, 0);
                                     byte[] tempBuffer1 = new byte[recbuffer.Length - sizeofint];
                                     Buffer.BlockCopy(recbuffer, sizeofint, tempBuffer1, 0, recbuffer.Length - sizeofint);
                                     messageReceived.Write(tempBuffer1, 0, bytes - sizeofint);
@@ -483,7 +483,7 @@ namespace PARISClient
                                 }
                             }
                         }
-                        while (totalbytes < (nPackets + sizeofint));
+                        while (totalbytes < (messageLength + sizeofint));
 
                         socket.Disconnect(false);
 
@@ -507,7 +507,7 @@ namespace PARISClient
         {
             int sizeofint = sizeof(int);
 
-            int nPackets = 0;
+            int messageLength = 0;
 
             byte[] recbuffer = new byte[1024];
 
@@ -561,13 +561,13 @@ namespace PARISClient
 
                             if (totNBytesReceived >= sizeofint)
                             { 
-                                if (nPackets == 0)
+                                if (messageLength == 0)
                                 {
                                     var dataLen = dataTempAll.Take(4).ToArray();
 
-                                    nPackets = BitConverter.ToInt32(dataLen, 0);
+                                    messageLength = BitConverter.ToInt32(dataLen, 0);
 
-                                    recData = new byte[nPackets + sizeofint];
+                                    recData = new byte[messageLength + sizeofint];
                                   
                                     System.Buffer.BlockCopy(dataTempAll, 
                                                             0,
@@ -577,7 +577,7 @@ namespace PARISClient
                                 }
                             }
                         }
-                        while (totNBytesReceived < (nPackets + sizeofint));
+                        while (totNBytesReceived < (messageLength + sizeofint));
 
                         socket.Disconnect(false);
 
