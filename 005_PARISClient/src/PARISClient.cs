@@ -68,8 +68,7 @@ namespace PARISClient
 
                 logger.Trace("Message retval: " + retMessage.ReturnValue);
 
-                var retVal = Utility.DeserializeObjectFromBinary<List<T>>(retMessage.ReturnValueBinary);
-                return retVal;
+                return Utility.DeserializeObjectFromBinary<List<T>>(retMessage.ReturnValueBinary);
             }
             catch (SystemException ex)
             {
@@ -138,8 +137,7 @@ namespace PARISClient
 
                 logger.Trace("Message retval: " + retMessage.ReturnValue);
 
-                var retVal = Utility.DeserializeObjectFromBinary<List<T>>(retMessage.ReturnValueBinary);
-                return retVal;
+                return Utility.DeserializeObjectFromBinary<List<T>>(retMessage.ReturnValueBinary);
             }
             catch (SystemException ex)
             {
@@ -175,8 +173,7 @@ namespace PARISClient
 
             logger.Trace("Message retval: " + retMessage.ReturnValue);
 
-            var retVal = Utility.DeserializeObjectFromBinary<T>(retMessage.ReturnValueBinary);
-            return retVal;
+            return Utility.DeserializeObjectFromBinary<T>(retMessage.ReturnValueBinary);
         }
 
         public string DeleteObject<T>(T objectToDelete)
@@ -205,8 +202,7 @@ namespace PARISClient
                 retMessage.DecryptMe();
             }
 
-            var returnValue = retMessage.ReturnValue;
-            return returnValue;
+            return retMessage.ReturnValue;
         }
 
         public object SaveObject<T>(T objectToSave)
@@ -235,8 +231,7 @@ namespace PARISClient
                 retMessage.DecryptMe();
             }
 
-            var returnValue = retMessage.ReturnValue;
-            return returnValue;
+            return retMessage.ReturnValue;
         }
 
         public T SaveObject2<T>(T objectToSave)
@@ -390,9 +385,7 @@ namespace PARISClient
 
         public object ExecuteCommandTyped2(Type returnType, string Command, string Parameter)
         {
-            var retVal = typeof(PARISClient).GetMethod("ExecuteCommandTyped").MakeGenericMethod(new [] { returnType }).Invoke(this, new string[] { Command, Parameter });
-
-            return retVal;
+            return typeof(PARISClient).GetMethod("ExecuteCommandTyped").MakeGenericMethod(new [] { returnType }).Invoke(this, new string[] { Command, Parameter });
         }
 
         public string ExecuteCommand(string Command, string Parameter1, byte[] Parameter2 = null)
@@ -409,15 +402,13 @@ namespace PARISClient
 
         public string SendData(string messageToSend)
         {
-            int sizeint = sizeof(int);
-
-            int sizeofint = sizeint;
+            int sizeofint = sizeof(int);
 
             int messageLength = 0;
 
             byte[] recbuffer = new byte[1024];
 
-            byte[] intBytes = new byte[sizeint];
+            byte[] intBytes = new byte[sizeofint];
 
             byte[] msgToSend;
 
@@ -472,9 +463,7 @@ namespace PARISClient
                                 {
                                     Buffer.BlockCopy(recbuffer, 0, intBytes, 0, sizeofint);
                                     messageLength = BitConverter.ToInt32(intBytes, 0);
-                                    byte[] tempBuffer1 = new byte[recbuffer.Length - sizeofint];
-                                    Buffer.BlockCopy(recbuffer, sizeofint, tempBuffer1, 0, recbuffer.Length - sizeofint);
-                                    messageReceived.Write(tempBuffer1, 0, bytes - sizeofint);
+                                    messageReceived.Write(recbuffer, sizeofint, bytes - sizeofint);
 
                                 }
                                 else
@@ -563,7 +552,7 @@ namespace PARISClient
                             { 
                                 if (messageLength == 0)
                                 {
-                                    var dataLen = dataTempAll.Take(4).ToArray();
+                                    var dataLen = dataTempAll.Take(sizeofint).ToArray();
 
                                     messageLength = BitConverter.ToInt32(dataLen, 0);
 
@@ -581,7 +570,7 @@ namespace PARISClient
 
                         socket.Disconnect(false);
 
-                        return recData.Skip(4).ToArray();
+                        return recData.Skip(sizeofint).ToArray();
                     }
                     catch (SocketException)
                     {
