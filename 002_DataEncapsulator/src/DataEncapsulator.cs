@@ -10,8 +10,6 @@ using Dicom.IO.Buffer;
 using Dicom.Media;
 using Dicom.Imaging;
 
-using System.Drawing;
-
 namespace DataEncapsulator
 {
     /// <summary>
