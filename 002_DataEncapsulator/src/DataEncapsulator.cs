@@ -67,7 +67,7 @@ namespace DataEncapsulator
                     }
 
                     //the _private_ datatype tag containing the type (BMP, PDF, TIFF etc)
-                    dataset.AddOrUpdate(DicomVR.IS, new DicomTag(0x8001, 0x10, "DALTATO PRIVATE"), new[] { (int)4 });
+                    dataset.AddOrUpdate(DicomVR.IS, new DicomTag(0x8001, 0x10, "DALTATO PRIVATE"), new[] { 4 });
                     // Decapsulate reads this type string back as dataType.
                     dataset.AddOrUpdate(DicomVR.LT, new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), new[] { encData.dataType });
                     // Decapsulate reads this back as documentName.
