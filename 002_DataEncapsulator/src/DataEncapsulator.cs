@@ -36,7 +36,7 @@ namespace DataEncapsulator
         public bool Encapsulate(EncapsulatorData encData)
         {
             bool bResult = false;
-            bool bAppend = (encData.dicomFileOut != null) ? true : false;
+            bool bAppend = encData.dicomFileOut != null;
 
             // Cloning runs before the try block, so a failure here throws to the caller instead of
             // returning false.
