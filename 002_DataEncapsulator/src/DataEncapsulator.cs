@@ -128,14 +128,11 @@ namespace DataEncapsulator
                 // before the failure stay assigned.
                 try
                 {
-                    string tmpDataType = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), 0);
-                    encData.dataType = tmpDataType;
+                    encData.dataType = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), 0);
 
-                    byte[] tmpBinaryData = dicomFile.Dataset.Get<byte[]>(new DicomTag(0x8001, 0x12, "DALTATO PRIVATE"), 0);
-                    encData.encapsulatedData = tmpBinaryData;
+                    encData.encapsulatedData = dicomFile.Dataset.Get<byte[]>(new DicomTag(0x8001, 0x12, "DALTATO PRIVATE"), 0);
 
-                    string tmpFileName = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x13, "DALTATO PRIVATE"), 0);
-                    encData.documentName = tmpFileName;
+                    encData.documentName = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x13, "DALTATO PRIVATE"), 0);
 
                     bResult = true;
                 }
