@@ -398,11 +398,11 @@ namespace DataEncapsulator
         {
             if (bitmap.PixelFormat != System.Drawing.Imaging.PixelFormat.Format24bppRgb)
             {
-                using (Bitmap sibm = bitmap)
+                using (Bitmap original = bitmap)
                 {
-                    bitmap = new Bitmap(sibm.Width, sibm.Height, PixelFormat.Format24bppRgb);
+                    bitmap = new Bitmap(original.Width, original.Height, PixelFormat.Format24bppRgb);
                     using (Graphics gra = Graphics.FromImage(bitmap))
-                        gra.DrawImage(sibm, 0, 0, sibm.Width, sibm.Height);
+                        gra.DrawImage(original, 0, 0, original.Width, original.Height);
                 }
             }
             return bitmap;
