@@ -10,8 +10,6 @@ using Dicom.IO.Buffer;
 using Dicom.Media;
 using Dicom.Imaging;
 
-using System.Drawing;
-
 namespace DataEncapsulator
 {
     /// <summary>
@@ -38,7 +36,7 @@ namespace DataEncapsulator
         public bool Encapsulate(EncapsulatorData encData)
         {
             bool bResult = false;
-            bool bAppend = (encData.dicomFileOut != null) ? true : false;
+            bool bAppend = encData.dicomFileOut != null;
 
             // Cloning runs before the try block, so a failure here throws to the caller instead of
             // returning false.
@@ -69,7 +67,7 @@ namespace DataEncapsulator
                     }
 
                     //the _private_ datatype tag containing the type (BMP, PDF, TIFF etc)
-                    dataset.AddOrUpdate(DicomVR.IS, new DicomTag(0x8001, 0x10, "DALTATO PRIVATE"), new[] { (int)4 });
+                    dataset.AddOrUpdate(DicomVR.IS, new DicomTag(0x8001, 0x10, "DALTATO PRIVATE"), new[] { 4 });
                     // Decapsulate reads this type string back as dataType.
                     dataset.AddOrUpdate(DicomVR.LT, new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), new[] { encData.dataType });
                     // Decapsulate reads this back as documentName.
@@ -130,14 +128,11 @@ namespace DataEncapsulator
                 // before the failure stay assigned.
                 try
                 {
-                    string tmpDataType = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), 0);
-                    encData.dataType = tmpDataType;
+                    encData.dataType = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x11, "DALTATO PRIVATE"), 0);
 
-                    byte[] tmpBinaryData = dicomFile.Dataset.Get<byte[]>(new DicomTag(0x8001, 0x12, "DALTATO PRIVATE"), 0);
-                    encData.encapsulatedData = tmpBinaryData;
+                    encData.encapsulatedData = dicomFile.Dataset.Get<byte[]>(new DicomTag(0x8001, 0x12, "DALTATO PRIVATE"), 0);
 
-                    string tmpFileName = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x13, "DALTATO PRIVATE"), 0);
-                    encData.documentName = tmpFileName;
+                    encData.documentName = dicomFile.Dataset.Get<string>(new DicomTag(0x8001, 0x13, "DALTATO PRIVATE"), 0);
 
                     bResult = true;
                 }
@@ -403,11 +398,11 @@ namespace DataEncapsulator
         {
             if (bitmap.PixelFormat != System.Drawing.Imaging.PixelFormat.Format24bppRgb)
             {
-                using (Bitmap sibm = bitmap)
+                using (Bitmap original = bitmap)
                 {
-                    bitmap = new Bitmap(sibm.Width, sibm.Height, PixelFormat.Format24bppRgb);
+                    bitmap = new Bitmap(original.Width, original.Height, PixelFormat.Format24bppRgb);
                     using (Graphics gra = Graphics.FromImage(bitmap))
-                        gra.DrawImage(sibm, 0, 0, sibm.Width, sibm.Height);
+                        gra.DrawImage(original, 0, 0, original.Width, original.Height);
                 }
             }
             return bitmap;
