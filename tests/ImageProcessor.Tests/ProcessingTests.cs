@@ -20,7 +20,7 @@ namespace ImageProcessor.Tests
             Near(expected.FlattenArray(), actual.FlattenArray(), digits);
         }
 
-        // Job 1: statistics and histograms of {0, 1, 1, 2} on 4 grey levels.
+        // Statistics and histograms of {0, 1, 1, 2} on 4 grey levels.
         [Fact]
         public void Statistics_And_Histograms()
         {
@@ -39,7 +39,7 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 3, 3 } }, Processing.CompareImages(new double[,] { { 1, 5 } }, new double[,] { { 4, 2 } }));
         }
 
-        // Job 2: each level goes to the first target level whose CDF reaches the input CDF (.25, .75, 1).
+        // Histogram matching sends each level to the first target level whose CDF reaches the input CDF (.25, .75, 1).
         [Fact]
         public void Histogram_Matching_And_Equalisation()
         {
@@ -58,7 +58,7 @@ namespace ImageProcessor.Tests
             Near(new[] { 0.3989423, 0.2419707, 0.0539910 }, Processing.GaussApproximation(1, 4), 6);
         }
 
-        // Job 3: LUTs and grey-level maps.
+        // LUTs and grey-level maps.
         [Fact]
         public void Luts_And_Grey_Levels()
         {
@@ -83,7 +83,7 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 0, 15, 15, 0 } }, Processing.ThresholdProcess(new double[,] { { 1, 2, 5, 9 } }, 2, 5, 16));
         }
 
-        // Job 4: spatial filters leave the border and change the inner pixels.
+        // Spatial filters leave the border and change the inner pixels.
         [Fact]
         public void Spatial_Filters()
         {
@@ -111,7 +111,7 @@ namespace ImageProcessor.Tests
                 Processing.ImageIntegration(new double[,] { { 5, 0, 0 } }, new[] { new double[] { 0, 2, 3 } }, 0, 1, 1, 3));
         }
 
-        // Job 5: frequency domain on a non-square image.
+        // Frequency domain on a non-square image.
         [Fact]
         public void Frequency_Domain()
         {
@@ -127,7 +127,7 @@ namespace ImageProcessor.Tests
             Near(new double[,] { { 1, -2, 3 }, { -4, 5, -6 } }, Processing.FFTShift(img));
         }
 
-        // Job 6: masks, wedges and strap/shade correction.
+        // Masks, wedges and strap/shade correction.
         [Fact]
         public void Masks_And_Strap_Correction()
         {
@@ -174,7 +174,7 @@ namespace ImageProcessor.Tests
                 Processing.PolynomialFlatVertical(new double[,] { { 1, 0 }, { 2, 5 }, { 3, 0 } }, 1));
         }
 
-        // Suspected slips (shared notes), each worked by hand.
+        // Edge cases of the median, row averages, ranges and skipped columns, each worked by hand.
         [Fact]
         public void Median_Of_Zero_Is_Not_Overwritten()
         {
