@@ -537,7 +537,6 @@ namespace ImageProcessor
         // Median filter 
         public static double[,] MedianFilter(double[,] pixels, int kernelSize)
         {
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             // Border pixels within kernelSize/2 of an edge keep their original values; kernelSize
@@ -566,7 +565,6 @@ namespace ImageProcessor
         }
         public static double[,] ApplyConditionalFilter(double[,] pixels, Func<double[], double> func, int kernelSize)
         {
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernelSize / 2;
@@ -607,7 +605,6 @@ namespace ImageProcessor
             {
                 col_max = pixels.GetLength(1);
             }
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernelSize / 2;
@@ -645,7 +642,6 @@ namespace ImageProcessor
             {
                 return pixels;
             }
-            int length = kernel.GetLength(0);
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernel.GetLength(0) / 2;
