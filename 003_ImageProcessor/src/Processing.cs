@@ -1157,13 +1157,12 @@ namespace ImageProcessor
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
 
-            // Names are swapped: col runs over rows and row over columns. Each value is rebuilt as
-            // its left neighbour plus a difference, so col_min must be at least 1.
-            for (int col = row_min; col < row_max; col++)
+            // Each value is rebuilt as its left neighbour plus a difference, so col_min must be at least 1.
+            for (int row = row_min; row < row_max; row++)
             {
-                for (int row = col_min; row < col_max; row++)
+                for (int col = col_min; col < col_max; col++)
                 {
-                    output[col, row] = output[col, row - 1] + diffs[col][row];
+                    output[row, col] = output[row, col - 1] + diffs[row][col];
                 }
             }
             return output;
