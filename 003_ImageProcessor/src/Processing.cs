@@ -1244,10 +1244,10 @@ namespace ImageProcessor
         {
             // Marks a pixel when it barely changes horizontally but changes strongly vertically,
             // which is the signature of a horizontal band.
-            double tmp = Math.Abs(kernel[1, 0] - kernel[1, 2]);
-            double tmp1 = Math.Abs(kernel[0, 1] - kernel[2, 1]);
+            double horizontalDiff = Math.Abs(kernel[1, 0] - kernel[1, 2]);
+            double verticalDiff = Math.Abs(kernel[0, 1] - kernel[2, 1]);
 
-            if (tmp < 20 && tmp1 > 300)
+            if (horizontalDiff < 20 && verticalDiff > 300)
             {
                 return 10000;
             }
