@@ -69,7 +69,7 @@ namespace ImageProcessor
             )
         {
             var output = new double[arr.Length];
-            Parallel.For(0, arr.Length, i => { output[i] = (double)(arr[i] * denormalizer); });
+            Parallel.For(0, arr.Length, i => { output[i] = arr[i] * denormalizer; });
             return output;
         }
 
@@ -169,7 +169,7 @@ namespace ImageProcessor
                     case PixelHandling.SetToZero:
                         if (tmpdbl[i] < 0)
                         {
-                            output[i] = (ushort)0;
+                            output[i] = 0;
                         }
                         else output[i] = (ushort)tmpdbl[i];
                         break;

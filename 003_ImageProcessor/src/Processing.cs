@@ -478,7 +478,7 @@ namespace ImageProcessor
 
             // The offset changes linearly from startVal at yStart towards endValue, one step per
             // row; yEnd must differ from yStart.
-            double stepsize = (double)(endValue - startVal) / (yEnd - yStart);
+            double stepsize = (endValue - startVal) / (yEnd - yStart);
             double addition = startVal;
 
 
@@ -508,7 +508,7 @@ namespace ImageProcessor
             double[,] result = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
 
-            double stepsize = (double)(endValue - startVal) / (xEnd - xStart);
+            double stepsize = (endValue - startVal) / (xEnd - xStart);
             double addition = startVal;
 
 
