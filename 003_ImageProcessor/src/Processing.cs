@@ -155,15 +155,15 @@ namespace ImageProcessor
             }
         }
         
-        private static int[] CreateLUT (double[] table1, double[] table2)
+        private static int[] CreateLUT (double[] inputCDF, double[] targetCDF)
         {
-            int[] lookup_table = new int[table1.Length];
+            int[] lookup_table = new int[inputCDF.Length];
             for (int i = 0; i < lookup_table.Length; i++)
             {
                 // Each input level is mapped to the first target level whose cumulative value
                 // reaches the input's cumulative value, which is the standard CDF-inversion step
                 // of histogram matching.
-                lookup_table[i] = table2.FirstGreaterOrEqualIdx(table1[i]);
+                lookup_table[i] = targetCDF.FirstGreaterOrEqualIdx(inputCDF[i]);
             }
             return lookup_table;
         }
