@@ -196,16 +196,16 @@ namespace ImageProcessor
             // The curve is centred on max/2 - 1 plus mi, e.g. 8191 + mi for the default range, not
             // on mi itself.
             int median = max/2 - 1;
-            double coeef = (double) 1 / (sigma * Math.Sqrt(2 * Math.PI));
-            double coeef2 = 2 * Math.Pow(sigma, 2);
+            double coeff = (double) 1 / (sigma * Math.Sqrt(2 * Math.PI));
+            double twoSigmaSquared = 2 * Math.Pow(sigma, 2);
             
             Parallel.For(min, max, i =>
             {
                 double dist = i - median - mi;
                 dist = Math.Pow(dist, 2);
-                dist /= coeef2;
+                dist /= twoSigmaSquared;
                 // Entry i - min holds level i.
-                app[i - min] = coeef * Math.Exp(-dist);
+                app[i - min] = coeff * Math.Exp(-dist);
             });
             return app;
         }
