@@ -440,17 +440,17 @@ namespace ImageProcessor
         {
             double[,] result = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
-            double[] AvgCrossecion = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
+            double[] crossSection = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
             
             // The line runs through the first and last row averages; each row is moved by
             // scaleRange times its distance towards the line.
-            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { AvgCrossecion[0], AvgCrossecion[AvgCrossecion.Length - 1] });
+            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             double addition = 0;
 
             for (int y = yStart; y < yEnd; y++)
             {
                 
-                addition = scaleRange * (newLine(y) - AvgCrossecion[y - yStart]);
+                addition = scaleRange * (newLine(y) - crossSection[y - yStart]);
 
                 for (int x = xStart; x < xEnd; x++)
                 {
