@@ -1010,14 +1010,14 @@ namespace ImageProcessor
                 // column is not corrected.
                 col_max = pixels.GetLength(1) - 1;
             }
-            double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
             
-            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             for (int i = row_min; i < row_max; i++)
             {
                 // The correction pulls each row's average onto the straight line between the first
                 // and last row averages, removing horizontal bands.
-                double correction = line(i) - crosssection[i - row_min];
+                double correction = line(i) - crossSection[i - row_min];
                 for (int col = col_min; col < col_max; col++)
                 {
                     pixels[i, col] += correction;
@@ -1035,12 +1035,12 @@ namespace ImageProcessor
             {
                 row_max = pixels.GetLength(0) - 1;
             }
-            double[] crosssection = pixels.AvgCrossectionByCols(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByCols(row_min, row_max, col_min, col_max);
 
-            var line = FitLine(new double[] { col_min, col_max }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { col_min, col_max }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             for (int i = col_min; i < col_max; i++)
             {
-                double correction = line(i) - crosssection[i - col_min];
+                double correction = line(i) - crossSection[i - col_min];
                 for (int row = row_min; row < row_max; row++)
                 {
                     pixels[row, i] += correction;
@@ -1064,12 +1064,12 @@ namespace ImageProcessor
             {
                 apply_col_max = col_max;
             }
-            double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
 
-            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             Parallel.For(row_min, row_max, i =>
             {
-                double correction = line(i) - crosssection[i - row_min];
+                double correction = line(i) - crossSection[i - row_min];
                 Parallel.For(apply_col_min, apply_col_max, j =>
                 {
                     mask[i, j] = correction;
@@ -1107,8 +1107,8 @@ namespace ImageProcessor
         {
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
-            double[] crossection = pixels.AvgCrossectionByCols(row_min, row_max, 0, pixels.GetLength(1) - 1);
-            var line = FitLine(new double[] { 0, pixels.GetLength(1) - 1 }, new double[] { crossection[0], crossection[crossection.Length - 1] });
+            double[] crossSection = pixels.AvgCrossectionByCols(row_min, row_max, 0, pixels.GetLength(1) - 1);
+            var line = FitLine(new double[] { 0, pixels.GetLength(1) - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             int locColStart = 0; // local col start
             double[] toAdd = new double[row_max - row_min];
             double[] tmp = new double[row_max - row_min];
