@@ -1111,7 +1111,6 @@ namespace ImageProcessor
             var line = FitLine(new double[] { 0, pixels.GetLength(1) - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             int locColStart = 0; // local col start
             double[] toAdd = new double[row_max - row_min];
-            double[] tmp = new double[row_max - row_min];
             double[] stripCorrector = new double[row_max - row_min];
 
             for (int currentCol = 0; currentCol < output.GetLength(1); currentCol++)
