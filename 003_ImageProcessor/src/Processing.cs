@@ -1335,11 +1335,9 @@ namespace ImageProcessor
                 double correction = pixels.GetRow(i).SubArray(col_min + refSkip, col_max - col_min - 2 * refSkip).Average(); 
                 // Each row is multiplied so its trimmed mean equals the reference.
                 var scale = reference / correction;
-               double average = 0;
                 for (int col = col_min; col < col_max; col++)
                 {
                     output[i, col] = pixels[i,col] * scale;
-                    average += output[i, col];
                 }
             }
 
