@@ -155,15 +155,15 @@ namespace ImageProcessor
             }
         }
         
-        private static int[] CreateLUT (double[] table1, double[] table2)
+        private static int[] CreateLUT (double[] inputCDF, double[] targetCDF)
         {
-            int[] lookup_table = new int[table1.Length];
+            int[] lookup_table = new int[inputCDF.Length];
             for (int i = 0; i < lookup_table.Length; i++)
             {
                 // Each input level is mapped to the first target level whose cumulative value
                 // reaches the input's cumulative value, which is the standard CDF-inversion step
                 // of histogram matching.
-                lookup_table[i] = table2.FirstGreaterOrEqualIdx(table1[i]);
+                lookup_table[i] = targetCDF.FirstGreaterOrEqualIdx(inputCDF[i]);
             }
             return lookup_table;
         }
@@ -196,16 +196,16 @@ namespace ImageProcessor
             // The curve is centred on max/2 - 1 plus mi, e.g. 8191 + mi for the default range, not
             // on mi itself.
             int median = max/2 - 1;
-            double coeef = (double) 1 / (sigma * Math.Sqrt(2 * Math.PI));
-            double coeef2 = 2 * Math.Pow(sigma, 2);
+            double coeff = (double) 1 / (sigma * Math.Sqrt(2 * Math.PI));
+            double twoSigmaSquared = 2 * Math.Pow(sigma, 2);
             
             Parallel.For(min, max, i =>
             {
                 double dist = i - median - mi;
                 dist = Math.Pow(dist, 2);
-                dist /= coeef2;
+                dist /= twoSigmaSquared;
                 // Entry i - min holds level i.
-                app[i - min] = coeef * Math.Exp(-dist);
+                app[i - min] = coeff * Math.Exp(-dist);
             });
             return app;
         }
@@ -440,17 +440,17 @@ namespace ImageProcessor
         {
             double[,] result = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
-            double[] AvgCrossecion = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
+            double[] crossSection = pixels.AvgCrossectionByRows( yStart, yEnd, xStart, xEnd);
             
             // The line runs through the first and last row averages; each row is moved by
             // scaleRange times its distance towards the line.
-            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { AvgCrossecion[0], AvgCrossecion[AvgCrossecion.Length - 1] });
+            var newLine = FitLine(new double[] { yStart, yEnd - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             double addition = 0;
 
             for (int y = yStart; y < yEnd; y++)
             {
                 
-                addition = scaleRange * (newLine(y) - AvgCrossecion[y - yStart]);
+                addition = scaleRange * (newLine(y) - crossSection[y - yStart]);
 
                 for (int x = xStart; x < xEnd; x++)
                 {
@@ -478,7 +478,7 @@ namespace ImageProcessor
 
             // The offset changes linearly from startVal at yStart towards endValue, one step per
             // row; yEnd must differ from yStart.
-            double stepsize = (double)(endValue - startVal) / (yEnd - yStart);
+            double stepsize = (endValue - startVal) / (yEnd - yStart);
             double addition = startVal;
 
 
@@ -508,7 +508,7 @@ namespace ImageProcessor
             double[,] result = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, result, 0, pixels.GetLength(0) * pixels.GetLength(1) * sizeof(double));
 
-            double stepsize = (double)(endValue - startVal) / (xEnd - xStart);
+            double stepsize = (endValue - startVal) / (xEnd - xStart);
             double addition = startVal;
 
 
@@ -537,7 +537,6 @@ namespace ImageProcessor
         // Median filter 
         public static double[,] MedianFilter(double[,] pixels, int kernelSize)
         {
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             // Border pixels within kernelSize/2 of an edge keep their original values; kernelSize
@@ -566,7 +565,6 @@ namespace ImageProcessor
         }
         public static double[,] ApplyConditionalFilter(double[,] pixels, Func<double[], double> func, int kernelSize)
         {
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernelSize / 2;
@@ -607,7 +605,6 @@ namespace ImageProcessor
             {
                 col_max = pixels.GetLength(1);
             }
-            int length = kernelSize;
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernelSize / 2;
@@ -645,7 +642,6 @@ namespace ImageProcessor
             {
                 return pixels;
             }
-            int length = kernel.GetLength(0);
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
             int padding = kernel.GetLength(0) / 2;
@@ -1014,14 +1010,14 @@ namespace ImageProcessor
                 // column is not corrected.
                 col_max = pixels.GetLength(1) - 1;
             }
-            double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
             
-            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             for (int i = row_min; i < row_max; i++)
             {
                 // The correction pulls each row's average onto the straight line between the first
                 // and last row averages, removing horizontal bands.
-                double correction = line(i) - crosssection[i - row_min];
+                double correction = line(i) - crossSection[i - row_min];
                 for (int col = col_min; col < col_max; col++)
                 {
                     pixels[i, col] += correction;
@@ -1039,12 +1035,12 @@ namespace ImageProcessor
             {
                 row_max = pixels.GetLength(0) - 1;
             }
-            double[] crosssection = pixels.AvgCrossectionByCols(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByCols(row_min, row_max, col_min, col_max);
 
-            var line = FitLine(new double[] { col_min, col_max }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { col_min, col_max }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             for (int i = col_min; i < col_max; i++)
             {
-                double correction = line(i) - crosssection[i - col_min];
+                double correction = line(i) - crossSection[i - col_min];
                 for (int row = row_min; row < row_max; row++)
                 {
                     pixels[row, i] += correction;
@@ -1068,12 +1064,12 @@ namespace ImageProcessor
             {
                 apply_col_max = col_max;
             }
-            double[] crosssection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
+            double[] crossSection = pixels.AvgCrossectionByRows(row_min, row_max, col_min, col_max);
 
-            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crosssection[0], crosssection[crosssection.Length - 1] });
+            var line = FitLine(new double[] { row_min, row_max - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             Parallel.For(row_min, row_max, i =>
             {
-                double correction = line(i) - crosssection[i - row_min];
+                double correction = line(i) - crossSection[i - row_min];
                 Parallel.For(apply_col_min, apply_col_max, j =>
                 {
                     mask[i, j] = correction;
@@ -1111,11 +1107,10 @@ namespace ImageProcessor
         {
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
-            double[] crossection = pixels.AvgCrossectionByCols(row_min, row_max, 0, pixels.GetLength(1) - 1);
-            var line = FitLine(new double[] { 0, pixels.GetLength(1) - 1 }, new double[] { crossection[0], crossection[crossection.Length - 1] });
+            double[] crossSection = pixels.AvgCrossectionByCols(row_min, row_max, 0, pixels.GetLength(1) - 1);
+            var line = FitLine(new double[] { 0, pixels.GetLength(1) - 1 }, new double[] { crossSection[0], crossSection[crossSection.Length - 1] });
             int locColStart = 0; // local col start
             double[] toAdd = new double[row_max - row_min];
-            double[] tmp = new double[row_max - row_min];
             double[] stripCorrector = new double[row_max - row_min];
 
             for (int currentCol = 0; currentCol < output.GetLength(1); currentCol++)
@@ -1161,13 +1156,12 @@ namespace ImageProcessor
             double[,] output = new double[pixels.GetLength(0), pixels.GetLength(1)];
             Buffer.BlockCopy(pixels, 0, output, 0, pixels.Length * sizeof(double));
 
-            // Names are swapped: col runs over rows and row over columns. Each value is rebuilt as
-            // its left neighbour plus a difference, so col_min must be at least 1.
-            for (int col = row_min; col < row_max; col++)
+            // Each value is rebuilt as its left neighbour plus a difference, so col_min must be at least 1.
+            for (int row = row_min; row < row_max; row++)
             {
-                for (int row = col_min; row < col_max; row++)
+                for (int col = col_min; col < col_max; col++)
                 {
-                    output[col, row] = output[col, row - 1] + diffs[col][row];
+                    output[row, col] = output[row, col - 1] + diffs[row][col];
                 }
             }
             return output;
@@ -1249,10 +1243,10 @@ namespace ImageProcessor
         {
             // Marks a pixel when it barely changes horizontally but changes strongly vertically,
             // which is the signature of a horizontal band.
-            double tmp = Math.Abs(kernel[1, 0] - kernel[1, 2]);
-            double tmp1 = Math.Abs(kernel[0, 1] - kernel[2, 1]);
+            double horizontalDiff = Math.Abs(kernel[1, 0] - kernel[1, 2]);
+            double verticalDiff = Math.Abs(kernel[0, 1] - kernel[2, 1]);
 
-            if (tmp < 20 && tmp1 > 300)
+            if (horizontalDiff < 20 && verticalDiff > 300)
             {
                 return 10000;
             }
@@ -1341,11 +1335,9 @@ namespace ImageProcessor
                 double correction = pixels.GetRow(i).SubArray(col_min + refSkip, col_max - col_min - 2 * refSkip).Average(); 
                 // Each row is multiplied so its trimmed mean equals the reference.
                 var scale = reference / correction;
-               double average = 0;
                 for (int col = col_min; col < col_max; col++)
                 {
                     output[i, col] = pixels[i,col] * scale;
-                    average += output[i, col];
                 }
             }
 
