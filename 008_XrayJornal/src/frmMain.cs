@@ -46,10 +46,10 @@ namespace XrayJornal {
             FormClosing += FrmMain_FormClosing;
             // All four connection editors share one handler, which copies every field into
             // Settings on any edit.
-            txtRemoteHost.EditValueChanged += txtLocalAET_EditValueChanged;
-            txtLocalAET.EditValueChanged += txtLocalAET_EditValueChanged;
-            txtRemotePort.EditValueChanged += txtLocalAET_EditValueChanged;
-            txtRemoteAET.EditValueChanged += txtLocalAET_EditValueChanged;
+            txtRemoteHost.EditValueChanged += connectionEditor_EditValueChanged;
+            txtLocalAET.EditValueChanged += connectionEditor_EditValueChanged;
+            txtRemotePort.EditValueChanged += connectionEditor_EditValueChanged;
+            txtRemoteAET.EditValueChanged += connectionEditor_EditValueChanged;
 
         }
 
@@ -130,7 +130,7 @@ namespace XrayJornal {
             bStatus.Refresh();
         }
 
-        private void txtLocalAET_EditValueChanged(object sender, EventArgs e) {
+        private void connectionEditor_EditValueChanged(object sender, EventArgs e) {
             Settings.LocalAET = txtLocalAET.Text;
             Settings.RemoteHost = txtRemoteHost.Text;
             int port;
