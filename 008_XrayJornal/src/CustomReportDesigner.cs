@@ -20,12 +20,12 @@ namespace XrayJornal
         private class SaveCommandHandler : ICommandHandler
         {
             private XRDesignPanel panel;
-            private string customreport;
+            private string templateFile;
 
-            public SaveCommandHandler(XRDesignPanel panel, string customreport)
+            public SaveCommandHandler(XRDesignPanel panel, string templateFile)
             {
                 this.panel = panel;
-                this.customreport = customreport;
+                this.templateFile = templateFile;
             }
 
             /// <summary>
@@ -92,7 +92,7 @@ namespace XrayJornal
 
             void StoreReport(XtraReport report)
             {
-                report.SaveLayout(customreport);
+                report.SaveLayout(templateFile);
             }
         }
 
