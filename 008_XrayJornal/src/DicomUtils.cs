@@ -53,8 +53,7 @@ namespace XrayJornal
 
             if (patientDob.HasValue)
             {
-                DicomDate dd = new DicomDate(DicomTag.PatientBirthDate, patientDob.Value);
-                request.Dataset.AddOrUpdate(dd);
+                request.Dataset.AddOrUpdate(new DicomDate(DicomTag.PatientBirthDate, patientDob.Value));
             }
 
 
