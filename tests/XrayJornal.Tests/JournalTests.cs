@@ -51,7 +51,7 @@ namespace XrayJornal.Tests
         }
     }
 
-    // The journal jobs, each through frmMain as the program joins it (query, save, print, report designer).
+    // The journal window's uses, each through frmMain as the program wires it up (query, save, print, report designer).
     public class JournalTests : IClassFixture<ArchiveFixture>
     {
         readonly ArchiveFixture archive;
