@@ -64,17 +64,17 @@ namespace LocalDatabase {
 
             // If the engine is neither SQLite nor SQL Server, cfg is still null here and this
             // throws.
-            var sessionFactory = cfg.Mappings(
+            var configuration = cfg.Mappings(
                     m => m.FluentMappings.AddFromAssemblyOf<DicomWorklist>())
                     .BuildConfiguration();
 
             if (withSchemaUpdate) {
                 // Adds missing tables and columns to the live database without printing the
                 // script; it never drops existing ones.
-                new SchemaUpdate(sessionFactory).Execute(false, true);
+                new SchemaUpdate(configuration).Execute(false, true);
             }
 
-            _sessionFactory = sessionFactory.BuildSessionFactory();
+            _sessionFactory = configuration.BuildSessionFactory();
         }
 
         static void DropCreateDatabase(SqlConnection connection) {
