@@ -81,9 +81,9 @@ namespace LocalDatabase {
             connection.Open();
             // Dropping fails silently when the database is in use, and the CREATE below then
             // throws.
-            var sql1 = new SqlCommand("IF EXISTS(SELECT name FROM sys.databases WHERE name = 'Viewer') DROP DATABASE Viewer", connection);
+            var dropCommand = new SqlCommand("IF EXISTS(SELECT name FROM sys.databases WHERE name = 'Viewer') DROP DATABASE Viewer", connection);
             try {
-                sql1.ExecuteNonQuery();
+                dropCommand.ExecuteNonQuery();
             } catch {
             }
             
