@@ -11,8 +11,7 @@ namespace LocalDatabase {
         static string GetConnectionString() {
             string fileName = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"\viewer.mdb";
 
-            string connectionString = AccessConnectionProvider.GetConnectionString(fileName);
-            return connectionString;
+            return AccessConnectionProvider.GetConnectionString(fileName);
         }
 
         public static void Connect(AutoCreateOption autoCreateOption) {
