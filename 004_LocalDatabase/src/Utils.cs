@@ -106,8 +106,7 @@ namespace LocalDatabase
                         var image = new DicomImage(dicomImage.Dataset);
                         // Scales the longer side to imageSize, e.g. 512x256 gives 128/512 = 0.25,
                         // which renders at 128x64.
-                        double s1 = image.Width > image.Height ? (imageSize / (float)image.Width) : (imageSize / (float)image.Height);
-                        image.Scale = s1;
+                        image.Scale = image.Width > image.Height ? (imageSize / (float)image.Width) : (imageSize / (float)image.Height);
                         // Frame 0 only; multi-frame files show their first frame.
                         using (var bm = image.RenderImage(0).AsClonedBitmap())
                         {
