@@ -46,10 +46,10 @@ namespace LocalDatabase.ModelPOCO
                     // non-empty.
                     if (_modality == "" && this.Series != null)
                     {
-                        var db = this.Series.GroupBy(x => x.Modality).Select(n => new { Key = n.Key });
-                        foreach (var ser in db)
+                        var modalityGroups = this.Series.GroupBy(x => x.Modality).Select(n => new { Key = n.Key });
+                        foreach (var modalityGroup in modalityGroups)
                         {
-                            _modality += ser.Key + ", ";
+                            _modality += modalityGroup.Key + ", ";
                         }
                     }
                     _modality = _modality.TrimEnd(new char[] { ',', ' ' });
