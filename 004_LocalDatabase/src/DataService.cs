@@ -47,7 +47,7 @@ namespace LocalDatabase {
                 using (var tran = session.BeginTransaction()) {
                     // The image UIDs must be read before the rows are deleted, because they are
                     // what selects which files to remove afterwards.
-                    var images = session.Query<Image>().Where(x => x.SeriesId.Id == series.Id).Select(x => x.SOPInstanceUID).ToList();
+                    var imageUids = session.Query<Image>().Where(x => x.SeriesId.Id == series.Id).Select(x => x.SOPInstanceUID).ToList();
                     // Images are deleted before their series so that no image row is left pointing
                     // at a missing series.
                     session.CreateSQLQuery("delete from Images where SeriesId=:seriesId").SetInt32("seriesId", series.Id).UniqueResult();
@@ -62,7 +62,7 @@ namespace LocalDatabase {
                         return;
                     }
                     var fileNames = Directory.GetFiles(folder, "*.*", SearchOption.AllDirectories)
-                        .Where(x => images.Contains(Path.GetFileNameWithoutExtension(x)));
+                        .Where(x => imageUids.Contains(Path.GetFileNameWithoutExtension(x)));
 
                     foreach (var fileName in fileNames) {
                         try {
