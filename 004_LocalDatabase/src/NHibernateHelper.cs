@@ -64,26 +64,26 @@ namespace LocalDatabase {
 
             // If the engine is neither SQLite nor SQL Server, cfg is still null here and this
             // throws.
-            var sessionFactory = cfg.Mappings(
+            var configuration = cfg.Mappings(
                     m => m.FluentMappings.AddFromAssemblyOf<DicomWorklist>())
                     .BuildConfiguration();
 
             if (withSchemaUpdate) {
                 // Adds missing tables and columns to the live database without printing the
                 // script; it never drops existing ones.
-                new SchemaUpdate(sessionFactory).Execute(false, true);
+                new SchemaUpdate(configuration).Execute(false, true);
             }
 
-            _sessionFactory = sessionFactory.BuildSessionFactory();
+            _sessionFactory = configuration.BuildSessionFactory();
         }
 
         static void DropCreateDatabase(SqlConnection connection) {
             connection.Open();
             // Dropping fails silently when the database is in use, and the CREATE below then
             // throws.
-            var sql1 = new SqlCommand("IF EXISTS(SELECT name FROM sys.databases WHERE name = 'Viewer') DROP DATABASE Viewer", connection);
+            var dropCommand = new SqlCommand("IF EXISTS(SELECT name FROM sys.databases WHERE name = 'Viewer') DROP DATABASE Viewer", connection);
             try {
-                sql1.ExecuteNonQuery();
+                dropCommand.ExecuteNonQuery();
             } catch {
             }
             

@@ -46,10 +46,10 @@ namespace LocalDatabase.ModelPOCO
                     // non-empty.
                     if (_modality == "" && this.Series != null)
                     {
-                        var db = this.Series.GroupBy(x => x.Modality).Select(n => new { Key = n.Key });
-                        foreach (var ser in db)
+                        var modalityGroups = this.Series.GroupBy(x => x.Modality).Select(n => new { Key = n.Key });
+                        foreach (var modalityGroup in modalityGroups)
                         {
-                            _modality += ser.Key + ", ";
+                            _modality += modalityGroup.Key + ", ";
                         }
                     }
                     _modality = _modality.TrimEnd(new char[] { ',', ' ' });
@@ -86,7 +86,7 @@ namespace LocalDatabase.ModelPOCO
             get { return this.Series == null ? 0 : this.Series.Sum(x => x.ForwardedCountDB); }
             set { }
         }
-        public virtual int ForwordedDiskCount
+        public virtual int ForwardedDiskCount
         {
             get { return this.Series == null ? 0 : this.Series.Sum(x => x.ForwardedDiskCountDB); }
             set { }
