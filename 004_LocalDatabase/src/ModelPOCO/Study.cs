@@ -86,7 +86,7 @@ namespace LocalDatabase.ModelPOCO
             get { return this.Series == null ? 0 : this.Series.Sum(x => x.ForwardedCountDB); }
             set { }
         }
-        public virtual int ForwardedDiskCount
+        public virtual int ForwordedDiskCount
         {
             get { return this.Series == null ? 0 : this.Series.Sum(x => x.ForwardedDiskCountDB); }
             set { }
