@@ -149,7 +149,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job1_IncomingBooking_MarksAKnownStudyUrgentAndKeepsOneForAnUnknownStudy()
+        public void IncomingBooking_MarksAKnownStudyUrgentAndKeepsOneForAnUnknownStudy()
         {
             var study = NewStudy();
             var urgent = Ticket(TicketType.Booking, study, "SITE");
@@ -167,7 +167,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job1_IncomingReports_AreWrittenToTheStudyFolderWithTheirDocumentsAndRaiseTheStatus()
+        public void IncomingReports_AreWrittenToTheStudyFolderWithTheirDocumentsAndRaiseTheStatus()
         {
             var study = NewStudy();
             var old = Save(new TblDocuments { DocID = NewId("tbldocuments"), FKeyStudyID = study.StudyID, DocFilename = unique + "-old.pdf", DocDatum = new DateTime(2020, 1, 1) });
@@ -200,7 +200,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job1_IncomingReportNamedOutsideTheStudyFolder_IsRefusedAndTheTicketStays()
+        public void IncomingReportNamedOutsideTheStudyFolder_IsRefusedAndTheTicketStays()
         {
             var study = NewStudy();
             var ticket = Ticket(TicketType.Reporting, study, "READER");
@@ -216,7 +216,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job2_OutgoingTickets_AreCopiedToTheMappedSiteAndABookingQueuesTheStudysImages()
+        public void OutgoingTickets_AreCopiedToTheMappedSiteAndABookingQueuesTheStudysImages()
         {
             var study = NewStudy(null, "a.dcm", "b.SR", "c.pr", "d.txt");
             var reader = NewAet("READ" + unique.Substring(0, 8), 11112);
@@ -243,7 +243,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job2_StudiesWithoutTheirFolderOrArchive_KeepTheirTicketAndStopNoOther_AndOldQueueFoldersGo()
+        public void StudiesWithoutTheirFolderOrArchive_KeepTheirTicketAndStopNoOther_AndOldQueueFoldersGo()
         {
             var noFolder = NewStudy("gone", null);                      // its study folder does not exist
             var noArchive = NewStudy();
@@ -266,7 +266,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job2_BookingWithPriors_QueuesTheImagesOfThePatientsOtherStudies()
+        public void BookingWithPriors_QueuesTheImagesOfThePatientsOtherStudies()
         {
             var study = NewStudy(null, "a.dcm");
             NewStudy("prior", null, "p.dcm");                           // another patient row of the same name and birth date
@@ -284,7 +284,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job3_ImagesArrivingLaterInAQueuedStudy_AreQueuedOnceWithSendImagesOnlyOnce()
+        public void ImagesArrivingLaterInAQueuedStudy_AreQueuedOnceWithSendImagesOnlyOnce()
         {
             var study = NewStudy(null, "a.dcm");
             var reader = NewAet("READ" + unique.Substring(0, 8), 11112);
@@ -308,7 +308,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job4_AutoAssignment_WritesRulesAndBooksANewStudyOnTheLeastLoadedStationAtTheNextFreeSlot()
+        public void AutoAssignment_WritesRulesAndBooksANewStudyOnTheLeastLoadedStationAtTheNextFreeSlot()
         {
             // ids below all others: no booking of another test lands on them, and the free one comes first of the stations
             // without bookings from today (in the order the scheduler keeps), whatever other stations the database holds
@@ -361,7 +361,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job4_AutoAssignment_WithoutAMatchingReportingStation_LeavesTheStudyUnassigned()
+        public void AutoAssignment_WithoutAMatchingReportingStation_LeavesTheStudyUnassigned()
         {
             var study = NewStudy(DateTime.Now);
             new AutoScheduler().DoAutoAssignment();                     // a rule file for each reporting station of the database
@@ -389,7 +389,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job5_SendImages_StoresEachQueuedFileAtItsStationAndKeepsWhatCannotBeSent()
+        public void SendImages_StoresEachQueuedFileAtItsStationAndKeepsWhatCannotBeSent()
         {
             var study = NewStudy(null, "b.dcm");                        // not a DICOM file: cannot be sent
             MakeImage(Path.Combine(studyDir, "a.dcm"), study.StudyUID);

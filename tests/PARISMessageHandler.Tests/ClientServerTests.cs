@@ -86,7 +86,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void Job1_GetTable_GetTableFiltered_GetObjectById(bool encrypted)
+        public void GetTable_GetTableFiltered_GetObjectById(bool encrypted)
         {
             var lastName = "Table" + unique;
             var id = NewPatient(lastName);
@@ -104,7 +104,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void Job2_SaveObject_SaveObject2_SaveObject3_DeleteObject(bool encrypted)
+        public void SaveObject_SaveObject2_SaveObject3_DeleteObject(bool encrypted)
         {
             WithEncryption(encrypted, () =>
             {
@@ -129,7 +129,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void Job3_UpdatePatientID(bool encrypted)
+        public void UpdatePatientID(bool encrypted)
         {
             var id = NewPatient("Update" + unique);
             WithEncryption(encrypted, () =>
@@ -142,7 +142,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void Job4_CheckObjectVersions(bool encrypted)
+        public void CheckObjectVersions(bool encrypted)
         {
             var lastName = "Versions" + unique;
             var study = NewStudy(NewPatient(lastName));
@@ -163,7 +163,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void Job5_ExecuteCommandOverXml(bool encrypted)
+        public void ExecuteCommandOverXml(bool encrypted)
         {
             var file = Path.Combine(server.Folder, unique + ".bin");
             var copy = Path.Combine(server.Folder, unique + ".copy");
@@ -256,7 +256,7 @@ namespace PARISMessageHandler.Tests
         }
 
         [Fact]
-        public void Job7_UnservableRequestsGiveTheErrorText()
+        public void UnservableRequestsGiveTheErrorText()
         {
             Assert.Equal("File not found inthe location specified.", client.ExecuteCommand("GET_FILE", Path.Combine(server.Folder, "missing"), null));
             Assert.Equal("There must be two filenames explicitly specified.", client.ExecuteCommand("COPY_FILE", "only-one", null));
