@@ -97,8 +97,8 @@ namespace PARISMessageHandler
             {
                 case "GET_COMMON_SETTING":
                     var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\DALTATO\Medistore\PARISServer\01");
-                    var dupa = key.GetValue(message.ParameterString);
-                    result.ReturnValue = dupa.ToString();
+                    var value = key.GetValue(message.ParameterString);
+                    result.ReturnValue = value.ToString();
                     break;
                 case "GET_TABLE_FILTERED":
                     try
@@ -155,8 +155,8 @@ namespace PARISMessageHandler
                             MethodInfo m = typeof(MessageHandler).GetMethod("GetData");
                             MethodInfo generic = m.MakeGenericMethod(classType);
                             object data = generic.Invoke(this, new object[] { message.GetCriteria() });
-                            var serializedDdata = Utility.SerializeObjectBinary(data);
-                            result.ReturnValueBinary = serializedDdata;
+                            var serializedData = Utility.SerializeObjectBinary(data);
+                            result.ReturnValueBinary = serializedData;
                             result.ReturnValue = "OK";
                         }
                         catch (SystemException ex)
