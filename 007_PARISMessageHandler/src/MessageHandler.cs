@@ -82,7 +82,7 @@ namespace PARISMessageHandler
         /// <returns></returns>
         private bool IsMessageBinary(byte[] message)
         {
-            var first = ((byte[])message.Take(5).ToArray());
+            var first = message.Take(5).ToArray();
 
             if(!Encoding.UTF8.GetString(first).Contains("<?xml"))
                 return true;
@@ -492,31 +492,27 @@ namespace PARISMessageHandler
 
         private void SetIdentifier(object entity, ISession session, object value)
         {
-            (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).SetIdentifier(entity, value);
+            session.GetSessionImplementation().GetEntityPersister(null, entity).SetIdentifier(entity, value);
         }
 
         private string GetTableName(object entity, ISession session)
         {
-            string ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as ILockable).RootTableName.ToLower();
-            return ret;
+            return (session.GetSessionImplementation().GetEntityPersister(null, entity) as ILockable).RootTableName.ToLower();
         }
 
         private string GetTableIdentifierName(object entity, ISession session)
         {
-            string ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).IdentifierPropertyName.ToLower();
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).IdentifierPropertyName.ToLower();
         }
 
         private bool IsTableIdentifierAssignedType(object entity, ISession session)
         {
-            bool ret = ((session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).IdentifierGenerator.GetType() == typeof(NHibernate.Id.Assigned));
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).IdentifierGenerator.GetType() == typeof(NHibernate.Id.Assigned);
         }
 
         private object GetIdentifierValue(object entity, ISession session)
         {
-            var ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).GetIdentifier(entity);
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).GetIdentifier(entity);
         }
 
         private List<TblUserAuth> GetTestData()
