@@ -334,9 +334,9 @@ namespace PARISMessageHandler
                 return session.QueryOver<TblArchivePathes>().List().SelectMany(x => new[] { x.ArchivePath, x.ArchiveUNC }).ToArray();
         }
 
-        private static Type ResolveType(string QualifiedAssyName)
+        private static Type ResolveType(string assemblyQualifiedName)
         {
-            return Type.GetType(QualifiedAssyName);
+            return Type.GetType(assemblyQualifiedName);
         }
 
         private System.Collections.IList GetDataSQL(string sql)
