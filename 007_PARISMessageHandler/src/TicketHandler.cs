@@ -525,18 +525,18 @@ namespace PARISMessageHandler
                 }
 
 
-                var archievePathInfo = session.Get<TblArchivePathes>(study.FKeyArchiveID1);
-                if (archievePathInfo == null)
+                var archivePathInfo = session.Get<TblArchivePathes>(study.FKeyArchiveID1);
+                if (archivePathInfo == null)
                     return;
 
                 var basePath = "";
-                if (!string.IsNullOrEmpty(archievePathInfo.ArchivePath) && Directory.Exists(archievePathInfo.ArchivePath))
+                if (!string.IsNullOrEmpty(archivePathInfo.ArchivePath) && Directory.Exists(archivePathInfo.ArchivePath))
                 {
-                    basePath = archievePathInfo.ArchivePath;
+                    basePath = archivePathInfo.ArchivePath;
                 }
-                else if (!string.IsNullOrEmpty(archievePathInfo.ArchiveUNC) && Directory.Exists(archievePathInfo.ArchiveUNC))
+                else if (!string.IsNullOrEmpty(archivePathInfo.ArchiveUNC) && Directory.Exists(archivePathInfo.ArchiveUNC))
                 {
-                    basePath = archievePathInfo.ArchiveUNC;
+                    basePath = archivePathInfo.ArchiveUNC;
                 }
 
                 var studyPath = basePath + @"\" + study.StudyDirectory1 + @"\";
