@@ -425,17 +425,15 @@ namespace PARISMessageHandler
         static object GetNewID(object entity, NHibernate.ISession session)
         {
             var methodExecutor = NHibernateSession.CreateExecutor(session);
-            var retVal = methodExecutor.GetNewID(GetTableName(entity, session));
-            return retVal;
+            return methodExecutor.GetNewID(GetTableName(entity, session));
         }
 
         static string GetTableName(object entity, NHibernate.ISession session)
         {
             // The persister is resolved from the entity instance, so the entity must be mapped in
             // the session factory.
-            var retVal = ((NHibernate.Persister.Entity.AbstractEntityPersister)
+            return ((NHibernate.Persister.Entity.AbstractEntityPersister)
                 (session.GetSessionImplementation().GetEntityPersister(null, entity))).RootTableName.ToLower();
-            return retVal;
         }
 
         /// <summary>
@@ -621,9 +619,7 @@ namespace PARISMessageHandler
                     .Where(x => x.StudyUID == di.Name.Split("_".ToCharArray())[0]).List().FirstOrDefault();
                     if (study != null)
                     {
-                        var study1 = study;
-
-                        var path = session.QueryOver<TblArchivePathes>().Where(x => x.ArchiveID == study1.FKeyArchiveID1).List().FirstOrDefault();
+                        var path = session.QueryOver<TblArchivePathes>().Where(x => x.ArchiveID == study.FKeyArchiveID1).List().FirstOrDefault();
                         var basePath = "";
                         if (!string.IsNullOrEmpty(path?.ArchivePath) && Directory.Exists(path.ArchivePath))
                         {
