@@ -17,7 +17,7 @@ namespace PARISMessageHandler
         /// Returns whether the ticket was accepted; HandleTickets processes accepted work
         /// separately.
         /// </summary>
-        bool HandleIncommingTicket(PARISTicket ticket);
+        bool HandleIncomingTicket(PARISTicket ticket);
         void HandleTickets();
     }
 }

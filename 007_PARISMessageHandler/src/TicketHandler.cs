@@ -48,15 +48,15 @@ namespace PARISMessageHandler
             if (!Directory.Exists(TicketIncommingPath))
                 return;
 
-            var incommingTicketFiles = Directory.GetFiles(TicketIncommingPath, "*.xml", SearchOption.AllDirectories);
-            foreach (var incomming in incommingTicketFiles)
+            var incomingTicketFiles = Directory.GetFiles(TicketIncommingPath, "*.xml", SearchOption.AllDirectories);
+            foreach (var incoming in incomingTicketFiles)
             {
-                logger.Trace("Processing incomming ticket " + incomming);
-                var ticket = Utility.DeserializeObject<PARISTicket>(File.ReadAllText(incomming));
+                logger.Trace("Processing incomming ticket " + incoming);
+                var ticket = Utility.DeserializeObject<PARISTicket>(File.ReadAllText(incoming));
                 // A ticket that cannot be deserialized or handled stays in the incoming folder and
                 // is retried on the next call.
-                if (ticket != null && HandleIncommingTicket(ticket))
-                    File.Delete(incomming);
+                if (ticket != null && HandleIncomingTicket(ticket))
+                    File.Delete(incoming);
             }
 
             // Outgoing work, including the image queue scan, is skipped entirely when the outgoing
@@ -143,7 +143,7 @@ namespace PARISMessageHandler
             return true;
         }
 
-        public bool HandleIncommingTicket(PARISTicket ticket)
+        public bool HandleIncomingTicket(PARISTicket ticket)
         {
             if(ticket.TicketMessageType== TicketType.Booking)
                 return UpdateStudy(ticket);
