@@ -438,7 +438,7 @@ namespace PARISMessageHandler
 
         /// <summary>
         /// Map clinical reporting sites to folder
-        /// Set last char to "+" for EnqueDICOM destination after folder move
+        /// Set last char to "+" for EnqueueDicomStudy destination after folder move
         /// </summary>
         private void GetReportingPathMap()
         {
@@ -463,7 +463,7 @@ namespace PARISMessageHandler
             }
         }
 
-        #region Eneque DICOM
+        #region Enqueue DICOM
         private void EnqueueDicomStudy(int studyID, int destinationAetID, bool withPriors)
         {
             if (!withPriors)
