@@ -31,7 +31,7 @@ namespace PARISMessageHandler
         /// <summary>
         /// One rule file per reporting AET is kept here, named "&lt;AET&gt;.xml".
         /// </summary>
-        private static string AplicationPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\Rules\\";
+        private static string RulesPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\Rules\\";
         /// <summary>
         /// Checked only after ReadRules, so rule files are still created and loaded while auto
         /// scheduling is off.
@@ -132,7 +132,7 @@ namespace PARISMessageHandler
 
             // Only files whose name, without the extension, exactly equals a reporting AET are
             // loaded. Other XML files in the folder are ignored.
-            FileInfo[] ruleFiles = new DirectoryInfo(AplicationPath).GetFiles("*.xml")
+            FileInfo[] ruleFiles = new DirectoryInfo(RulesPath).GetFiles("*.xml")
             .Where(v => _reportingNodes.Select(x => x.AET).Contains(v.Name.Replace(v.Extension, ""))).ToArray();
             
             foreach (FileInfo file in ruleFiles)
@@ -149,14 +149,14 @@ namespace PARISMessageHandler
         /// </summary>
         private void CreateRuleFiles()
         {
-            if (!Directory.Exists(AplicationPath))
-                Directory.CreateDirectory(AplicationPath);
+            if (!Directory.Exists(RulesPath))
+                Directory.CreateDirectory(RulesPath);
 
             using (var session = NHibernateSession.OpenSession())
             {
                 // Only nodes with a non-empty ModalityLocation count as reporting stations.
                 _reportingNodes = session.QueryOver<TblDicomAETs>().Where(x => x.ModalityLocation != "").List();
-                var ruleFiles = new DirectoryInfo(AplicationPath).GetFiles("*.xml").Select(x => x.Name.Replace(x.Extension, "")).ToArray();
+                var ruleFiles = new DirectoryInfo(RulesPath).GetFiles("*.xml").Select(x => x.Name.Replace(x.Extension, "")).ToArray();
                 foreach (var node in _reportingNodes.Where(x => ruleFiles.Contains(x.AET) == false).ToList())
                 {
                     // Default rule: any origin, any modality, 00:00 to 23:59 every day. Because
@@ -178,7 +178,7 @@ namespace PARISMessageHandler
                         }
                     };
                     var strFile = Utility.SerializeObject(rule);
-                    File.WriteAllText(AplicationPath + node.AET + ".xml", strFile);
+                    File.WriteAllText(RulesPath + node.AET + ".xml", strFile);
                 }
             }
         }
