@@ -280,8 +280,8 @@ namespace PARISMessageHandler
         /// </summary>
         private static DateTime DateTimeCeiling(DateTime dateTime, TimeSpan interval)
         {
-            long tricks = dateTime.Ticks % interval.Ticks;
-            return tricks != 0 ? dateTime.AddTicks(interval.Ticks - tricks) : dateTime;
+            long remainder = dateTime.Ticks % interval.Ticks;
+            return remainder != 0 ? dateTime.AddTicks(interval.Ticks - remainder) : dateTime;
         }
 
         private void ShiftBack<T>(T[] array)
