@@ -204,14 +204,14 @@ namespace PARISMessageHandler
             var listOfBookingNodes = new List<string>();
             // A rule applies when its origin is the study's SendAET or "ANY", and its modality is
             // "ANY" or equals the study's. A study with no modality matches every rule.
-            var filtered1 = rules.Where(x => x.Value.StudyOrigin == study.SendAET || x.Value.StudyOrigin == "ANY")
+            var matchingRules = rules.Where(x => x.Value.StudyOrigin == study.SendAET || x.Value.StudyOrigin == "ANY")
                 .Where(x => x.Value.Modality == "ANY" ||
                 (study.Modality == null || x.Value.Modality == study.Modality.Modality)).ToDictionary(x => x.Key, y => y.Value);
 
             // Keeps only stations on duty right now. Both interval bounds are inclusive.
-            var filtered2 = filtered1.Where(x => x.Value.WorkingPlan.GetSlotsForToday().Where(v => v.End >= DateTime.Now && v.Start <= DateTime.Now).Count() > 0).Select(z => z.Key).ToList();
-            if (filtered2.Count > 0)
-                listOfBookingNodes = filtered2;
+            var nodesOnDuty = matchingRules.Where(x => x.Value.WorkingPlan.GetSlotsForToday().Where(v => v.End >= DateTime.Now && v.Start <= DateTime.Now).Count() > 0).Select(z => z.Key).ToList();
+            if (nodesOnDuty.Count > 0)
+                listOfBookingNodes = nodesOnDuty;
             else
                 listOfBookingNodes.Add(DefaultReportingStation);
             
