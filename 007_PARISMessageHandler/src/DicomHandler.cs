@@ -106,19 +106,17 @@ namespace PARISMessageHandler
                     };
                     dClient.AddRequest(dicomStoreRequest);
 
-                    System.Timers.ElapsedEventHandler onTimedEvent = null;
-
                     // One-shot timer that aborts the client if Send has not returned in time. It
                     // is stopped right after Send so it cannot fire later.
                     using (var timeout = new System.Timers.Timer(ImageSendTimeout * 60 * 1000))
                     {
                         timeout.AutoReset = false;
-                        timeout.Elapsed += (onTimedEvent = (object sender, ElapsedEventArgs e1) =>
+                        timeout.Elapsed += (object sender, ElapsedEventArgs e1) =>
                         {
                             timeout.Stop();
                             dClient.Abort();
                             logger.Error("Sending has been aborted due to timeout");
-                        });
+                        };
 
                         timeout.Start();
 
