@@ -39,7 +39,7 @@ namespace PARISMessageHandler
         /// </summary>
         public bool SendImage(string host, int port, string calledAET, string callingAet, string imageFile, bool useDicomSend=false)
         {
-            string appBase;
+            string dicomSendPath;
             string sendingArgs;
             bool retVal = false;
             try
@@ -47,10 +47,10 @@ namespace PARISMessageHandler
                 if (useDicomSend)
                 {
                     // When the executable is missing, the same file is sent in process instead.
-                    appBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\DicomSend.exe";
-                    if (!File.Exists(appBase))
+                    dicomSendPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\DicomSend.exe";
+                    if (!File.Exists(dicomSendPath))
                     {
-                        logger.Error($"A file {appBase} does not exists. Sending in regular mode...");
+                        logger.Error($"A file {dicomSendPath} does not exists. Sending in regular mode...");
                         return SendImage(host, port, calledAET, callingAet, imageFile, false);
                     }
 
@@ -60,7 +60,7 @@ namespace PARISMessageHandler
                     var startDicomSend = new ProcessStartInfo
                     {
                         Arguments = sendingArgs,
-                        FileName = appBase,
+                        FileName = dicomSendPath,
                         UseShellExecute = true,
                     };
 
