@@ -71,8 +71,7 @@ namespace PARISMessageHandler
         public PARISMessage.PARISMessage GetMessage(byte[] message)
         {
             XmlSerializer xml = new XmlSerializer(typeof(PARISMessage.PARISMessage));
-            PARISMessage.PARISMessage msg = xml.Deserialize(new MemoryStream(message)) as PARISMessage.PARISMessage;
-            return msg;
+            return xml.Deserialize(new MemoryStream(message)) as PARISMessage.PARISMessage;
         }
 
         /// <summary>
