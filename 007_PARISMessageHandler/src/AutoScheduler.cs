@@ -31,7 +31,7 @@ namespace PARISMessageHandler
         /// <summary>
         /// One rule file per reporting AET is kept here, named "&lt;AET&gt;.xml".
         /// </summary>
-        private static string AplicationPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\Rules\\";
+        private static string RulesPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\Rules\\";
         /// <summary>
         /// Checked only after ReadRules, so rule files are still created and loaded while auto
         /// scheduling is off.
@@ -132,7 +132,7 @@ namespace PARISMessageHandler
 
             // Only files whose name, without the extension, exactly equals a reporting AET are
             // loaded. Other XML files in the folder are ignored.
-            FileInfo[] ruleFiles = new DirectoryInfo(AplicationPath).GetFiles("*.xml")
+            FileInfo[] ruleFiles = new DirectoryInfo(RulesPath).GetFiles("*.xml")
             .Where(v => _reportingNodes.Select(x => x.AET).Contains(v.Name.Replace(v.Extension, ""))).ToArray();
             
             foreach (FileInfo file in ruleFiles)
@@ -149,14 +149,14 @@ namespace PARISMessageHandler
         /// </summary>
         private void CreateRuleFiles()
         {
-            if (!Directory.Exists(AplicationPath))
-                Directory.CreateDirectory(AplicationPath);
+            if (!Directory.Exists(RulesPath))
+                Directory.CreateDirectory(RulesPath);
 
             using (var session = NHibernateSession.OpenSession())
             {
                 // Only nodes with a non-empty ModalityLocation count as reporting stations.
                 _reportingNodes = session.QueryOver<TblDicomAETs>().Where(x => x.ModalityLocation != "").List();
-                var ruleFiles = new DirectoryInfo(AplicationPath).GetFiles("*.xml").Select(x => x.Name.Replace(x.Extension, "")).ToArray();
+                var ruleFiles = new DirectoryInfo(RulesPath).GetFiles("*.xml").Select(x => x.Name.Replace(x.Extension, "")).ToArray();
                 foreach (var node in _reportingNodes.Where(x => ruleFiles.Contains(x.AET) == false).ToList())
                 {
                     // Default rule: any origin, any modality, 00:00 to 23:59 every day. Because
@@ -178,7 +178,7 @@ namespace PARISMessageHandler
                         }
                     };
                     var strFile = Utility.SerializeObject(rule);
-                    File.WriteAllText(AplicationPath + node.AET + ".xml", strFile);
+                    File.WriteAllText(RulesPath + node.AET + ".xml", strFile);
                 }
             }
         }
@@ -204,14 +204,14 @@ namespace PARISMessageHandler
             var listOfBookingNodes = new List<string>();
             // A rule applies when its origin is the study's SendAET or "ANY", and its modality is
             // "ANY" or equals the study's. A study with no modality matches every rule.
-            var filtered1 = rules.Where(x => x.Value.StudyOrigin == study.SendAET || x.Value.StudyOrigin == "ANY")
+            var matchingRules = rules.Where(x => x.Value.StudyOrigin == study.SendAET || x.Value.StudyOrigin == "ANY")
                 .Where(x => x.Value.Modality == "ANY" ||
                 (study.Modality == null || x.Value.Modality == study.Modality.Modality)).ToDictionary(x => x.Key, y => y.Value);
 
             // Keeps only stations on duty right now. Both interval bounds are inclusive.
-            var filtered2 = filtered1.Where(x => x.Value.WorkingPlan.GetSlotsForToday().Where(v => v.End >= DateTime.Now && v.Start <= DateTime.Now).Count() > 0).Select(z => z.Key).ToList();
-            if (filtered2.Count > 0)
-                listOfBookingNodes = filtered2;
+            var nodesOnDuty = matchingRules.Where(x => x.Value.WorkingPlan.GetSlotsForToday().Where(v => v.End >= DateTime.Now && v.Start <= DateTime.Now).Count() > 0).Select(z => z.Key).ToList();
+            if (nodesOnDuty.Count > 0)
+                listOfBookingNodes = nodesOnDuty;
             else
                 listOfBookingNodes.Add(DefaultReportingStation);
             
@@ -280,8 +280,8 @@ namespace PARISMessageHandler
         /// </summary>
         private static DateTime DateTimeCeiling(DateTime dateTime, TimeSpan interval)
         {
-            long tricks = dateTime.Ticks % interval.Ticks;
-            return tricks != 0 ? dateTime.AddTicks(interval.Ticks - tricks) : dateTime;
+            long remainder = dateTime.Ticks % interval.Ticks;
+            return remainder != 0 ? dateTime.AddTicks(interval.Ticks - remainder) : dateTime;
         }
 
         private void ShiftBack<T>(T[] array)

@@ -71,8 +71,7 @@ namespace PARISMessageHandler
         public PARISMessage.PARISMessage GetMessage(byte[] message)
         {
             XmlSerializer xml = new XmlSerializer(typeof(PARISMessage.PARISMessage));
-            PARISMessage.PARISMessage msg = xml.Deserialize(new MemoryStream(message)) as PARISMessage.PARISMessage;
-            return msg;
+            return xml.Deserialize(new MemoryStream(message)) as PARISMessage.PARISMessage;
         }
 
         /// <summary>
@@ -82,7 +81,7 @@ namespace PARISMessageHandler
         /// <returns></returns>
         private bool IsMessageBinary(byte[] message)
         {
-            var first = ((byte[])message.Take(5).ToArray());
+            var first = message.Take(5).ToArray();
 
             if(!Encoding.UTF8.GetString(first).Contains("<?xml"))
                 return true;
@@ -97,8 +96,8 @@ namespace PARISMessageHandler
             {
                 case "GET_COMMON_SETTING":
                     var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\DALTATO\Medistore\PARISServer\01");
-                    var dupa = key.GetValue(message.ParameterString);
-                    result.ReturnValue = dupa.ToString();
+                    var value = key.GetValue(message.ParameterString);
+                    result.ReturnValue = value.ToString();
                     break;
                 case "GET_TABLE_FILTERED":
                     try
@@ -155,8 +154,8 @@ namespace PARISMessageHandler
                             MethodInfo m = typeof(MessageHandler).GetMethod("GetData");
                             MethodInfo generic = m.MakeGenericMethod(classType);
                             object data = generic.Invoke(this, new object[] { message.GetCriteria() });
-                            var serializedDdata = Utility.SerializeObjectBinary(data);
-                            result.ReturnValueBinary = serializedDdata;
+                            var serializedData = Utility.SerializeObjectBinary(data);
+                            result.ReturnValueBinary = serializedData;
                             result.ReturnValue = "OK";
                         }
                         catch (SystemException ex)
@@ -334,9 +333,9 @@ namespace PARISMessageHandler
                 return session.QueryOver<TblArchivePathes>().List().SelectMany(x => new[] { x.ArchivePath, x.ArchiveUNC }).ToArray();
         }
 
-        private static Type ResolveType(string QualifiedAssyName)
+        private static Type ResolveType(string assemblyQualifiedName)
         {
-            return Type.GetType(QualifiedAssyName);
+            return Type.GetType(assemblyQualifiedName);
         }
 
         private System.Collections.IList GetDataSQL(string sql)
@@ -492,31 +491,27 @@ namespace PARISMessageHandler
 
         private void SetIdentifier(object entity, ISession session, object value)
         {
-            (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).SetIdentifier(entity, value);
+            session.GetSessionImplementation().GetEntityPersister(null, entity).SetIdentifier(entity, value);
         }
 
         private string GetTableName(object entity, ISession session)
         {
-            string ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as ILockable).RootTableName.ToLower();
-            return ret;
+            return (session.GetSessionImplementation().GetEntityPersister(null, entity) as ILockable).RootTableName.ToLower();
         }
 
         private string GetTableIdentifierName(object entity, ISession session)
         {
-            string ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).IdentifierPropertyName.ToLower();
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).IdentifierPropertyName.ToLower();
         }
 
         private bool IsTableIdentifierAssignedType(object entity, ISession session)
         {
-            bool ret = ((session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).IdentifierGenerator.GetType() == typeof(NHibernate.Id.Assigned));
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).IdentifierGenerator.GetType() == typeof(NHibernate.Id.Assigned);
         }
 
         private object GetIdentifierValue(object entity, ISession session)
         {
-            var ret = (session.GetSessionImplementation().GetEntityPersister(null, entity) as IEntityPersister).GetIdentifier(entity);
-            return ret;
+            return session.GetSessionImplementation().GetEntityPersister(null, entity).GetIdentifier(entity);
         }
 
         private List<TblUserAuth> GetTestData()

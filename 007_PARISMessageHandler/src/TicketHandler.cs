@@ -48,15 +48,15 @@ namespace PARISMessageHandler
             if (!Directory.Exists(TicketIncommingPath))
                 return;
 
-            var incommingTicketFiles = Directory.GetFiles(TicketIncommingPath, "*.xml", SearchOption.AllDirectories);
-            foreach (var incomming in incommingTicketFiles)
+            var incomingTicketFiles = Directory.GetFiles(TicketIncommingPath, "*.xml", SearchOption.AllDirectories);
+            foreach (var incoming in incomingTicketFiles)
             {
-                logger.Trace("Processing incomming ticket " + incomming);
-                var ticket = Utility.DeserializeObject<PARISTicket>(File.ReadAllText(incomming));
+                logger.Trace("Processing incomming ticket " + incoming);
+                var ticket = Utility.DeserializeObject<PARISTicket>(File.ReadAllText(incoming));
                 // A ticket that cannot be deserialized or handled stays in the incoming folder and
                 // is retried on the next call.
-                if (ticket != null && HandleIncommingTicket(ticket))
-                    File.Delete(incomming);
+                if (ticket != null && HandleIncomingTicket(ticket))
+                    File.Delete(incoming);
             }
 
             // Outgoing work, including the image queue scan, is skipped entirely when the outgoing
@@ -143,7 +143,7 @@ namespace PARISMessageHandler
             return true;
         }
 
-        public bool HandleIncommingTicket(PARISTicket ticket)
+        public bool HandleIncomingTicket(PARISTicket ticket)
         {
             if(ticket.TicketMessageType== TicketType.Booking)
                 return UpdateStudy(ticket);
@@ -425,22 +425,20 @@ namespace PARISMessageHandler
         static object GetNewID(object entity, NHibernate.ISession session)
         {
             var methodExecutor = NHibernateSession.CreateExecutor(session);
-            var retVal = methodExecutor.GetNewID(GetTableName(entity, session));
-            return retVal;
+            return methodExecutor.GetNewID(GetTableName(entity, session));
         }
 
         static string GetTableName(object entity, NHibernate.ISession session)
         {
             // The persister is resolved from the entity instance, so the entity must be mapped in
             // the session factory.
-            var retVal = ((NHibernate.Persister.Entity.AbstractEntityPersister)
+            return ((NHibernate.Persister.Entity.AbstractEntityPersister)
                 (session.GetSessionImplementation().GetEntityPersister(null, entity))).RootTableName.ToLower();
-            return retVal;
         }
 
         /// <summary>
         /// Map clinical reporting sites to folder
-        /// Set last char to "+" for EnqueDICOM destination after folder move
+        /// Set last char to "+" for EnqueueDicomStudy destination after folder move
         /// </summary>
         private void GetReportingPathMap()
         {
@@ -465,7 +463,7 @@ namespace PARISMessageHandler
             }
         }
 
-        #region Eneque DICOM
+        #region Enqueue DICOM
         private void EnqueueDicomStudy(int studyID, int destinationAetID, bool withPriors)
         {
             if (!withPriors)
@@ -525,18 +523,18 @@ namespace PARISMessageHandler
                 }
 
 
-                var archievePathInfo = session.Get<TblArchivePathes>(study.FKeyArchiveID1);
-                if (archievePathInfo == null)
+                var archivePathInfo = session.Get<TblArchivePathes>(study.FKeyArchiveID1);
+                if (archivePathInfo == null)
                     return;
 
                 var basePath = "";
-                if (!string.IsNullOrEmpty(archievePathInfo.ArchivePath) && Directory.Exists(archievePathInfo.ArchivePath))
+                if (!string.IsNullOrEmpty(archivePathInfo.ArchivePath) && Directory.Exists(archivePathInfo.ArchivePath))
                 {
-                    basePath = archievePathInfo.ArchivePath;
+                    basePath = archivePathInfo.ArchivePath;
                 }
-                else if (!string.IsNullOrEmpty(archievePathInfo.ArchiveUNC) && Directory.Exists(archievePathInfo.ArchiveUNC))
+                else if (!string.IsNullOrEmpty(archivePathInfo.ArchiveUNC) && Directory.Exists(archivePathInfo.ArchiveUNC))
                 {
-                    basePath = archievePathInfo.ArchiveUNC;
+                    basePath = archivePathInfo.ArchiveUNC;
                 }
 
                 var studyPath = basePath + @"\" + study.StudyDirectory1 + @"\";
@@ -621,9 +619,7 @@ namespace PARISMessageHandler
                     .Where(x => x.StudyUID == di.Name.Split("_".ToCharArray())[0]).List().FirstOrDefault();
                     if (study != null)
                     {
-                        var study1 = study;
-
-                        var path = session.QueryOver<TblArchivePathes>().Where(x => x.ArchiveID == study1.FKeyArchiveID1).List().FirstOrDefault();
+                        var path = session.QueryOver<TblArchivePathes>().Where(x => x.ArchiveID == study.FKeyArchiveID1).List().FirstOrDefault();
                         var basePath = "";
                         if (!string.IsNullOrEmpty(path?.ArchivePath) && Directory.Exists(path.ArchivePath))
                         {
