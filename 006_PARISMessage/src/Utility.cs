@@ -16,12 +16,12 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
                 MemoryStream ms = new MemoryStream(toDeserialize);
-                return bf1.Deserialize(ms);
+                return formatter.Deserialize(ms);
             }
             catch { return null; }
         }
@@ -31,12 +31,12 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
                 MemoryStream ms = new MemoryStream(toDeserialize);
-                return (T)bf1.Deserialize(ms);
+                return (T)formatter.Deserialize(ms);
             }
             catch { return default(T) ; }
         }
@@ -47,8 +47,8 @@ namespace PARISMessage
             {
 
                 MemoryStream ms = new MemoryStream();
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf1.Serialize(ms, toSerialize);
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(ms, toSerialize);
                 return ms.ToArray();
             }
             catch { return null; }
@@ -195,8 +195,8 @@ namespace PARISMessage
             {
                
                 MemoryStream ms = new MemoryStream();
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf1.Serialize(ms, toSerialize);
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(ms, toSerialize);
                 return ms.ToArray();
             }
             catch { return null; }
