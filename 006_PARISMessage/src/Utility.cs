@@ -91,11 +91,11 @@ namespace PARISMessage
         {
             try
             {
-                var a = new MemoryStream(SerializeQueryToBinary(criterion));
+                var stream = new MemoryStream(SerializeQueryToBinary(criterion));
                 using (TextWriter tw = new StringWriter())
                 {
                     var serializer = new XmlSerializer(typeof(byte[]));
-                    serializer.Serialize(tw, a.ToArray());
+                    serializer.Serialize(tw, stream.ToArray());
 
                     return tw.ToString();
                 }
@@ -109,9 +109,9 @@ namespace PARISMessage
             {
                 var serializer = new XmlSerializer(typeof(byte[]));
 
-                using (StringReader stw = new StringReader(serializedCriterion))
+                using (StringReader reader = new StringReader(serializedCriterion))
                 {
-                    return DeserializeQueryFromBinary((byte[])serializer.Deserialize(stw));
+                    return DeserializeQueryFromBinary((byte[])serializer.Deserialize(reader));
                 }
             }
             catch { return null; }
