@@ -168,24 +168,24 @@ namespace PARISMessage
         /// values of all internal objects that implement IEntityBase interface.
         /// </summary>
         /// <typeparam name="T">Type that must be an implementor of IEntityBase</typeparam>
-        public static void GetObjectSignature<T>(T a, ref ulong signature) where T : Model.IEntityBase
+        public static void GetObjectSignature<T>(T entity, ref ulong signature) where T : Model.IEntityBase
         {
-            signature += a.Version;
-            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
+            signature += entity.Version;
+            var assignables = from x in entity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(entity, null) != null
                               select x;
 
-            foreach (var i in assignables) { GetObjectSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
+            foreach (var property in assignables) { GetObjectSignature( (Model.IEntityBase) property.GetValue(entity, null), ref signature); }
         }
 
-        public static void GetObjectStringSignature<T>(T a, ref string signature) where T : Model.IEntityBase
+        public static void GetObjectStringSignature<T>(T entity, ref string signature) where T : Model.IEntityBase
         {
-            signature += BitConverter.ToString(a.RowVersion).Replace("-","");
-            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
+            signature += BitConverter.ToString(entity.RowVersion).Replace("-","");
+            var assignables = from x in entity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(entity, null) != null
                               select x;
 
-            foreach (var i in assignables) { GetObjectStringSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
+            foreach (var property in assignables) { GetObjectStringSignature( (Model.IEntityBase) property.GetValue(entity, null), ref signature); }
         }
 
 
