@@ -28,10 +28,10 @@ namespace PARISMessage.Model
         public object GetNewID2(string table)
         {
             // Strips "dbo." so that qualified and unqualified table names resolve to the same key.
-            IList l = session.GetNamedQuery("GetNewID").SetParameter(0, table.Replace("dbo.","")).List();
-            if (l.Count != 1)
+            IList rows = session.GetNamedQuery("GetNewID").SetParameter(0, table.Replace("dbo.","")).List();
+            if (rows.Count != 1)
                 return 0;
-            return l[0];
+            return rows[0];
         }
 
         /// <summary>
@@ -42,11 +42,11 @@ namespace PARISMessage.Model
         public object GetNewID(string table)
         {
 
-            IList l = session.CreateSQLQuery("exec GetNewID ?").SetParameter(0, table.Replace("dbo.", "")).List();
+            IList rows = session.CreateSQLQuery("exec GetNewID ?").SetParameter(0, table.Replace("dbo.", "")).List();
             // Anything other than exactly one row returns 0 rather than throwing.
-            if (l.Count != 1)
+            if (rows.Count != 1)
                 return 0;
-            return l[0];
+            return rows[0];
         }
 
         /// <summary>
@@ -59,10 +59,10 @@ namespace PARISMessage.Model
         public DateTime GetFreeSlot(int aetId, DateTime fromDate, int timeSlotWidth)
         {
             // Reads only the first result row; an empty result throws, and any other row shape
-            // leaves obj null.
-            object[] obj =  session.CreateSQLQuery("exec GetNextFreeSlot ?, ?, ?").SetInt32(0,aetId).SetDateTime(1, fromDate).SetInt32(2, timeSlotWidth).List()[0] as object[];
+            // leaves row null.
+            object[] row =  session.CreateSQLQuery("exec GetNextFreeSlot ?, ?, ?").SetInt32(0,aetId).SetDateTime(1, fromDate).SetInt32(2, timeSlotWidth).List()[0] as object[];
             // Columns 0 to 4 are year, month, day, hour and minute, and seconds are always 0.
-            return new DateTime(Convert.ToInt32(obj[0]), Convert.ToInt32(obj[1]), Convert.ToInt32(obj[2]), Convert.ToInt32(obj[3]), Convert.ToInt32(obj[4]),0);
+            return new DateTime(Convert.ToInt32(row[0]), Convert.ToInt32(row[1]), Convert.ToInt32(row[2]), Convert.ToInt32(row[3]), Convert.ToInt32(row[4]),0);
         }
 
         public IList GetStatData1(DateTime start, DateTime end)

@@ -33,11 +33,11 @@ namespace PARISMessage.Model
         {
             // Any "dbo." prefix is removed, so "dbo.tblBag" and "tblBag" both ask for the next ID
             // of the same table.
-            IList l = session.GetNamedQuery("GetNewID").SetParameter(0, table.Replace("dbo.", "")).List();
+            IList rows = session.GetNamedQuery("GetNewID").SetParameter(0, table.Replace("dbo.", "")).List();
             // An empty or multi-row result gives 0, so callers must treat 0 as "no ID obtained".
-            if (l.Count != 1)
+            if (rows.Count != 1)
                 return 0;
-            return l[0];
+            return rows[0];
         }
 
         /// <summary>
@@ -48,10 +48,10 @@ namespace PARISMessage.Model
         public object GetNewID(string table)
         {
 
-            IList l = session.CreateSQLQuery("call GetNewID (?)").SetParameter(0, table.Replace("dbo.", "")).List();
-            if (l.Count != 1)
+            IList rows = session.CreateSQLQuery("call GetNewID (?)").SetParameter(0, table.Replace("dbo.", "")).List();
+            if (rows.Count != 1)
                 return 0;
-            return l[0];
+            return rows[0];
         }
 
         /// <summary>
@@ -64,11 +64,11 @@ namespace PARISMessage.Model
         public DateTime GetFreeSlot(int aetId, DateTime fromDate, int timeSlotWidth)
         {
             // Only the first row is read; an empty result throws, and a row that is not an object
-            // array makes obj null.
-            object[] obj = session.CreateSQLQuery("call GetNextFreeSlot (?, ?, ?)").SetInt32(0, aetId).SetDateTime(1, fromDate).SetInt32(2, timeSlotWidth).List()[0] as object[];
+            // array makes row null.
+            object[] row = session.CreateSQLQuery("call GetNextFreeSlot (?, ?, ?)").SetInt32(0, aetId).SetDateTime(1, fromDate).SetInt32(2, timeSlotWidth).List()[0] as object[];
             // The columns are read as year, month, day, hour and minute with seconds set to zero,
             // e.g. 2024,3,5,14,30 gives 14:30:00.
-            return new DateTime(Convert.ToInt32(obj[0]), Convert.ToInt32(obj[1]), Convert.ToInt32(obj[2]), Convert.ToInt32(obj[3]), Convert.ToInt32(obj[4]), 0);
+            return new DateTime(Convert.ToInt32(row[0]), Convert.ToInt32(row[1]), Convert.ToInt32(row[2]), Convert.ToInt32(row[3]), Convert.ToInt32(row[4]), 0);
         }
 
         public IList GetStatData1(DateTime start, DateTime end)
