@@ -98,17 +98,17 @@ namespace PARISMessage.Model
 		{
 			get
 			{
-				string tmp = "";
+				string locations = "";
 				if (Worklist != null)
 				{
-					foreach (TblTermine Item in Worklist)
+					foreach (TblTermine entry in Worklist)
 					{
-						tmp += (Item.AET != null ? Item.AET.ModalityLocation : "<!AET not set!>")+", ";
+						locations += (entry.AET != null ? entry.AET.ModalityLocation : "<!AET not set!>")+", ";
 					}
 				}
 				// TrimEnd treats ", " as a character set, so it strips every trailing comma and
 				// space, including any that belong to the last location.
-				return tmp.TrimEnd(", ".ToCharArray());
+				return locations.TrimEnd(", ".ToCharArray());
 			}
 			set { }
 		}
