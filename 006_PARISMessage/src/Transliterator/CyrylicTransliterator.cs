@@ -19,7 +19,7 @@ namespace Transliterator
         {
             foreach (KeyValuePair<string, string> item in cyr2lat)
             {
-                input = input.Replace(item.Key.ToString(), item.Value);
+                input = input.Replace(item.Key, item.Value);
             }
             return input;
         }
