@@ -15,13 +15,13 @@ namespace VelbeRo
 
         public void Delete_Logged_In_Users()
         {
-            var result = session.GetNamedQuery("Delete_Logged_In_Users").List();
+            session.GetNamedQuery("Delete_Logged_In_Users").List();
             
         }
 
         public static void Delete_Logged_In_Users(ISession session)
         {
-            var result = session.GetNamedQuery("Delete_Logged_In_Users").List();
+            session.GetNamedQuery("Delete_Logged_In_Users").List();
             
         }
     }
