@@ -6,9 +6,9 @@ using System.Linq.Expressions;
  
  namespace PARISMessage.Model
 {
- 	public class TblBiradssMap : ClassMap<TblBirads>
+ 	public class TblBiradsMap : ClassMap<TblBirads>
 	{
-	    public TblBiradssMap()
+	    public TblBiradsMap()
 		{
 			Table ("tblBirads");
 			LazyLoad();
