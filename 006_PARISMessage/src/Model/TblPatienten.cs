@@ -392,16 +392,16 @@ namespace PARISMessage.Model
             get
             {
 				if (LastStudyDate == null) { 
-					var tmpTermine = ScheduledFor.OrderBy(x => x.TerminDatum).Select(x => x.TerminDatum).FirstOrDefault();
+					var nextDate = ScheduledFor.OrderBy(x => x.TerminDatum).Select(x => x.TerminDatum).FirstOrDefault();
 					// FirstOrDefault on an empty sequence gives DateTime.MinValue, which this
 					// turns into null. An appointment stored at exactly MinValue would also come
 					// back as null.
-					return tmpTermine == default(DateTime) ? (DateTime?)null : tmpTermine;
+					return nextDate == default(DateTime) ? (DateTime?)null : nextDate;
 				} else {
 					// The >= comparison means an appointment on the same instant as the last study
 					// still counts as next.
-					var tmpTermine = ScheduledFor.Where(x => x.TerminDatum >= LastStudyDate).OrderBy(x => x.TerminDatum).Select(x => x.TerminDatum).FirstOrDefault();
-					return tmpTermine == default(DateTime) ? (DateTime?)null : tmpTermine;
+					var nextDate = ScheduledFor.Where(x => x.TerminDatum >= LastStudyDate).OrderBy(x => x.TerminDatum).Select(x => x.TerminDatum).FirstOrDefault();
+					return nextDate == default(DateTime) ? (DateTime?)null : nextDate;
 				}
             }
             // keep this dummy setter to let property reside in the internal dictionary
