@@ -4,7 +4,7 @@ namespace PARISMessage.VelbeRo
     using System;
 
     /// <summary>
-    /// Maps one change record of a document. The entity class lives elsewhere in the partial type;
+    /// Maps one change record of a document. The entity class is in Alm_Tbl_Document_Changes.cs;
     /// its properties must stay virtual so NHibernate can build lazy-loading proxies.
     /// </summary>
     public class Alm_Tbl_Document_ChangesMap : ClassMap<Alm_Tbl_Document_Changes>
