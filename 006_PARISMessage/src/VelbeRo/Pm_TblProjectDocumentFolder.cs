@@ -8,7 +8,7 @@ namespace PARISMessage.VelbeRo
         public virtual string DocumentFolderName { get; set; }
         public virtual int? FK_ProjectID { get; set; }
         /// <summary>
-        /// A byte here, unlike the int on Pm_TblDocumentFolderDef, so a copied workflow order must
+        /// A byte, as on Pm_TblDocumentFolderDef, so a copied workflow order must
         /// fit 0 to 255.
         /// </summary>
         public virtual byte? OrderInWorkflow { get; set; }
