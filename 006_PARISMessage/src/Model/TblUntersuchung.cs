@@ -3,8 +3,8 @@ using System;
 namespace PARISMessage.Model
 {
     /// <summary>
-    /// No mapping for this entity is defined alongside it, so it is not persisted through the same
-    /// ClassMap pattern as the other entities.
+    /// An examination row; TblUntersuchungMap (TblUntersuchungMap.cs) maps it to tblUntersuchung
+    /// like the other entities.
     /// </summary>
     [Serializable]
     public class TblUntersuchung

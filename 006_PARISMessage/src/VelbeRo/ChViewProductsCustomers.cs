@@ -3,8 +3,8 @@ namespace PARISMessage.VelbeRo
     using System;
 
     /// <summary>
-    /// Product licence row per customer; no mapping sits in this file, so it is not loaded unless
-    /// mapped elsewhere.
+    /// Product licence row per customer; ChViewProductsCustomersMap maps it to the
+    /// CH_VIEW_PRODUCTS_CUSTOMERS view.
     /// </summary>
     [Serializable]
     public class ChViewProductsCustomers
