@@ -16,12 +16,12 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
                 MemoryStream ms = new MemoryStream(toDeserialize);
-                return bf1.Deserialize(ms);
+                return formatter.Deserialize(ms);
             }
             catch { return null; }
         }
@@ -31,12 +31,12 @@ namespace PARISMessage
         {
             try
             {
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter() { Binder = new MessageTypesBinder() };
 
 
                 //convert the byte array back to a memory stream which can then be deserialized…
                 MemoryStream ms = new MemoryStream(toDeserialize);
-                return (T)bf1.Deserialize(ms);
+                return (T)formatter.Deserialize(ms);
             }
             catch { return default(T) ; }
         }
@@ -47,8 +47,8 @@ namespace PARISMessage
             {
 
                 MemoryStream ms = new MemoryStream();
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf1.Serialize(ms, toSerialize);
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(ms, toSerialize);
                 return ms.ToArray();
             }
             catch { return null; }
@@ -91,11 +91,11 @@ namespace PARISMessage
         {
             try
             {
-                var a = new MemoryStream(SerializeQueryToBinary(criterion));
+                var stream = new MemoryStream(SerializeQueryToBinary(criterion));
                 using (TextWriter tw = new StringWriter())
                 {
                     var serializer = new XmlSerializer(typeof(byte[]));
-                    serializer.Serialize(tw, a.ToArray());
+                    serializer.Serialize(tw, stream.ToArray());
 
                     return tw.ToString();
                 }
@@ -109,9 +109,9 @@ namespace PARISMessage
             {
                 var serializer = new XmlSerializer(typeof(byte[]));
 
-                using (StringReader stw = new StringReader(serializedCriterion))
+                using (StringReader reader = new StringReader(serializedCriterion))
                 {
-                    return DeserializeQueryFromBinary((byte[])serializer.Deserialize(stw));
+                    return DeserializeQueryFromBinary((byte[])serializer.Deserialize(reader));
                 }
             }
             catch { return null; }
@@ -168,24 +168,24 @@ namespace PARISMessage
         /// values of all internal objects that implement IEntityBase interface.
         /// </summary>
         /// <typeparam name="T">Type that must be an implementor of IEntityBase</typeparam>
-        public static void GetObjectSignature<T>(T a, ref ulong signature) where T : Model.IEntityBase
+        public static void GetObjectSignature<T>(T entity, ref ulong signature) where T : Model.IEntityBase
         {
-            signature += a.Version;
-            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
+            signature += entity.Version;
+            var assignables = from x in entity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(entity, null) != null
                               select x;
 
-            foreach (var i in assignables) { GetObjectSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
+            foreach (var property in assignables) { GetObjectSignature( (Model.IEntityBase) property.GetValue(entity, null), ref signature); }
         }
 
-        public static void GetObjectStringSignature<T>(T a, ref string signature) where T : Model.IEntityBase
+        public static void GetObjectStringSignature<T>(T entity, ref string signature) where T : Model.IEntityBase
         {
-            signature += BitConverter.ToString(a.RowVersion).Replace("-","");
-            var assignables = from x in a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(a, null) != null
+            signature += BitConverter.ToString(entity.RowVersion).Replace("-","");
+            var assignables = from x in entity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                              where x.PropertyType.GetInterfaces().Contains(typeof(Model.IEntityBase)) && x.GetValue(entity, null) != null
                               select x;
 
-            foreach (var i in assignables) { GetObjectStringSignature( (Model.IEntityBase) i.GetValue(a, null), ref signature); }
+            foreach (var property in assignables) { GetObjectStringSignature( (Model.IEntityBase) property.GetValue(entity, null), ref signature); }
         }
 
 
@@ -195,8 +195,8 @@ namespace PARISMessage
             {
                
                 MemoryStream ms = new MemoryStream();
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf1 = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                bf1.Serialize(ms, toSerialize);
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(ms, toSerialize);
                 return ms.ToArray();
             }
             catch { return null; }
